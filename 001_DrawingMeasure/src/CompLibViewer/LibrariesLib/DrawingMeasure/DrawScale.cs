@@ -1,0 +1,5 @@
+namespace CompLibViewer.DrawingMeasure
+{
+    public delegate void AddNewPontHandler();
+    public delegate void AddNewPontByRightClickHandler();
+}

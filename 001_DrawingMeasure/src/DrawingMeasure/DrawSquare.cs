@@ -1,0 +1,59 @@
+using System;
+using System.Drawing;
+using CompLibViewer.Lib;
+
+namespace CompLibViewer.DrawingMeasure
+{
+        public class DrawSquare
+        {
+                Viewer m_viewer;
+                public Boolean Active
+                {
+                        get { return draw_b.Active; }
+                        set { draw_b.Active = value; }
+                }
+                private BaseDraw draw_b;
+                private int image_index = -1;
+
+                public Color color = Color.Blue;
+
+                public DrawSquare(Viewer _viewer)
+                {
+                        m_viewer = _viewer;
+
+                        draw_b = new BaseDraw(m_viewer);
+                        draw_b.Active = true;
+                        m_viewer.Library.ImageLibs.Add(draw_b.GetImages);
+
+                        image_index = m_viewer.Library.ImageLibs.Count - 1;
+
+                        draw_b.AddNewPoint += new AddNewPontHandler(draw_b_AddNewPoint);
+                }
+
+                private void draw_b_AddNewPoint()
+                {
+                        if (draw_b.PointCount() == 2)
+                        {
+
+                              
+                                Point[] p = draw_b.GetPoints();
+                                draw_b.ClearPoint();
+                                LineLib ll = new LineLib();
+                                double r = Math.Sqrt((p[0].X - p[1].X) * (p[0].X - p[1].X) + (p[0].Y - p[1].Y) * (p[0].Y - p[1].Y));
+                                int rr = (int)Math.Round(r / 2);
+                                ll.Add(new Line(p[0], new Point(p[0].X + rr, p[0].Y), color));
+                                ll.Add(new Line(new Point(p[0].X + rr, p[0].Y), p[1], color));
+                                ll.Add(new Line(p[1], new Point(p[0].X, p[0].Y + rr), color));
+                                ll.Add(new Line(new Point(p[0].X, p[0].Y + rr), p[0], color));
+
+                                ll.ChangePen(DefaultSettings.DefaultLineColor, DefaultSettings.DefaultLineWidth);
+
+
+                                m_viewer.Library.Add(ll);
+
+                                m_viewer.Render();
+                        }
+
+                }
+        }
+}

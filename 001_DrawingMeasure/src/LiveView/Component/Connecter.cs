@@ -1,0 +1,14 @@
+using CompLibViewer.Lib;
+
+namespace CompLibViewer.CompViewer.Lib
+{
+    public class ConnectorLib
+    {
+       public Lable lable;
+
+       public ConnectorLib()
+       {
+       }
+
+    }
+}

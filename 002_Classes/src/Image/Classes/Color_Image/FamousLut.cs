@@ -1,0 +1,8 @@
+namespace ImageLib.Classes.Color_Image
+{
+    public enum FamousLut
+    {
+        Hsl,
+        Blue_Red
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+
+namespace ImageLib.Classes.Gray_Image.GrayOperations
+{
+    /// <summary>
+    /// Klasa obsługująca uśrednianie obrazów
+    /// </summary>
+    public partial class T_GrayMultiMean
+    {
+
+        public static T_Matrix_Gray MultiMerge(T_Matrix_Gray[] gray, string operation)
+        {
+            if (operation.ToLower() == "mean")
+            {
+                return Mean_Merge(gray);
+            }
+            //Else jeżeli jest gaussian
+            if (operation.IndexOf("gaussian") >= 0)
+            {
+                int pos1 = operation.IndexOf('(');
+                int pos2 = operation.IndexOf(')');
+
+                string tt = operation.Substring(pos1 + 1, pos2 - pos1 - 1);
+                string[] sss = tt.Split(',');
+
+                return gaussian_Merge(gray, System.Convert.ToInt64(sss[0]), System.Convert.ToInt64(sss[1]), System.Convert.ToInt64(sss[2]));
+            }
+            return null;
+        }
+
+        private static T_Matrix_Gray Mean_Merge(T_Matrix_Gray[] gray)
+        {
+            double[] temp = new double[256];
+            for (int i = 0; i < 256; i++)
+            {
+                temp[i] = 1;
+            }
+            return Merge(gray, temp);
+        }
+        private static T_Matrix_Gray gaussian_Merge(T_Matrix_Gray[] gray, double A, double B, double sigma)
+        { 
+
+            double[] temp = new double[256];
+            for (int i = 0; i < 256; i++)
+            {
+                temp[i] = A * System.Math.Exp(-1.0 * ((i - B) * (i - B)) / (2 * sigma * sigma));
+            }
+            return Merge(gray, temp);
+        }
+
+    }
+}

@@ -1,0 +1,53 @@
+using System;
+namespace ImageLib.Classes.Binary_Image.Thresholds
+{
+    public partial class T_SauvolaThreshold
+    {
+        public static unsafe T_Matrix_Binary Sauvola(T_Matrix_Gray matrix, double sigma,int size)
+        {
+            int width = matrix.Width;
+            int height = matrix.Height;
+            double max = 0;
+            double T = 0;
+            double[] arr_sigma= new double[width * height];  
+            double[] arr_mu= new double[width * height];  
+            double* sigma_phik = (double*)GetPtrdouble(arr_sigma);
+            double* mu_ptr = (double*)GetPtrdouble(arr_mu);
+
+            double* mu_ptr_2 = mu_ptr;
+            double* sigma_ptr_2 = null;
+            double* sgm_phik_ptr = sigma_phik;
+            double* sgm_phik_ptr_2 = null;
+            byte* adr = matrix.Adr;
+            T_Matrix_Binary bin = new T_Matrix_Binary(width, height);
+            byte* new_bin = bin.Adr;
+            ImageLib.Classes.Gray_Image.T_Conv.GetMatrix_Min_Var(matrix,size,mu_ptr_2,sgm_phik_ptr);
+            sgm_phik_ptr_2 = sgm_phik_ptr;
+                for (int j = 0; j < width * height; j++)
+                {
+                    if (max < *sgm_phik_ptr_2)
+                    {
+                        max = *sgm_phik_ptr_2;
+                    }
+                    sgm_phik_ptr_2 = sgm_phik_ptr_2 + 1; ;
+                }
+                sgm_phik_ptr_2=sgm_phik_ptr;
+                sigma_ptr_2=mu_ptr_2;
+            for (int i = 0; i < width * height; i++)
+            {
+                T = *sigma_ptr_2 * ( 1+ sigma*( *sgm_phik_ptr_2/max-1));
+                *new_bin=Convert.ToByte((((int)T)>(*adr))?255:0);
+                adr = adr + 1;
+                new_bin = new_bin + 1;
+                sgm_phik_ptr_2 = sgm_phik_ptr_2 + 1;
+                sigma_ptr_2 = sigma_ptr_2 + 1;
+            }
+            arr_sigma=null;
+            arr_mu=null;
+            return bin;
+        }
+
+
+        
+    }
+}

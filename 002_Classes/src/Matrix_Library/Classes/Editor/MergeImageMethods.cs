@@ -1,0 +1,60 @@
+namespace ImageLib.Classes.Editor
+{
+    class MergeImageMethods
+    {
+        private int w1;
+        private int w2;
+        private int h1;
+        private int h2;
+        private int X;
+        private int NumPart;
+        private int domain;
+        private unsafe byte* Start1 = null;
+        private unsafe byte* Start2 = null;
+        private unsafe byte* ptr1 = null;
+        private unsafe byte* ptr2 = null;
+        private T_Matrix_Gray matrix1;
+        private T_Matrix_Gray matrix2;
+        private float[] arr3;
+        private float[] arr4;
+        public unsafe MergeImageMethods(T_Matrix_Gray bit1, T_Matrix_Gray bit2, int Check_x)
+        {
+            matrix1 = bit1;
+            matrix2 = bit2;
+            w1 = matrix1.Width;
+            w2 = matrix2.Width;
+            h1 = matrix1.Height;
+            h2 = matrix2.Height;
+            Start1 = matrix1.Adr;
+            Start2 = matrix2.Adr;
+            ptr1 = Start1;
+            ptr2 = Start2;
+            NumPart = 2;
+            domain = 2;
+            X = Check_x;
+            if (X < domain)
+                X = domain;
+            if (X > w2 - domain)
+                X = w2 - domain;
+        }
+
+        ~MergeImageMethods()
+        {
+        }
+
+        private int MinArr(float[] arr)
+        {
+            float a = (float)255;
+            int returnvalue = 0;
+            for (int i = 0; i < arr.GetUpperBound(0); i++)
+            {
+                if (a > arr[i])
+                {
+                    a = arr[i];
+                    returnvalue = i;
+                }
+            }
+            return returnvalue;
+        }
+    }
+}

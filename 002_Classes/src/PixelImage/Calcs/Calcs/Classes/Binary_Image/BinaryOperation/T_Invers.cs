@@ -1,0 +1,27 @@
+namespace ImageLib.Classes.Binary_Image.BinaryOperation
+{
+	public class T_Invers
+	{
+		public unsafe static T_Matrix_Binary Invers(T_Matrix_Binary matrix)
+		{
+			int lenght = matrix.Lenght;
+			byte* adr = matrix.Adr;
+			T_Matrix_Binary t_Matrix_Binary = new T_Matrix_Binary(matrix.Width, matrix.Height);
+			byte* ptr = t_Matrix_Binary.Adr;
+			for (int i = 0; i < lenght; i++)
+			{
+				if (*adr == 0)
+				{
+					*ptr = byte.MaxValue;
+				}
+				else
+				{
+					*ptr = 0;
+				}
+				adr++;
+				ptr += 1 / sizeof(byte);
+			}
+			return t_Matrix_Binary;
+		}
+	}
+}
