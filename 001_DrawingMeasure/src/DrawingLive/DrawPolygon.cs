@@ -76,6 +76,8 @@ namespace CompLibViewer.DrawingLive
                         ViewerControl.MouseDown += new MouseEventHandler(ViewerControl_MouseDown);
                         ViewerControl.MouseMove += new MouseEventHandler(ViewerControl_MouseMove);
                         ViewerControl.MouseUp += new MouseEventHandler(ViewerControl_MouseUp);
+                        if (!ViewerControl.Library.Lines.Contains(m_LineLib))
+                            ViewerControl.Library.Lines.Add(m_LineLib);
                 }
 
                 public void Puase()

@@ -5,7 +5,6 @@ using System.Drawing;
 
 namespace CompLibViewer.DrawingLive
 {
-      public delegate void EndOfDrawRectangleHandler();
     public class DrawingRectangle
     {
 
@@ -107,6 +106,8 @@ namespace CompLibViewer.DrawingLive
             ViewerControl.MouseDown += new MouseEventHandler(ViewerControl_MouseDown);
             ViewerControl.MouseMove += new MouseEventHandler(ViewerControl_MouseMove);
             ViewerControl.MouseUp += new MouseEventHandler(ViewerControl_MouseUp);		     
+            if (!ViewerControl.Library.Lines.Contains(m_LineLib))
+                ViewerControl.Library.Lines.Add(m_LineLib);
             return;
         }
         public void Puase()

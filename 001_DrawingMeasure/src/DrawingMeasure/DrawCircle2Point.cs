@@ -49,7 +49,7 @@ namespace CompLibViewer.DrawingMeasure
 
                 Lable lable = new Lable();
                 int r = c.R;
-                double area = Math.Round(Math.PI * r * r * m_viewer.Calibration * m_viewer.MesurFactor, 2);
+                double area = Math.Round(Math.PI * r * r * m_viewer.Calibration * m_viewer.Calibration * m_viewer.MesurFactor * m_viewer.MesurFactor, 2);
                 double perimeter = Math.Round(2 * Math.PI * r * m_viewer.Calibration * m_viewer.MesurFactor, 2);
                 double diameter = Math.Round(r * 2 * m_viewer.Calibration * m_viewer.MesurFactor, 2);
 

@@ -40,7 +40,7 @@ namespace CompLibViewer.DrawingMeasure
                                 draw_b.ClearPoint();
                                 LineLib ll = new LineLib();
                                 double r = Math.Sqrt((p[0].X - p[1].X) * (p[0].X - p[1].X) + (p[0].Y - p[1].Y) * (p[0].Y - p[1].Y));
-                                int rr = (int)Math.Round(r / 2);
+                                int rr = (int)Math.Round(r / Math.Sqrt(2));
                                 ll.Add(new Line(p[0], new Point(p[0].X + rr, p[0].Y), color));
                                 ll.Add(new Line(new Point(p[0].X + rr, p[0].Y), p[1], color));
                                 ll.Add(new Line(p[1], new Point(p[0].X, p[0].Y + rr), color));

@@ -80,7 +80,7 @@ namespace CompLibViewer.DrawingMeasure
                 line.Data.Number1 = len;
           
               
-                lbl.TextColor = CompLibViewer.DefaultSettings.DefaultFontColor;
+                lbl.TextColor = DefaultSettings.DefaultFontColor;
                 lbl.Text = len.ToString() + m_viewer.MesurmentPrimeterStrting();
                 
                 lbl.TextVerticalAlingment = LablTexteAlingmentVertical.Bottom;

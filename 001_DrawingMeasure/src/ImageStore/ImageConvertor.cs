@@ -30,7 +30,7 @@ namespace CompLibViewer.ImageStore
 		public static Matrix LoadBitmapToRGBDispose_bmp(Bitmap bmp)
 		{
 			Rectangle rect = new Rectangle(0, 0, bmp.Width, bmp.Height);
-			BitmapData facebookPicture32bpp = bmp.LockBits(rect, ImageLockMode.ReadOnly, bmp.PixelFormat);
+			BitmapData facebookPicture32bpp = bmp.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
 			IntPtr ptr = facebookPicture32bpp.Scan0;
 			Matrix m = new Matrix(ptr, facebookPicture32bpp.Stride * facebookPicture32bpp.Height, bmp.Width, bmp.Height);
 			bmp.UnlockBits(facebookPicture32bpp);

@@ -238,9 +238,9 @@ namespace CompLibViewer.ImageStore
            for (int i = 0; i < height_; i++)
                for (int j = 0; j < width_; j++)
                {
-                   *t1 = red;
+                   *t1 = green;
                    *(t1 + 1) = blue;
-                   *(t1 + 2) = green;
+                   *(t1 + 2) = red;
                    *(t1 + 3) = 255;
                    t1 = t1 + 4;
                }

@@ -100,7 +100,7 @@ namespace CompLibViewer.Lib
 		}
 		public void LoadFromString(string Commands)
 		{
-			string temp = Commands;
+			string temp = Commands.Trim();
 			string[] TempStr;
 			TempStr = temp.Split(new string[] {"Circle:"  }, StringSplitOptions.RemoveEmptyEntries);
 			LoadFromString(TempStr);

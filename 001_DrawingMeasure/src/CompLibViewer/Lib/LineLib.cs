@@ -82,6 +82,7 @@ namespace CompLibViewer.Lib
             for (int i = 0; i < arr.Count; i++)
             {
                 arr[i].pen = new Pen(color, drawwidth);
+                arr[i].color = color; arr[i].DrawWidth = (int)drawwidth;
             }
         }
 
@@ -178,11 +179,11 @@ namespace CompLibViewer.Lib
                 arr[i].y1 += movey;
                 arr[i].y2 += movey;
 
-                arr[i].x1 = (int)System.Math.Round((double)((double)(arr[i].x1-rect.Left) *((double)NewRect.Width/(double)rect.Width)))+ rect.Left;
-                arr[i].x2 = (int)System.Math.Round((double)((double)(arr[i].x2 - rect.Left) * ((double)NewRect.Width / (double)rect.Width))) + rect.Left;
+                arr[i].x1 = (int)System.Math.Round((double)((double)(arr[i].x1-NewRect.Left) *((double)NewRect.Width/(double)rect.Width)))+ NewRect.Left;
+                arr[i].x2 = (int)System.Math.Round((double)((double)(arr[i].x2 - NewRect.Left) * ((double)NewRect.Width / (double)rect.Width))) + NewRect.Left;
 
-                arr[i].y1 = (int)System.Math.Round((double)((double)(arr[i].y1 - rect.Top) * ((double)NewRect.Height / (double)rect.Height))) + rect.Top;
-                arr[i].y2 = (int)System.Math.Round((double)((double)(arr[i].y2 - rect.Top) * ((double)NewRect.Height / (double)rect.Height))) + rect.Top;
+                arr[i].y1 = (int)System.Math.Round((double)((double)(arr[i].y1 - NewRect.Top) * ((double)NewRect.Height / (double)rect.Height))) + NewRect.Top;
+                arr[i].y2 = (int)System.Math.Round((double)((double)(arr[i].y2 - NewRect.Top) * ((double)NewRect.Height / (double)rect.Height))) + NewRect.Top;
             }
         }
 
@@ -351,7 +352,7 @@ namespace CompLibViewer.Lib
                         arr[i].Refresh(G, rect, zoom, StartPoint);
                     }
                     break;
-                case RefreshLinesType.Refresh_joint:
+                case RefreshLinesType.RefreshPolygon:
                     RefreshLines_joint(G, rect, zoom, StartPoint);
                     break;
                 default:

@@ -86,7 +86,7 @@ namespace CompLibViewer.DrawingMeasure
         private Viewer m_viewer;
         private BaseDraw draw_b;
         [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        public static extern int PtInRegion(int hRgn, int x, int y);
+        public static extern int PtInRegion(IntPtr hRgn, int x, int y);
         private int image_index = -1;
         public Color color = Color.Blue;
         public bool  Active
@@ -128,7 +128,7 @@ namespace CompLibViewer.DrawingMeasure
                 newPath.AddPolygon(points);
 
                 Region rgn = new Region(newPath);
-                int hrgn = (int)(rgn.GetHrgn(m_viewer.CreateGraphics()));
+                IntPtr hrgn = rgn.GetHrgn(m_viewer.CreateGraphics());
                 
                 // find polygon rect
                 RectangleF rect =  newPath.GetBounds();

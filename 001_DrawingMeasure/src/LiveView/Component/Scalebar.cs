@@ -35,7 +35,7 @@ namespace CompLibViewer
 
         public void MoveBorder(int left, int top)
         {
-            m_border.MoveBorder(10, 10);
+            m_border.MoveBorder(left, top);
             m_viewer.Render();
         }
         public void SetVisible(bool visible)

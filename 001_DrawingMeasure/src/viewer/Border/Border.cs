@@ -453,18 +453,9 @@ namespace CompLibViewer
             if (m_viewer != null)
             {
                 m_viewer.Cursor = Cursors.Default;
-                m_viewer.Library.RemoveLineLib_byKey(BorederKey);
-            
-                m_viewer.Library.Points.Remove("border_lb");
-                m_viewer.Library.Points.Remove("border_lm");
-                m_viewer.Library.Points.Remove("border_lt");
-
-                m_viewer.Library.Points.Remove("border_mb");
-                m_viewer.Library.Points.Remove("border_mt");
-                
-                m_viewer.Library.Points.Remove("border_rb");
-                m_viewer.Library.Points.Remove("border_rm");
-                m_viewer.Library.Points.Remove("border_rt");
+                m_viewer.Library.Lines.Remove(border_lines.RectLib);
+                for (int i = 0; i < points.Count; i++)
+                    m_viewer.Library.Points.Remove(points[i]);
 
                 m_viewer.RealMouseMove -= new RealMouseMoveEventHandler(m_viewer_RealMouseMove);
                 m_viewer.RealMouseDown -= new RealMouseMoveEventHandler(m_viewer_RealMouseDown);

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Windows.Forms;
-using CompLibViewer.DataManage;
 using CompLibViewer.ImageStore;
 using CompLibViewer.Lib;
 
@@ -59,7 +58,7 @@ namespace CompLibViewer
         {
             for (int i = 0; i < Library.Lines.Count; i++)
             {
-                if (Library.Lines[i].key == "Viewer_Object_Border")
+                if (BorderAct != null && Library.Lines[i] == BorderAct.RectLib)
                 {
                     Library.Lines.RemoveAt(i);
                     break;
@@ -121,6 +120,10 @@ namespace CompLibViewer
                     return " cm";
                 case MesurmentScale.Meter:
                     return " m";
+                case MesurmentScale.Inch:
+                    return " inch";
+                case MesurmentScale.Foot:
+                    return " foot";
                 default:
                     return "";
             }
@@ -177,6 +180,10 @@ namespace CompLibViewer
                     return " cm²";
                 case MesurmentScale.Meter:
                     return " m²";
+                case MesurmentScale.Inch:
+                    return " inch²";
+                case MesurmentScale.Foot:
+                    return " foot²";
                 default:
                     return "";
             }
