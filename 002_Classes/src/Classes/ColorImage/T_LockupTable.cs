@@ -153,7 +153,7 @@ namespace ImageLib.Classes.Color_Image
 
                 for (int i=0;i<256;i++)
                 {
-                    clr = new Color(*res, *(res + 1), *(res + 2));
+                    clr = new Color(*(res + 2), *(res + 1), *res);
                     lut.Lut[i] = clr;
                     res += 4;
                 }
@@ -177,9 +177,9 @@ namespace ImageLib.Classes.Color_Image
             for (int i = 0; i < 10; i++)
                 for (int j = 0; j < 256; j++)
                 {
-                    *ADR = Lut[j].R;
+                    *ADR = Lut[j].B;
                     *(ADR + 1) = Lut[j].G;
-                    *(ADR + 2) = Lut[j].B;
+                    *(ADR + 2) = Lut[j].R;
                     *(ADR + 3) = 255;
                     ADR += 4;
                 }

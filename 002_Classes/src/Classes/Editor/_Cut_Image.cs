@@ -147,7 +147,7 @@ namespace ImageLib.Classes.Editor
 
             T_SearchObj search = new T_SearchObj();
             T_ObjectsList list = search.SearchObjects(ObjectSource);
-            if (sourse.Lenght == ObjectSource.Lenght && list.Count > 0)
+            if (sourse.Width * sourse.Height == ObjectSource.Lenght && list.Count > 0)
             {
                 int loc_width = sourse.Width;
                 int loc_x_min = 0, loc_x_max = 0, loc_y_min = 0, loc_y_max = 0;

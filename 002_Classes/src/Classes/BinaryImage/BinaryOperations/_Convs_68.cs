@@ -1,5 +1,4 @@
 using ImageLib;
-using ImageLib.Classes.Gray_Image.Filters;
 
 namespace ImageLib.Classes.Binary_Image.BinaryOperation
 {

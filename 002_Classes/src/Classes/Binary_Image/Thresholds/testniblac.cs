@@ -38,9 +38,9 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
                     x_avg = 0;
                     x_std = 0;
                     counter = 0;
-                    for (int iy1 = -length; iy1 < length; iy1++)
+                    for (int iy1 = -length; iy1 <= length; iy1++)
                     {
-                        for (int ix1 = -length; ix1 < length; ix1++)
+                        for (int ix1 = -length; ix1 <= length; ix1++)
                         {
                             if (((ix1 + ix) >= 0) && ((ix1 + ix) < height) && ((iy1 + iy) >= 0) && ((iy1 + iy) < width))
                             {

@@ -1,6 +1,5 @@
 using System;
 using ImageLib.Classes.Editor;
-using ImageLib.Classes.Gray_Image.Filters;
 
 namespace ImageLib.Classes.Special_Project.IrisDetection
 {
@@ -38,15 +37,15 @@ namespace ImageLib.Classes.Special_Project.IrisDetection
             int ws = gray.Width;
 
             int hs = gray.Height;
-            for (int r = r1; r < r2; r++)
+            for (int r = r1; r <= r2; r++)
             {
                 for (int teta = 0; teta < 360; teta++)
                 {
 
                     Y = (int)Math.Round(sin[teta] * r) + cy;
                     X = (int)Math.Round(cos[teta] * r) + cx;
-                    R++;
                     *R = *(S + Y * ws + X);
+                    R++;
                 }
             }
             return res;

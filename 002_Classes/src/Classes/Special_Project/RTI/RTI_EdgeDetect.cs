@@ -380,7 +380,7 @@ namespace ImageLib.Classes.Special_Project.RTI
 
         private T_Matrix_Binary GetErrors(T_Matrix_Gray g_Smoot, T_Matrix_Binary b_th)
         {
-            T_Matrix_Binary b_Niblack = ImageLib.Classes.Binary_Image.Thresholds.T_NiblackThreshold.Niblack(g_Smoot, 0.0, 31);
+            T_Matrix_Binary b_Niblack = ImageLib.Classes.Binary_Image.Thresholds.testniblac.niblock(g_Smoot, 0.0, 31);
             T_Matrix_Binary b_And = T_Matrix_Binary.BinaryOperation(b_th, b_Niblack, EnumMatrixBinaryOperation.BinaryOperation_AND);
             b_Niblack.Dispose();
             return b_And;

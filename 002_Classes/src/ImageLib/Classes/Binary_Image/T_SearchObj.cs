@@ -293,6 +293,7 @@ namespace ImageLib.Classes.Binary_Image
 
             T_Object objects = new T_Object();
             m_stack.Push(new Point(x, y));
+            start[firstpoint] = 0;
 
 
             if (center)
@@ -325,11 +326,11 @@ namespace ImageLib.Classes.Binary_Image
                     grayst.Add(((Gstart)[ArrayMatrix]).ToString());
 
                 if (red && RGBStart != (byte*)0)
-                    redst.Add(((*(RGBStart + startpoint))).ToString());
+                    redst.Add(((*(RGBStart + startpoint + 2))).ToString());
                 if (green && RGBStart != (byte*)0)
                     greenst.Add(((*(RGBStart + startpoint + 1))).ToString());
                 if (blue && RGBStart != (byte*)0)
-                    bluest.Add(((*(RGBStart + startpoint + 2))).ToString());
+                    bluest.Add(((*(RGBStart + startpoint))).ToString());
 
                 if (center)
                 {
@@ -454,11 +455,11 @@ namespace ImageLib.Classes.Binary_Image
                 SYY = 0;
                 SXX = 0;
                 SXY = 0;
-                long xi, yi;
-                int Xmean, Ymean;
+                double xi, yi;
+                double Xmean, Ymean;
                 int sum_selected_point, i;
-                Xmean = (int)(sumx / edge);
-                Ymean = (int)(sumy / edge);
+                Xmean = (double)sumx / edge;
+                Ymean = (double)sumy / edge;
                 sum_selected_point = xarr.Count;
                 for (i = 0; i < sum_selected_point; i++)
                 {
@@ -518,7 +519,7 @@ namespace ImageLib.Classes.Binary_Image
 
 
             objects.StartPoint = firstpoint;
-            objects.StartPoint2 = new Point(x, y);
+            objects.StartPoint2 = new Point(firstpoint % W, firstpoint / W);
             if (gray)
                 objects.Gray = grayst;
             if (red)

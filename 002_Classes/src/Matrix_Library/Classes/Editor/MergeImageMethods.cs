@@ -42,11 +42,45 @@ namespace ImageLib.Classes.Editor
         {
         }
 
+        /// <summary>
+        /// The column of the X overlapping columns (the last X of the left image over the first X of the right one)
+        /// where the two images differ least (arr3: mean difference of each column).
+        /// </summary>
+        public unsafe int Calcute(EnumMergeImageType type)
+        {
+            byte* left = Start1;
+            byte* right = Start2;
+            int wl = w1;
+            int wr = w2;
+            if (type == EnumMergeImageType.MergeImage_Right)
+            {
+                left = Start2;
+                right = Start1;
+                wl = w2;
+                wr = w1;
+            }
+            int h = System.Math.Min(h1, h2);
+            arr3 = new float[X];
+            for (int j = 0; j < X; j++)
+            {
+                ptr1 = left + wl - X + j;
+                ptr2 = right + j;
+                for (int y = 0; y < h; y++)
+                {
+                    arr3[j] += System.Math.Abs(*ptr1 - *ptr2);
+                    ptr1 += wl;
+                    ptr2 += wr;
+                }
+                arr3[j] /= h;
+            }
+            return MinArr(arr3);
+        }
+
         private int MinArr(float[] arr)
         {
             float a = (float)255;
             int returnvalue = 0;
-            for (int i = 0; i < arr.GetUpperBound(0); i++)
+            for (int i = 0; i <= arr.GetUpperBound(0); i++)
             {
                 if (a > arr[i])
                 {

@@ -11,7 +11,7 @@ namespace ImageLib.Classes.Editor
             int Width = 0;
             int Height = 0;
 
-            MergeImage1.Calcute(EnumMergeImageType.MergeImage_Left);
+            int cut = bit1.Width - Check_x + MergeImage1.Calcute(EnumMergeImageType.MergeImage_Left);
 
             Height = bit1.Height;
             
@@ -19,10 +19,22 @@ namespace ImageLib.Classes.Editor
                 Height = bit2.Height;
 
             T_Matrix_Gray newbit = new T_Matrix_Gray(bit1.Width + bit2.Width - Check_x, Height);
-
-
-
-            return null;
+            Width = newbit.Width;
+            unsafe
+            {
+                // bit1 up to the cut column, bit2 after it
+                for (int y = 0; y < Height; y++)
+                {
+                    for (int x = 0; x < Width; x++)
+                    {
+                        if (x <= cut && x < bit1.Width && y < bit1.Height)
+                            newbit.Adr[y * Width + x] = bit1.Adr[y * bit1.Width + x];
+                        else if (x >= bit1.Width - Check_x && y < bit2.Height)
+                            newbit.Adr[y * Width + x] = bit2.Adr[y * bit2.Width + x - (bit1.Width - Check_x)];
+                    }
+                }
+            }
+            return newbit;
         }
     }
 }

@@ -97,7 +97,7 @@ namespace ImageLib.Classes.Binary_Image
             {
                 if (*current != 0 && !check)
                 {
-                    left = x;
+                    left = right = x;
                     check = true;
                 }
                 else if (*current != 0 && check)

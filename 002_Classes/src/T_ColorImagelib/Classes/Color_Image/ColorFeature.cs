@@ -33,9 +33,9 @@ namespace ImageLib.Classes.Color_Image
                 cur = (byte*)((uint*)bufer + j * width + x1);
                 for(int i = x1; i <= x2; i++)
                 {
-                    r += *cur;
+                    b += *cur;
                     g += *(cur + 1);
-                    b += *(cur + 2);
+                    r += *(cur + 2);
                     cur += 4;
                     N++;
                 }
@@ -55,9 +55,9 @@ namespace ImageLib.Classes.Color_Image
 
             for(int i = 0; i < Lenght; i++)
             {
-                if(*bufer!=0 || *bufer != 255 ||
-                    *(bufer+1) != 0 || *(bufer + 1) != 255 ||
-                   *(bufer + 2) != 0 || *(bufer + 2) != 255)
+                if(*bufer!=0 && *bufer != 255 ||
+                    *(bufer+1) != 0 && *(bufer + 1) != 255 ||
+                   *(bufer + 2) != 0 && *(bufer + 2) != 255)
                 {
                     return false;
                 }

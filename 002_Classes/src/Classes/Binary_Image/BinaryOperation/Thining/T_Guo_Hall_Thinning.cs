@@ -16,7 +16,8 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
             bool thin = true;
             while (thin)
             {
-                for (int iter = 0; iter <= 0; iter++)
+                thin = false;
+                for (int iter = 0; iter <= 1; iter++)
                 {
                     for (int ii = 1; ii < height - 1; ii++)
                     {
@@ -76,14 +77,13 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                             tmp_reptr++;
                         }
                     }
-                }
                 int tmp = 0;
-                thin = false;
                 while (queue.Count > 0)
                 {
                     tmp = queue.Dequeue();
                     thin = true;
                     i_img_re[tmp] = 0;
+                }
                 }
             }
             tmp_reptr = i_img_re;

@@ -16,6 +16,9 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
             bool thin = true;
             while (thin)
             {
+                thin = false;
+                for (int iter = 0; iter <= 1; iter++)
+                {
                 for (int ii = 1; ii < height - 1; ii++)
                 {
                     tmp_reptr = i_img_re + ii * width + 1;
@@ -70,7 +73,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                             // Algorithm
                             if ((bp >= 2 && bp <= 6) && Sp == 1)
                             {
-                                if ((!p8 || !p6 || !p4) && (!p6 || !p4 || !p2))
+                                if (iter == 0 ? (!p8 || !p6 || !p4) && (!p6 || !p4 || !p2) : (!p8 || !p6 || !p2) && (!p8 || !p4 || !p2))
                                 {
                                     queue.Enqueue(iii + (ii * width));
                                 }
@@ -80,12 +83,12 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                     }
                 }
                 int tmp = 0;
-                thin = false;
                 while (queue.Count > 0)
                 {
                     tmp = queue.Dequeue();
                     thin = true;
                     i_img_re[tmp] = 0;
+                }
                 }
             }
             tmp_reptr = i_img_re;

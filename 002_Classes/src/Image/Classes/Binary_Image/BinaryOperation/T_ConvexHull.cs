@@ -143,6 +143,13 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
 
 
             }
+            else
+            {
+                Segment seg = new Segment();
+                seg.p = points[p1];
+                seg.q = points[p2];
+                segmens.Add(seg);
+            }
         }
         private void CalculateConvexHull()
         {

@@ -52,9 +52,9 @@ namespace ImageLib.Classes.Editor.Drawing
             outputEcho = output + 4 * dis.Width * top + 4 * pt1;
             for (int i = pt1; i <= pt2; i++)
             {
-                *outputEcho = color.R;
+                *outputEcho = color.B;
                 *(outputEcho + 1) = color.G;
-                *(outputEcho + 2) = color.B;
+                *(outputEcho + 2) = color.R;
                 outputEcho += 4;
             }
         }

@@ -10,7 +10,7 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations
             byte* adr = matrix.Adr;
             int length = matrix.Lenght;
 
-            int[] tt = new int[] { 0, 1, 2, 4, 8, 16, 32, 64, 128 };
+            int[] tt = new int[] { 1, 2, 4, 8, 16, 32, 64, 128 };
 
             if (layer >= 0 && layer <= 7)
             {

@@ -34,7 +34,7 @@ namespace ImageLib.Classes.Binary_Image.Morphology_Detection
             int cy = h / 2;
             int max = (Math.Max(w, h));
             int d = (int)((Math.Sqrt(2) * max));
-            int res = 500;
+            int res = 180;
             double rad = Math.PI / res;
             PointStructure[,] points = new PointStructure[res, d * 2];
             
@@ -134,7 +134,7 @@ namespace ImageLib.Classes.Binary_Image.Morphology_Detection
                         }
                     }
                     m = -cos[maxX] / sin[maxX];
-                    b = r / sin[maxX];
+                    b = (maxY + minr - d) / sin[maxX];
                     GetLineBound(points[maxX, maxY + minr], ref x1, ref x2, ref y1, ref y2);
                     DataList.Add(new T_HoughTransformation_LineData(maxY, maxX, m, b, maxGray, x1, x2, y1, y2));
                 }

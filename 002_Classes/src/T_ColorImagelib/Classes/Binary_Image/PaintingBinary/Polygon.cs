@@ -11,7 +11,7 @@ namespace ImageLib.Classes.Binary_Image.PaintingBinary
 
 
         [DllImport("gdi32.dll", EntryPoint = "PtInRegion")]
-        public static extern int PtInRegion(Int32 hRgn, int x, int y);
+        public static extern int PtInRegion(IntPtr hRgn, int x, int y);
 
 
         public static T_Matrix_Binary PaintPolygon(Point[] p, int width, int height, byte Color)
@@ -41,7 +41,7 @@ namespace ImageLib.Classes.Binary_Image.PaintingBinary
             Graphics gr = Graphics.FromImage(bm);
 
             // region의 핸들을 얻고,
-            int hRgn = (int)rg.GetHrgn(gr);
+            IntPtr hRgn = rg.GetHrgn(gr);
 
             // region의 사각형 영역을 얻는다.
             RectangleF rLimit = gp.GetBounds();
@@ -124,7 +124,7 @@ namespace ImageLib.Classes.Binary_Image.PaintingBinary
                 Graphics gr = Graphics.FromImage(bm);
 
                 //// region의 핸들을 얻고,
-                int hRgn = (int)rg.GetHrgn(gr);
+                IntPtr hRgn = rg.GetHrgn(gr);
 
                 //// region의 사각형 영역을 얻는다.
                 RectangleF rLimit = gp.GetBounds();

@@ -42,9 +42,9 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations.Coloring
             int lenght = src.Lenght;
             for(int i = 0; i < lenght; i++)
             {
-                *buferCurrent = Rgray[*buferSRC];
+                *buferCurrent = Bgray[*buferSRC];
                 *(buferCurrent + 1) = Ggray[*buferSRC];
-                *(buferCurrent + 2) = Bgray[*buferSRC];
+                *(buferCurrent + 2) = Rgray[*buferSRC];
                 *(buferCurrent + 3) = 255;
 
                 buferSRC++;
