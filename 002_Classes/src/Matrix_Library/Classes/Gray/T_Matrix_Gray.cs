@@ -30,27 +30,11 @@ namespace ImageLib
         }
         public unsafe T_Matrix_Gray(T_Matrix_Gray matrix)
         {
-            new_matrix(matrix.Lenght, matrix.Width, matrix.Height, 0);
-            byte* adr_src = matrix.Adr;
-            byte* adr_gray = Adr;
-            for (int i = 0; i < Lenght; i++)
-            {
-                *adr_gray = *adr_src;
-                adr_gray++;
-                adr_src++;
-            }
+            copy_matrix(matrix.Adr, matrix.Width, matrix.Height);
         }
         public unsafe T_Matrix_Gray(T_Matrix_Binary matrix)
         {
-            new_matrix(matrix.Lenght, matrix.Width, matrix.Height, 0);
-            byte* adr_src = matrix.Adr;
-            byte* adr_gray = Adr;
-            for (int i = 0; i < Lenght; i++)
-            {
-                *adr_gray = *adr_src;
-                adr_gray++;
-                adr_src++;
-            }
+            copy_matrix(matrix.Adr, matrix.Width, matrix.Height);
         }
         public unsafe T_Matrix_Gray(T_Matrix_RGB matrix)
         {
@@ -62,6 +46,17 @@ namespace ImageLib
                 *adr_gray = (byte)((*adr_rgb + *(adr_rgb + 1) + *(adr_rgb + 2)) / 3);
                 adr_gray++;
                 adr_rgb += 4;
+            }
+        }
+        private unsafe void copy_matrix(byte* adr_src, int width_, int height_)
+        {
+            new_matrix(width_ * height_, width_, height_, 0);
+            byte* adr_gray = Adr;
+            for (int i = 0; i < Lenght; i++)
+            {
+                *adr_gray = *adr_src;
+                adr_gray++;
+                adr_src++;
             }
         }
         private unsafe void new_matrix(int lenght_, int width_, int height_, byte value)
