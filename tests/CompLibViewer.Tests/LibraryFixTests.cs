@@ -48,6 +48,10 @@ namespace CompLibViewer.Tests
                         for (int x = 0; x < 30; x++)
                             Assert.Equal(Color.FromArgb(x, y, 100).ToArgb(), b.GetPixel(x, y).ToArgb());
                 }
+                Point middle = new Point(200, 150);
+                Assert.Equal(Color.FromArgb(15, 10, 100).ToArgb(), h.Screen(middle).ToArgb());
+                h.Viewer.Picture = null;
+                Assert.Equal(h.Viewer.BackColor.ToArgb(), h.Screen(middle).ToArgb());
             }
         }
 
@@ -111,6 +115,7 @@ namespace CompLibViewer.Tests
                 c.O = new Point(50, 40);
                 c.R = 10;
                 c.color = Color.Red;
+                c.Key = "C9";
                 v.Library.Add(c);
                 LineLib l = new LineLib();
                 l.Add(new Line(new Point(10, 10), new Point(40, 10)));
@@ -122,6 +127,7 @@ namespace CompLibViewer.Tests
                 Assert.Equal(1, v.Library.Circles.Count());
                 Assert.Equal(Color.Red.ToArgb(), v.Library.Circles[0].color.ToArgb());
                 Assert.Equal(10, v.Library.Circles[0].R);
+                Assert.Same(v.Library.Circles[0], v.Library.GetCircleLibbyKey("C9"));
                 Line back = Assert.Single(v.Library.Lines)[0];
                 Assert.Equal(Color.Red.ToArgb(), back.pen.Color.ToArgb());
                 Assert.Equal(3, back.pen.Width);
@@ -198,10 +204,12 @@ namespace CompLibViewer.Tests
                 h.Move(h.Img(80, 20));
                 h.Down(h.Img(80, 20));
                 h.Move(h.Img(80, 70));
-                h.Click(h.Img(80, 70), MouseButtons.Right);
+                h.Down(h.Img(80, 70));
+                h.Move(h.Img(20, 70));
+                h.Click(h.Img(20, 70), MouseButtons.Right);
                 Assert.Equal(1, ends);
                 Assert.Same(d.GetLineLib, Assert.Single(v.Library.Lines));
-                Assert.Equal(new[] { new Point(20, 20), new Point(80, 20), new Point(80, 70), new Point(20, 20), new Point(80, 70) }, d.GetPolygonPoints());
+                Assert.Equal(new[] { new Point(20, 20), new Point(80, 20), new Point(80, 70), new Point(20, 70), new Point(20, 70), new Point(20, 20) }, d.GetPolygonPoints());
                 AssertBlue(v, new Point(50, 20), new Point(80, 45));
             }
         }
@@ -225,6 +233,13 @@ namespace CompLibViewer.Tests
                 Assert.Equal(new Point(40, 35), d.GetCenterRect());
                 Assert.Equal(new[] { new Point(20, 20), new Point(60, 20), new Point(60, 50), new Point(20, 50) }, d.GetRectanglePoints());
                 AssertBlue(v, new Point(40, 20), new Point(60, 35), new Point(20, 35));
+
+                d.Start();
+                h.Down(h.Img(180, 140));
+                h.Move(h.Img(140, 110), MouseButtons.Left);
+                h.Up(h.Img(140, 110));
+                Assert.Equal(new Rectangle(140, 110, 40, 30), d.GetRect());
+                Assert.Equal(4, d.GetRectanglePoints().Length);
             }
         }
     }

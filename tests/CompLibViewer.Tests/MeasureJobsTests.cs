@@ -153,10 +153,10 @@ namespace CompLibViewer.Tests
             {
                 Viewer v = h.Viewer;
                 new DrawSquare(v);
-                Clicks(h, 20, 20, 60, 60, /**/ 100, 50, 130, 80);
+                Clicks(h, 60, 60, 20, 20, /**/ 100, 50, 130, 65); // side: the diagonal / sqrt(2)
                 Assert.Equal(new[] {
-                    "20,20 60,20 60,20 60,60 60,60 20,60 20,60 20,20",
-                    "100,50 130,50 130,50 130,80 130,80 100,80 100,80 100,50" }, v.Library.Lines.Select(Pts));
+                    "60,60 20,60 20,60 20,20 20,20 60,20 60,20 60,60",
+                    "100,50 124,50 124,50 124,74 124,74 100,74 100,74 100,50" }, v.Library.Lines.Select(Pts));
                 Assert.Equal(0, v.Library.Labels.Count());
             }
         }

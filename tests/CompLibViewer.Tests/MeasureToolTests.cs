@@ -98,12 +98,13 @@ namespace CompLibViewer.Tests
             {
                 Viewer v = h.Viewer;
                 v.Calibration = 0.5;
+                v.MesurScale = MesurmentScale.MicroMeter;
                 new DrawScale(v);
                 double inPixel = 0;
                 h.Answer("ScaleFrm", f =>
                 {
-                    Find<NumericUpDown>(f, "numLenght").Value = 30;
-                    Find<ComboBox>(f, "cmbScale").SelectedItem = "micrometer";
+                    Find<NumericUpDown>(f, "numLenght").Value = 0.03m;
+                    Find<ComboBox>(f, "cmbScale").SelectedItem = "millimeter";
                     inPixel = ((ScaleFrm)f).GetScaleInPixel;
                     Find<Button>(f, "btnOK").PerformClick();
                 });
@@ -111,7 +112,7 @@ namespace CompLibViewer.Tests
                 Assert.Equal(60, inPixel);
                 LineLib bar = Assert.Single(v.Library.Lines);
                 Assert.Equal(new[] { new Point(70, 80), new Point(130, 80) }, new[] { bar.GetLinesPoint()[0], bar.GetLinesPoint()[1] });
-                Assert.Equal("30 µm", v.Library.Labels[0].Text);
+                Assert.Equal("0.03 mm", v.Library.Labels[0].Text);
 
                 h.Answer("ScaleFrm", f => Find<Button>(f, "btnCancel").PerformClick());
                 h.Click(h.Img(100, 40));

@@ -96,11 +96,11 @@ namespace CompLibViewer.Tests
         [Fact]
         public void V29_Flip_And_Swap()
         {
-            Matrix m = Test(4, 3);
-            Rotate.FlipHorizontalVoid(m, 0, 0, 3, 3); // columns 0..3, rows 0..2
-            Assert.Equal("3a2a1a0a|3c2c1c0c", Row(m, 0) + "|" + Row(m, 2));
-            Rotate.FlipVerticalVoid(m, 1, 0, 3, 2); // columns 1..2, rows 0..2
-            Assert.Equal("3a2c1c0a|3c2a1a0c", Row(m, 0) + "|" + Row(m, 2));
+            Matrix m = Test(5, 4);
+            Rotate.FlipHorizontalVoid(m, 0, 0, 4, 3); // columns 0..4, rows 0..3
+            Assert.Equal("4a3a2a1a0a|4d3d2d1d0d", Row(m, 0) + "|" + Row(m, 3));
+            Rotate.FlipVerticalVoid(m, 1, 0, 4, 3); // columns 1..4, rows 0..3
+            Assert.Equal("4a3d2d1d0d|4d3a2a1a0a", Row(m, 0) + "|" + Row(m, 3));
 
             m = Test(6, 2);
             Swap.swap_EqualImages(m, 2, 2, 0, 0, 4, 0);

@@ -44,6 +44,16 @@ namespace CompLibViewer.Tests
             return new Point((int)Math.Round((ix - v.Rect.Left) * v.Zoom) + v.StartPoint.X, (int)Math.Round((iy - v.Rect.Top) * v.Zoom) + v.StartPoint.Y);
         }
 
+        // the colour shown on the screen at control point p
+        public Color Screen(Point p)
+        {
+            using (Bitmap b = new Bitmap(1, 1))
+            {
+                using (Graphics g = Graphics.FromImage(b)) g.CopyFromScreen(Viewer.PointToScreen(p), Point.Empty, new Size(1, 1));
+                return b.GetPixel(0, 0);
+            }
+        }
+
         void Raise(string name, EventArgs e)
         {
             typeof(Control).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Viewer, new object[] { e });

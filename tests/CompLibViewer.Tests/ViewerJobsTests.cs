@@ -51,12 +51,13 @@ namespace CompLibViewer.Tests
                 v.ScrollHMove(100000); // stops at the end: 800 - 383
                 Assert.Equal(417 / 8, v.Rect.X);
                 v.ScrollHReset();
+                Assert.Equal(0, v.Rect.X);
                 v.ScrollHMove(0.5);
                 Assert.Equal(208 / 8, v.Rect.X);
                 v.Zoom = -1; // ignored
                 Assert.Equal(8, v.Zoom);
                 v.ClearScreen();
-                Assert.Equal(v.BackColor.ToArgb(), screen.GetPixel(100, 100).ToArgb());
+                Assert.Equal(v.BackColor.ToArgb(), h.Screen(new Point(100, 100)).ToArgb());
                 v.Render();
                 Assert.Equal(Argb(v.Rect.X + 12, 12, 100), screen.GetPixel(100, 100).ToArgb());
             }
@@ -128,6 +129,13 @@ namespace CompLibViewer.Tests
                 h.Up(h.Img(-5, 160)); // outside the image: coordinates go on past its edges
                 Assert.Equal(new[] { 30, 40, 35, 45, -5, 160 }, got);
                 Assert.Equal(MouseButtons.Left, moved);
+
+                using (Bitmap b = ViewerHost.MakeImage(149, 99)) h.Viewer.Picture = b;
+                h.Viewer.Zoom = 2; // 298x198 from (51, 51)
+                new DrawingMeasure.DrawLine(h.Viewer);
+                MeasureJobsTests.Clicks(h, 11, 21, 40, 21);
+                Assert.Equal(new[] { 40, 21 }, new[] { got[0], got[1] });
+                Assert.Equal(29, Assert.Single(h.Viewer.Library.Lines).Data.Number1);
             }
         }
 
@@ -233,9 +241,10 @@ namespace CompLibViewer.Tests
                 Assert.Same(l, lib.Labels[0]); Assert.Equal(1, lib.Labels.Count());
 
                 lib.NoClearList.Add("x");
+                lib.Add(RedLine(10, 60, 60, 60, "x"));
                 Assert.True(lib.IsNoClearObject("x"));
                 lib.RemoveOneObjectByKey("x");
-                Assert.False(lib.IsNoClearObject("x"));
+                Assert.Equal(new[] { a }, lib.Lines);
                 lib.RemoveOneObjectByKey("c"); lib.RemoveOneObjectByKey("l");
                 Assert.Equal(0, lib.Circles.Count() + lib.Labels.Count());
                 Assert.Same(a, lib.RemoveLineLib_byKey("a"));
@@ -247,6 +256,12 @@ namespace CompLibViewer.Tests
                 Assert.Equal(new[] { "scalebar" }, lib.Lines.Select(x => x.key));
                 Assert.Equal(0, lib.Circles.Count() + lib.Labels.Count());
                 lib.Clear();
+                Assert.Empty(lib.Lines);
+
+                lib.Add(RedLine(10, 60, 60, 60, "x")); // no longer protected: the Delete key removes it
+                lib.SelectedObject = true;
+                h.Click(h.Img(30, 60));
+                h.Key(Keys.Delete);
                 Assert.Empty(lib.Lines);
             }
         }

@@ -115,7 +115,7 @@ namespace CompLibViewer.DrawingLive
                         {
                                 int x = line.x2;
                                 int y = line.y2;
-                                line = new Line(new Point(m_LineLib[0].x1, m_LineLib[0].y1), new Point(x, y), m_LineColor);
+                                line = new Line(new Point(x, y), new Point(m_LineLib[0].x1, m_LineLib[0].y1), m_LineColor);
                                 m_LineLib.Add(line);
                                 line = null;
                                 start_drawing = false;

@@ -186,6 +186,7 @@ namespace CompLibViewer.DrawingLive
             }
             if(e.Button == MouseButtons.Left)
             {
+                ClearLines();
                 int m_x0 = (int)((e.X - m_viewer.StartPoint.X) / m_viewer.Zoom) + m_viewer.Rect.Left;
                 int m_y0 = (int)((e.Y - m_viewer.StartPoint.Y) / m_viewer.Zoom) + m_viewer.Rect.Top;
                 x0_down = m_x0;

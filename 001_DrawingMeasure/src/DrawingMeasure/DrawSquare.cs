@@ -41,10 +41,13 @@ namespace CompLibViewer.DrawingMeasure
                                 LineLib ll = new LineLib();
                                 double r = Math.Sqrt((p[0].X - p[1].X) * (p[0].X - p[1].X) + (p[0].Y - p[1].Y) * (p[0].Y - p[1].Y));
                                 int rr = (int)Math.Round(r / Math.Sqrt(2));
-                                ll.Add(new Line(p[0], new Point(p[0].X + rr, p[0].Y), color));
-                                ll.Add(new Line(new Point(p[0].X + rr, p[0].Y), p[1], color));
-                                ll.Add(new Line(p[1], new Point(p[0].X, p[0].Y + rr), color));
-                                ll.Add(new Line(new Point(p[0].X, p[0].Y + rr), p[0], color));
+                                int dx = p[1].X < p[0].X ? -rr : rr;
+                                int dy = p[1].Y < p[0].Y ? -rr : rr;
+                                Point q = new Point(p[0].X + dx, p[0].Y + dy);
+                                ll.Add(new Line(p[0], new Point(q.X, p[0].Y), color));
+                                ll.Add(new Line(new Point(q.X, p[0].Y), q, color));
+                                ll.Add(new Line(q, new Point(p[0].X, q.Y), color));
+                                ll.Add(new Line(new Point(p[0].X, q.Y), p[0], color));
 
                                 ll.ChangePen(DefaultSettings.DefaultLineColor, DefaultSettings.DefaultLineWidth);
 

@@ -85,7 +85,7 @@ namespace CompLibViewer.Lib
 			string[] c;
 			string[] value;
 			temp = str;
-			c = temp.Split(new string[] { "XC=", " YC=", " R=", " Color=", " DrawWidth=", " Visible=", "Key=","Data=" }, StringSplitOptions.None);
+			c = temp.Split(new string[] { "XC=", " YC=", " R=", " Color=", " DrawWidth=", " Visible=", " Key="," Data=" }, StringSplitOptions.None);
 			if (c.Length > 2)
 			{
 				O = new Point(int.Parse(c[1]), int.Parse(c[2]));

@@ -48,13 +48,18 @@ namespace CompLibViewer.DrawingMeasure.Forms
             get { return (string)cmbScale.SelectedItem; }
         }
 
+        // micrometres per unit, in the order of MesurmentScale
+        static readonly string[] Units = { "nanometer", "micrometer", "millimeter", "centimeter", "meter", "inch", "foot" };
+        static readonly double[] MicroMeters = { 0.001, 1, 1000, 10000, 1000000, 25400, 25400 * 12 };
+
         public double GetScaleInPixel
         {
             get
             {
                 if (GetScale == "pixel")
                     return GetScaleLenght;
-                return GetScaleLenght / (m_viewer.Calibration * m_viewer.MesurFactor);
+                double lenght = GetScaleLenght * MicroMeters[System.Array.IndexOf(Units, GetScale)] / MicroMeters[(int)m_viewer.MesurScale];
+                return lenght / (m_viewer.Calibration * m_viewer.MesurFactor);
             }
         }
     }

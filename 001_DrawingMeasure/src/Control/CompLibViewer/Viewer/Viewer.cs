@@ -649,6 +649,7 @@ namespace CompLibViewer
         public void ScrollHReset()
         {
             hScrollBar1.Value = 0;
+            Rendere(hScrollBar1.Value, vScrollBar1.Value);
         }
         public void ScrollHMove(double Percent)
         {
@@ -703,7 +704,15 @@ namespace CompLibViewer
         public void ClearScreen()
         {
             if (G != null)
+            {
                 G.Clear(BackColor);
+                try
+                {
+                    G_Viewer.DrawImage(bitmap, 0, 0);
+                }
+                catch
+                { }
+            }
         }
         /// <summary>
         /// نمایشگر را نمایش می دهد
@@ -729,7 +738,10 @@ namespace CompLibViewer
         void Rendere(int he, int ve)
         {
             if (matrix == null || matrix.IsDispose())
+            {
+                ClearScreen();
                 return;
+            }
 
             int sx, sy, pw, ph, width, height;
 
@@ -861,7 +873,7 @@ namespace CompLibViewer
 
             if (realMouseMove != null)
             {
-                realMouseMove(e.X, e.Y, rect.Left + Convert.ToInt32(e.X / m_zoom) - Convert.ToInt32(m_StartPoint.X / m_zoom), rect.Top + Convert.ToInt32(e.Y / m_zoom) - Convert.ToInt32(m_StartPoint.Y / m_zoom), e.Button);
+                realMouseMove(e.X, e.Y, (int)((e.X - m_StartPoint.X) / m_zoom) + rect.Left, (int)((e.Y - m_StartPoint.Y) / m_zoom) + rect.Top, e.Button);
             }
 
         }
@@ -891,7 +903,7 @@ namespace CompLibViewer
         {
             if (realMouseUp != null)
             {
-                realMouseUp(e.X, e.Y, rect.Left + Convert.ToInt32(e.X / m_zoom) - Convert.ToInt32(m_StartPoint.X / m_zoom), rect.Top + Convert.ToInt32(e.Y / m_zoom) - Convert.ToInt32(m_StartPoint.Y / m_zoom), e.Button);
+                realMouseUp(e.X, e.Y, (int)((e.X - m_StartPoint.X) / m_zoom) + rect.Left, (int)((e.Y - m_StartPoint.Y) / m_zoom) + rect.Top, e.Button);
             }
 
         }
@@ -900,7 +912,7 @@ namespace CompLibViewer
         {
             if (realMouseDown != null)
             {
-                realMouseDown(e.X, e.Y, rect.Left + Convert.ToInt32(e.X / m_zoom) - Convert.ToInt32(m_StartPoint.X / m_zoom), rect.Top + Convert.ToInt32(e.Y / m_zoom) - Convert.ToInt32(m_StartPoint.Y / m_zoom), e.Button);
+                realMouseDown(e.X, e.Y, (int)((e.X - m_StartPoint.X) / m_zoom) + rect.Left, (int)((e.Y - m_StartPoint.Y) / m_zoom) + rect.Top, e.Button);
             }
 
         }

@@ -112,6 +112,14 @@ namespace CompLibViewer
 
         public void RemoveOneObjectByKey(string key)
         {
+            for(int i=0;i<NoClearList.Count;i++)
+            {
+                if (NoClearList[i] == key)
+                {
+                    NoClearList.RemoveAt(i);
+                    i--;
+                }
+            }
             for (int i = 0; i < Lines.Count; i++)
             {
                 if (Lines[i].key == key)
@@ -142,14 +150,6 @@ namespace CompLibViewer
                 {
                     Points.Remove(i);
                     return;
-                }
-            }
-            for(int i=0;i<NoClearList.Count;i++)
-            {
-                if (NoClearList[i] == key)
-                {
-                    NoClearList.RemoveAt(i);
-                    i--;
                 }
             }
         }

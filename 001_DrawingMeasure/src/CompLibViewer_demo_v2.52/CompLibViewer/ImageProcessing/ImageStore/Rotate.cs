@@ -11,7 +11,7 @@ namespace CompLibViewer.ImageStore
             byte butter = 0;
             int i=0;
             int j=_Width-1;
-            for (int y = _Top; y < _Bottom; y++)
+            for (int y = _Top; y <= _Bottom; y++)
             {
                 i = _Left;
                 j = _Right;
@@ -41,7 +41,7 @@ namespace CompLibViewer.ImageStore
             int i=_Top;
             int j=_Bottom;
             
-            for(int x=_Left;x<_Right;x++)
+            for(int x=_Left;x<=_Right;x++)
             {
                 i = _Top;
                 j = _Bottom;
