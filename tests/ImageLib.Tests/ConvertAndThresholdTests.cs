@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using ImageLib.Classes.Binary_Image.Thresholds;
 using ImageLib.Classes.Binary_Image.Thresholds.AutoTh;
 using Xunit;
@@ -92,12 +93,19 @@ namespace ImageLib.Tests
             Assert.Equal(new byte[] { 0, 0, 255, 255, 0 }, Make.Bytes(T_GrayThreshold.GrayThreshold(g, 50, 100)));
         }
 
-        // I5: iterates from 128 to the mean of the two class means (134 here) and keeps the dark class.
+        // I5: iterates from the mean gray value (110 here) to the mean of the two class means and keeps the dark class;
+        // a dark square is found also when every value lies above 128 or at or below it.
         [Fact]
         public void GeneralGrayThreshold_SplitsAtTheMeanOfClassMeans()
         {
             T_Matrix_Gray g = Make.Gray(3, 2, 10, 20, 200, 210, 100, 120);
-            Assert.Equal(new byte[] { 255, 255, 0, 0, 255, 255 }, Make.Bytes(T_GeneralGrayThreshold.GeneralGrayThreshold(g)));
+            Assert.Equal(new byte[] { 255, 255, 0, 0, 255, 0 }, Make.Bytes(T_GeneralGrayThreshold.GeneralGrayThreshold(g)));
+            byte[] square = Make.Bytes(Make.Binary(40, 40, 10, 10, 20, 20));
+            foreach (byte[] fb in new[] { new byte[] { 180, 240 }, new byte[] { 20, 100 } })
+            {
+                T_Matrix_Gray sq = Make.Gray(40, 40, square.Select(v => v != 0 ? fb[0] : fb[1]).ToArray());
+                Assert.Equal(square, Make.Bytes(T_GeneralGrayThreshold.GeneralGrayThreshold(sq)));
+            }
         }
 
         // I6: two equal peaks at 10 and 200: the balance point and the binary it gives.

@@ -86,17 +86,22 @@ namespace ImageLib.Tests
             Assert.Equal(Make.Bytes(Make.Binary(3, 2, 2, 0, 1, 1)), Make.Bytes(T_Rotate.FlipHorizontal(b)));
             Assert.Equal(Make.Bytes(Make.Binary(3, 2, 0, 1, 1, 1)), Make.Bytes(T_Rotate.FlipVertical(b)));
 
-            // any angle: 5x5 onto an 8x8 canvas; pixel (4,1), 2 right of the pivot (2,1), turns to 2 above the pivot (4,3)
+            // any angle: 5x5 onto an 8x8 canvas; pixel (4,2), 2 right of the pivot (2,2), turns to 2 above the pivot (4,4)
             byte[] one = new byte[25];
-            one[1 * 5 + 4] = 200;
+            one[2 * 5 + 4] = 200;
             T_Matrix_Gray rot = T_Rotate.Rotate(90, Make.Gray(5, 5, one));
             Assert.Equal(8, rot.Width);
             byte[] r = Make.Bytes(rot);
-            Assert.Equal(200, r[1 * 8 + 4]);
+            Assert.Equal(200, r[2 * 8 + 4]);
             Assert.Single(Array.FindAll(r, v => v != 0));
+            // Rotate(0) keeps every pixel, column 0 and the last row too; Rotate2(180) turns the image round in place
+            Assert.Equal(231, Make.Bytes(T_Rotate.Rotate(0, new T_Matrix_Gray(21, 11, 255))).Count(v => v != 0));
+            Assert.Equal(231, Make.Count(T_Rotate.Rotate(0, Make.Binary(21, 11, 0, 0, 21, 11))));
+            Assert.Equal(231 * 3, Make.Bytes(T_Rotate.Rotate(0, new T_Matrix_RGB(21, 11, Color.Black))).Count(v => v == 0));
+            Assert.Equal(new byte[] { 9, 8, 7, 6, 5, 4, 3, 2, 1 }, Make.Bytes(T_Rotate.Rotate2(180, Make.Gray(3, 3, 1, 2, 3, 4, 5, 6, 7, 8, 9))));
         }
 
-        // I49: a one-pixel circle of radius 3 sets exactly its 16 ring pixels; a 3-pixel-wide ring covers radii 2..6.
+        // I49: a one-pixel circle of radius 3 sets exactly its 16 ring pixels; a ring of width 3 or 5 covers that many radii round R.
         [Fact]
         public void DrawCircle_SetsTheRingPixels()
         {
@@ -109,7 +114,22 @@ namespace ImageLib.Tests
             byte[] thick = Make.Bytes(T_DrawCircle.DrawCircle(new T_Matrix_Binary(15, 15), new Point(7, 7), 4, 255, 3));
             string row = "";
             for (int x = 0; x < 15; x++) row += thick[7 * 15 + x] != 0 ? "#" : ".";
-            Assert.Equal(".#####...#####.", row);
+            Assert.Equal("..###.....###..", row);
+            // radius 15, width 3: every pixel within radii 14..16 is set, none rounding to another radius
+            byte[] ring = Make.Bytes(T_DrawCircle.DrawCircle(new T_Matrix_Binary(41, 41), new Point(20, 20), 15, 255, 3));
+            for (int i = 0; i < ring.Length; i++)
+            {
+                double d = Math.Sqrt((i % 41 - 20) * (i % 41 - 20) + (i / 41 - 20) * (i / 41 - 20));
+                if (d >= 14 && d <= 16) Assert.Equal(255, ring[i]);
+                if (d < 13.5 || d >= 16.5) Assert.Equal(0, ring[i]);
+            }
+            // width 5: radii 13..17 across the middle row and column
+            byte[] ring5 = Make.Bytes(T_DrawCircle.DrawCircle(new T_Matrix_Binary(41, 41), new Point(20, 20), 15, 255, 5));
+            for (int x = 0; x < 41; x++)
+            {
+                Assert.Equal(Math.Abs(Math.Abs(x - 20) - 15) <= 2 ? 255 : 0, ring5[20 * 41 + x]);
+                Assert.Equal(Math.Abs(Math.Abs(x - 20) - 15) <= 2 ? 255 : 0, ring5[x * 41 + 20]);
+            }
         }
 
         // I50: text drawn on a gray and an RGB image changes pixels only inside its box, in its colour.

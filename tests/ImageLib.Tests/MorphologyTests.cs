@@ -1,3 +1,4 @@
+using System;
 using ImageLib.Classes.Binary_Image.BinaryOperation;
 using ImageLib.Classes.Gray_Image.Transforms;
 using Xunit;
@@ -126,7 +127,7 @@ namespace ImageLib.Tests
             Assert.Equal(Make.Bytes(Make.Binary(10, 6, 1, 1, 1, 1, 4, 4, 1, 1)), Make.Bytes(T_Conv.RemovePixelsConectionsCount_4(m, 1, 2)));
         }
 
-        // I20: a hole is filled, an open bay is not; FloodFillVoid fills in place.
+        // I20: a hole is filled, an open bay is not; FloodFillVoid fills in place; the outside does not leak through diagonal steps.
         [Fact]
         public void FloodFill_FillsHolesOnly()
         {
@@ -136,9 +137,14 @@ namespace ImageLib.Tests
             Assert.Equal(Make.Bytes(Make.Binary(12, 8, 1, 1, 5, 5, 7, 1, 1, 5, 10, 1, 1, 5, 7, 5, 4, 1)), Make.Bytes(filled));
             T_FloodFill.FloodFillVoid(ref m);
             Assert.Equal(Make.Bytes(filled), Make.Bytes(m));
+            // a diamond outline is filled to the whole diamond
+            Func<int, int> d = i => Math.Abs(i % 11 - 5) + Math.Abs(i / 11 - 5);
+            byte[] px = new byte[121], diamond = new byte[121];
+            for (int i = 0; i < 121; i++) { px[i] = (byte)(d(i) == 4 ? 255 : 0); diamond[i] = (byte)(d(i) <= 4 ? 255 : 0); }
+            Assert.Equal(diamond, Make.Bytes(T_FloodFill.FloodFill(new T_Matrix_Binary(Make.Gray(11, 11, px)))));
         }
 
-        // I21: the hull outline of an L-shaped object, and of three scattered points (all three sides).
+        // I21: the hull outline of an L-shaped object, of three scattered points (all three sides), and of a vertical line.
         [Fact]
         public void ConvexHull_OfAnObjectAndOfThePoints()
         {
@@ -148,6 +154,9 @@ namespace ImageLib.Tests
             T_Matrix_Binary pts = Make.Binary(9, 6, 1, 1, 1, 1, 7, 1, 1, 1, 4, 4, 1, 1);
             Assert.Equal(new[] { ".........", ".#######.", "..#...#..", "...#.#...", "....#....", "........." },
                 Rows(new T_ConvexHull().ConvexHullImage(pts, 1)));
+            T_Matrix_Binary line = Make.Binary(40, 30, 30, 15, 1, 11);
+            Assert.Equal(Make.Bytes(line), Make.Bytes(new T_ConvexHull().ConvexHullImage(line, 1)));
+            Assert.Equal(Make.Bytes(line), Make.Bytes(new T_ConvexHull().ConvexHullObjects(line, 1)));
         }
 
         // I28: chessboard distance to the background times the scale; the image border ends the search.

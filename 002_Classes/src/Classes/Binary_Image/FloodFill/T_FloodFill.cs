@@ -107,7 +107,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                 tst[8] = tst[5] + 1;
                 tst[9] = tst[6] + 1;
 
-                for (int i = 1; i < 10; i++)
+                for (int i = 2; i < 10; i += 2)
                 {
                     if (tst[i] < lenght && tst[i] >= 0)
                     {

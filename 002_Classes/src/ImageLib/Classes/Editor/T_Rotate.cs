@@ -47,11 +47,11 @@ namespace ImageLib.Classes.Editor
                            case 2: x1[0] = x1[1]+y2[1]; y1[0] = y1[1]-x2[1]; x2[0] = x1[2]+y2[2]; y2[0] = y1[2]-x2[2]; break;
                            case 3: x1[0] = x1[1]-y2[1]; y1[0] = y1[1]+x2[1]; x2[0] = x1[2]-y2[2]; y2[0] = y1[2]+x2[2]; break;
                         }                              
-                        if ((x1[0]>0)&& (y1[0]>0)&&(x1[0]<width1)&&(y1[0]<height1)&&
-                            (x2[0]>0)&& (y2[0]>0)&&(x2[0]<kol)&&(y2[0]<stroka)&&
+                        if ((x1[0]>=0)&& (y1[0]>=0)&&(x1[0]<width1)&&(y1[0]<height1)&&
+                            (x2[0]>=0)&& (y2[0]>=0)&&(x2[0]<kol)&&(y2[0]<stroka)&&
                             (y2[0]<height0)&&(x2[0]<width0))
                         {                                                
-                            *(new_image+(y2[0]-1)*kol+x2[0])=*(image_1+(y1[0]-1)*width1+x1[0]);
+                            *(new_image+y2[0]*kol+x2[0])=*(image_1+y1[0]*width1+x1[0]);
                         }
                     }                    
                 }
@@ -107,11 +107,11 @@ namespace ImageLib.Classes.Editor
                             case 2: x1[0] = x1[1]+y2[1]; y1[0] = y1[1]-x2[1]; x2[0] = x1[2]+y2[2]; y2[0] = y1[2]-x2[2]; break;
                             case 3: x1[0] = x1[1]-y2[1]; y1[0] = y1[1]+x2[1]; x2[0] = x1[2]-y2[2]; y2[0] = y1[2]+x2[2]; break;
                         }
-                        if ((x1[0]>0)&& (y1[0]>0)&&(x1[0]<width1)&&(y1[0]<height1)&&
-                            (x2[0]>0)&& (y2[0]>0)&&(x2[0]<kol)&&(y2[0]<stroka))
+                        if ((x1[0]>=0)&& (y1[0]>=0)&&(x1[0]<width1)&&(y1[0]<height1)&&
+                            (x2[0]>=0)&& (y2[0]>=0)&&(x2[0]<kol)&&(y2[0]<stroka))
                         {
 
-                            *(new_image+(y2[0]-1)*kol+x2[0])=*(image_1+(y1[0]-1)*width1+x1[0]);
+                            *(new_image+y2[0]*kol+x2[0])=*(image_1+y1[0]*width1+x1[0]);
                         }
                     }
                 }
@@ -167,11 +167,11 @@ namespace ImageLib.Classes.Editor
                             case 2: x1[0] = x1[1]+y2[1]; y1[0] = y1[1]-x2[1]; x2[0] = x1[2]+y2[2]; y2[0] = y1[2]-x2[2]; break;
                             case 3: x1[0] = x1[1]-y2[1]; y1[0] = y1[1]+x2[1]; x2[0] = x1[2]-y2[2]; y2[0] = y1[2]+x2[2]; break;
                         }
-                        if ((x1[0]>0)&& (y1[0]>0)&&(x1[0]<width1)&&(y1[0]<height1)&&
-                            (x2[0]>0)&& (y2[0]>0)&&(x2[0]<kol)&&(y2[0]<stroka))
+                        if ((x1[0]>=0)&& (y1[0]>=0)&&(x1[0]<width1)&&(y1[0]<height1)&&
+                            (x2[0]>=0)&& (y2[0]>=0)&&(x2[0]<kol)&&(y2[0]<stroka))
                         {
 
-                            *(new_image+(y2[0]-1)*kol+x2[0])=*(image_1+(y1[0]-1)*width1+x1[0]);
+                            *(new_image+y2[0]*kol+x2[0])=*(image_1+y1[0]*width1+x1[0]);
                         }
                     }
                 }
@@ -227,11 +227,11 @@ namespace ImageLib.Classes.Editor
                             case 2: x1[0] = x1[1]+y2[1]; y1[0] = y1[1]-x2[1]; x2[0] = x1[2]+y2[2]; y2[0] = y1[2]-x2[2]; break;
                             case 3: x1[0] = x1[1]-y2[1]; y1[0] = y1[1]+x2[1]; x2[0] = x1[2]-y2[2]; y2[0] = y1[2]+x2[2]; break;
                         }
-                        if ((x1[0]>0)&& (y1[0]>0)&&(x1[0]<width1)&&(y1[0]<height1)&&
-                            (x2[0]>0)&& (y2[0]>0)&&(x2[0]<kol)&&(y2[0]<stroka))
+                        if ((x1[0]>=0)&& (y1[0]>=0)&&(x1[0]<width1)&&(y1[0]<height1)&&
+                            (x2[0]>=0)&& (y2[0]>=0)&&(x2[0]<kol)&&(y2[0]<stroka))
                         {
                             
-                            *(((int*)new_image)+((y2[0]-1)*kol+x2[0]))=*(((int*)image_1)+((y1[0]-1)*width1+x1[0]));  
+                            *(((int*)new_image)+(y2[0]*kol+x2[0]))=*(((int*)image_1)+(y1[0]*width1+x1[0]));  
                         }
                     }
                 }

@@ -77,12 +77,12 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                 }
                 else
                 {
-                    if (minX > points[i].X)
+                    if (minX > points[i].X || (minX == points[i].X && points[imin].Y > points[i].Y))
                     {
                         minX = points[i].X;
                         imin = i;
                     }
-                    if (maxX < points[i].X)
+                    if (maxX < points[i].X || (maxX == points[i].X && points[imax].Y < points[i].Y))
                     {
                         maxX = points[i].X;
                         imax = i;

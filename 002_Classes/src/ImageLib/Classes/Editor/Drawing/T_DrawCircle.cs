@@ -17,11 +17,9 @@ namespace ImageLib.Classes.Editor.Drawing
             int stolbec=0;
             int i1,i2,st,r;
             int lenght_1=lenght/2;
-            R=R1-(lenght/2);
             T_StructureElement element=new T_StructureElement(EnumStructureElementType.Circle,lenght);
             byte[,] structure=element.Export_2DMatrix();
             byte value=element.Value;
-            for(int j=0;j<lenght;j++)
             {
                 int y1;
                 y1=-R;
@@ -84,7 +82,6 @@ namespace ImageLib.Classes.Editor.Drawing
                         p1 = p1 + (x1) * 2 + 1;
                     }
                 } while (y1<0);
-                R=R1-(lenght/2)+j+1;  
 
             }
         }

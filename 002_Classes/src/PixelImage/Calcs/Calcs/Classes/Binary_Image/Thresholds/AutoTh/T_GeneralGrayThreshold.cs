@@ -8,12 +8,16 @@ namespace ImageLib.Classes.Binary_Image.Thresholds.AutoTh
 			byte* adr = matrix.Adr;
 			int num = matrix.Width * matrix.Height;
 			byte b = 0;
-			byte b2 = 128;
 			double num2 = 0.0;
 			double num3 = 0.0;
 			int num4 = 0;
 			int num5 = 0;
-			while (b2 != b)
+			for (int i = 0; i < num; i++)
+			{
+				num2 += (double)adr[i];
+			}
+			byte b2 = (byte)(num2 / (double)num);
+			do
 			{
 				adr = matrix.Adr;
 				b = b2;
@@ -38,7 +42,7 @@ namespace ImageLib.Classes.Binary_Image.Thresholds.AutoTh
 				num4 = 0;
 				num5 = 0;
 				b2 = (byte)Math.Round((num2 + num3) / 2.0);
-			}
+			} while (b2 != b);
 			return T_GrayThreshold.GrayThreshold(matrix, 0, b2);
 		}
 	}
