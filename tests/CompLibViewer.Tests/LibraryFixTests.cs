@@ -106,6 +106,14 @@ namespace CompLibViewer.Tests
         }
 
         [Fact]
+        public void V20_ChangeRectFromOldPointsGoesToTheNewRectangle()
+        {
+            LineLib r = Rect(20, 20, 80, 60);
+            r.ChangeRect(new Rectangle(50, 70, 120, 80), r.GetLinesPoint(), new Rectangle(20, 20, 60, 40));
+            Assert.Equal(Rect(50, 70, 170, 150).GetLinesPoint(), r.GetLinesPoint());
+        }
+
+        [Fact]
         public void V23_SavedCircleAndRedLineLoadBack()
         {
             using (ViewerHost h = new ViewerHost())
@@ -155,6 +163,17 @@ namespace CompLibViewer.Tests
                 v.SelectBorder = false;
                 Assert.Equal(before, v.Library.Lines);
                 Assert.Null(v.BorderAct);
+            }
+        }
+
+        [Fact]
+        public void V24_SelectBorderBeforeAnImageMakesNoBorder()
+        {
+            using (ViewerHost h = new ViewerHost(0))
+            {
+                h.Viewer.SelectBorder = true;
+                Assert.False(h.Viewer.SelectBorder);
+                Assert.Null(h.Viewer.BorderAct);
             }
         }
 

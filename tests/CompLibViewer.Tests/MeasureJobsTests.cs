@@ -68,6 +68,19 @@ namespace CompLibViewer.Tests
         }
 
         [Fact]
+        public void V7_Angle_CollinearOrCoincidingPoints()
+        {
+            using (ViewerHost h = new ViewerHost())
+            {
+                Viewer v = h.Viewer;
+                new DrawAngle(v);
+                Clicks(h, 51, 51, 50, 50, 54, 54, /**/ 60, 60, 60, 60, 90, 60); // rounding puts the cosine past 1; a zero-length arm
+                Assert.Equal(new[] { 0.0, 0.0 }, Numbers(v));
+                Assert.Equal(new[] { "0°", "0°" }, Texts(v));
+            }
+        }
+
+        [Fact]
         public void V8_PerpendicularDistance_BothTools()
         {
             using (ViewerHost h = new ViewerHost())

@@ -94,6 +94,12 @@ namespace CompLibViewer.Tests
         }
 
         [Fact]
+        public void V29_MeanPointOutsideTheImageIsZero()
+        {
+            Assert.Equal(0, Test(6, 4).GetMeanPoint(2, 10, 10));
+        }
+
+        [Fact]
         public void V29_Flip_And_Swap()
         {
             Matrix m = Test(5, 4);

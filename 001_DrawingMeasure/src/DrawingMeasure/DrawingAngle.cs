@@ -85,6 +85,9 @@ namespace CompLibViewer.DrawingMeasure
             double b = Math.Sqrt((x0 - x2) * (x0 - x2) + (y0 - y2) * (y0 - y2));
 
             double cos_alpha = (c * c + a * a - b * b) / (2 * c * a);
+            if (c == 0 || a == 0)
+                cos_alpha = 1;
+            cos_alpha = Math.Max(-1, Math.Min(1, cos_alpha));
             double alpha = 180d / Math.PI * (Math.Atan(-cos_alpha / Math.Sqrt(-cos_alpha * cos_alpha + 1)) + 2 * Math.Atan(1));
             alpha = Math.Round(alpha, 1);
             return alpha;

@@ -76,7 +76,8 @@ namespace CompLibViewer.ImageStore
                    }
                }
            }
-           sum = sum / count;
+           if (count > 0)
+               sum = sum / count;
            if (sum < 0)
                sum = 0;
            if (sum > 255)

@@ -208,11 +208,11 @@ namespace CompLibViewer.Lib
                 arr[i].y1 += movey;
                 arr[i].y2 += movey;
 
-                arr[i].x1 = (int)System.Math.Round((double)((double)(OldPoints[i*2].X - old_rect.Left) * ((double)NewRect.Width / (double)old_rect.Width))) + old_rect.Left;
-                arr[i].x2 = (int)System.Math.Round((double)((double)(OldPoints[i * 2 + 1].X - old_rect.Left) * ((double)NewRect.Width / (double)old_rect.Width))) + old_rect.Left;
+                arr[i].x1 = (int)System.Math.Round((double)((double)(OldPoints[i*2].X - old_rect.Left) * ((double)NewRect.Width / (double)old_rect.Width))) + NewRect.Left;
+                arr[i].x2 = (int)System.Math.Round((double)((double)(OldPoints[i * 2 + 1].X - old_rect.Left) * ((double)NewRect.Width / (double)old_rect.Width))) + NewRect.Left;
 
-                arr[i].y1 = (int)System.Math.Round((double)((double)(OldPoints[i * 2].Y- old_rect.Top) * ((double)NewRect.Height / (double)old_rect.Height))) + old_rect.Top;
-                arr[i].y2 = (int)System.Math.Round((double)((double)(OldPoints[i * 2 + 1].Y - old_rect.Top) * ((double)NewRect.Height / (double)old_rect.Height))) + old_rect.Top;
+                arr[i].y1 = (int)System.Math.Round((double)((double)(OldPoints[i * 2].Y- old_rect.Top) * ((double)NewRect.Height / (double)old_rect.Height))) + NewRect.Top;
+                arr[i].y2 = (int)System.Math.Round((double)((double)(OldPoints[i * 2 + 1].Y - old_rect.Top) * ((double)NewRect.Height / (double)old_rect.Height))) + NewRect.Top;
             }
         }
 
@@ -331,7 +331,9 @@ namespace CompLibViewer.Lib
                     lines[i * 2] = arr[i].GetStartPoint(G, rect, zoom, StartPoint);
                     lines[i * 2 + 1] = arr[i].GetEndPoint(G, rect, zoom, StartPoint);
                 }
-                G.DrawLines(new Pen(new SolidBrush(arr[0].color), DrawWidth), lines);
+                using (SolidBrush brush = new SolidBrush(arr[0].color))
+                using (Pen pen = new Pen(brush, DrawWidth))
+                    G.DrawLines(pen, lines);
             }
         }
 

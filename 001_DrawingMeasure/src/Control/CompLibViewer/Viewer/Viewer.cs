@@ -32,7 +32,7 @@ namespace CompLibViewer
             get { return m_SelectBorder; }
             set
             {
-                m_SelectBorder = value;
+                m_SelectBorder = value && matrix != null;
                 if (m_SelectBorder)
                 {
                     if (BorderAct != null)
@@ -840,11 +840,15 @@ namespace CompLibViewer
 
         private void Viewer_Resize(object sender, EventArgs e)
         {
+            if (G != null)
+                G.Dispose();
             if (bitmap != null)
                 bitmap.Dispose();
-            bitmap = new Bitmap(Width, Height);
+            bitmap = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
             G = Graphics.FromImage(bitmap);
             G.Clear(BackColor);
+            if (G_Viewer != null)
+                G_Viewer.Dispose();
             G_Viewer = this.CreateGraphics();
             RefreshScroll();
             Render();
