@@ -64,6 +64,20 @@ namespace CompLibViewer.Tests
         }
 
         [Fact]
+        public void V2_ResizeToZeroHeightAndBack()
+        {
+            using (ViewerHost h = new ViewerHost())
+            {
+                Viewer v = h.Viewer;
+                v.Dock = DockStyle.None;
+                v.Size = new Size(400, 0); // e.g. a minimized host
+                v.Size = new Size(400, 300);
+                v.Render();
+                Assert.Equal(Argb(30, 40, 100), h.Screen(h.Img(30, 40)).ToArgb());
+            }
+        }
+
+        [Fact]
         public void V3_Export_AnnotatedImage_FileAndDialog()
         {
             string dir = Path.Combine(Path.GetTempPath(), "h4_" + Path.GetRandomFileName());
@@ -263,6 +277,32 @@ namespace CompLibViewer.Tests
                 h.Click(h.Img(30, 60));
                 h.Key(Keys.Delete);
                 Assert.Empty(lib.Lines);
+            }
+        }
+
+        [Fact]
+        public void V22_ClearOrRemoveByKeyDropsTheSelection()
+        {
+            using (ViewerHost h = new ViewerHost())
+            {
+                Viewer v = h.Viewer;
+                ContentLib lib = v.Library;
+                lib.SelectedObject = true;
+                lib.Add(RedLine(10, 60, 60, 60));
+                h.Click(h.Img(30, 60)); // selected, with its border
+                lib.Clear();
+                h.Down(h.Img(30, 60)); // drag where the border was
+                h.Move(h.Img(30, 60), MouseButtons.Left);
+                h.Move(h.Img(40, 70), MouseButtons.Left);
+                h.Up(h.Img(40, 70));
+                Assert.Empty(lib.Lines);
+
+                LineLib b = RedLine(10, 100, 60, 100, "b");
+                lib.Add(RedLine(10, 60, 60, 60, "a")); lib.Add(b);
+                h.Click(h.Img(30, 60));
+                lib.RemoveOneObjectByKey("a");
+                h.Key(Keys.Delete); // nothing is selected now
+                Assert.Equal(new[] { b }, lib.Lines);
             }
         }
     }

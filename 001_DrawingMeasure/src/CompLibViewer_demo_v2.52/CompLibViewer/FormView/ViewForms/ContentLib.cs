@@ -98,6 +98,7 @@ namespace CompLibViewer
         }
         public Lib.LineLib RemoveLineLib_byKey(string key)
         {
+            kill_border();
             for (int i = 0; i < Lines.Count; i++)
             {
                 if (Lines[i].key == key)
@@ -112,6 +113,7 @@ namespace CompLibViewer
 
         public void RemoveOneObjectByKey(string key)
         {
+            kill_border();
             for(int i=0;i<NoClearList.Count;i++)
             {
                 if (NoClearList[i] == key)
@@ -369,6 +371,7 @@ namespace CompLibViewer
                 frm.LableIndex = label_lib_index_selected;
                 frm.Init();
                 frm.ShowDialog();
+                frm.Dispose();
                 if (ChangeMesurement != null)
                 {
                     ChangeMesurement();
@@ -386,6 +389,7 @@ namespace CompLibViewer
         }
         public void Clear()
         {
+            kill_border();
             Lines.Clear();
             Circles.Clear();
             Points.Clear();
@@ -397,6 +401,7 @@ namespace CompLibViewer
         }
         public void ClearMeasureOnly()
         {
+            kill_border();
             for (int i = 0; i < Lines.Count;i++ )
             {
                 if (Lines[i].key == "")
@@ -482,6 +487,7 @@ namespace CompLibViewer
             }
             public void UserDrwingClearLib()
             {
+                kill_border();
                 int count = 0;
                 while (Lines.Count > 0 && count < Lines.Count)
                 {
