@@ -90,6 +90,8 @@ namespace CompLibViewer.DrawingLive
                 public Point[] GetPolygonPoints()
                 {
                         int count = m_LineLib.Count();
+                        if (count == 0)
+                                return new Point[0];
                         Point[] p = new Point[count + 1];
                         for (int i = 0; i < count; i++)
                         {

@@ -43,6 +43,7 @@ namespace CompLibViewer.DrawingMeasure
 				 System.Drawing.Drawing2D.AdjustableArrowCap cap = new  System.Drawing.Drawing2D.AdjustableArrowCap(7, 7);
 				cap.Filled = true;
 				pen.CustomEndCap = cap;
+				cap.Dispose();
 				line.Add(new Line(p[0], p[1], pen));
 				double distance = Math.Round(Math.Sqrt((p[0].X - p[1].X) * (p[0].X - p[1].X) + (p[0].Y - p[1].Y) * (p[0].Y - p[1].Y)) * m_viewer.Calibration * m_viewer.MesurFactor, 2);
 				lable.TextColor = DefaultSettings.DefaultFontColor;

@@ -68,6 +68,13 @@ namespace CompLibViewer
         /// </summary>
         public void Dispose()
         {
+            if (m_viewer != null)
+            {
+                m_viewer.MouseMove -= new MouseEventHandler(m_viewer_MouseMove);
+                m_viewer.MouseDown -= new MouseEventHandler(m_viewer_MouseDown);
+                m_viewer.MouseUp -= new MouseEventHandler(m_viewer_MouseUp);
+                m_viewer.MouseLeave -= new System.EventHandler(m_viewer_MouseLeave);
+            }
             m_viewer = null;
             m_rectline = null;
         }
@@ -302,7 +309,7 @@ namespace CompLibViewer
                             m_viewer.Render();
                             break;
                         case 4://موردی که در داخل پارگون است
-                            if (mx >= 0 && mx <= LimitRectangle.Right && my >= 0 && my <= LimitRectangle.Bottom)
+                            if (mx >= LimitRectangle.Left && mx <= LimitRectangle.Right && my >= LimitRectangle.Top && my <= LimitRectangle.Bottom)
                             {
                                 if (move_old_x == -1)
                                     move_old_x = mx;
@@ -316,8 +323,8 @@ namespace CompLibViewer
                                 new_1x1 = m_rectline.RectLib[1].x1 + mx - move_old_x;
                                 new_2y1 = m_rectline.RectLib[2].y1 + my - move_old_y;
                                 new_3x1 = m_rectline.RectLib[3].x1 + mx - move_old_x;
-                                if (new_1y1 >= 0 && new_1y1 < LimitRectangle.Bottom && new_2y1 >= 0 && new_2y1 < (LimitRectangle.Bottom + 1) &&
-                                    new_1x1 >= 0 && new_1x1 < LimitRectangle.Right && new_3x1 >= 0 && new_3x1 < (LimitRectangle.Right + 1))
+                                if (new_1y1 >= LimitRectangle.Top && new_1y1 < LimitRectangle.Bottom && new_2y1 >= LimitRectangle.Top && new_2y1 < (LimitRectangle.Bottom + 1) &&
+                                    new_1x1 >= LimitRectangle.Left && new_1x1 < LimitRectangle.Right && new_3x1 >= LimitRectangle.Left && new_3x1 < (LimitRectangle.Right + 1))
                                 {
                                     move_old_x = mx;
                                     move_old_y = my;
@@ -328,14 +335,14 @@ namespace CompLibViewer
                                     move_old_y = -1;
                                 }
 
-                                if (new_1y1 < 0)
+                                if (new_1y1 < LimitRectangle.Top)
                                 {
-                                    base_y = m_rectline.RectLib[0].y1 + my;
+                                    base_y = m_rectline.RectLib[0].y1 + my - LimitRectangle.Top;
                                 }
 
-                                if (new_1x1 < 0)
+                                if (new_1x1 < LimitRectangle.Left)
                                 {
-                                    base_x = m_rectline.RectLib[1].x1 + mx;
+                                    base_x = m_rectline.RectLib[1].x1 + mx - LimitRectangle.Left;
 
                                 }
                                 if (new_2y1 > LimitRectangle.Bottom)

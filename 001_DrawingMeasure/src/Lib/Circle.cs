@@ -29,7 +29,8 @@ namespace CompLibViewer.Lib
 			int x=(int)((O.X-rect.Left)*zoom)+StartPoint.X;
 			int y=(int)((O.Y-rect.Top)*zoom)+StartPoint.Y;
 			int r =(int)(R*zoom);
-			G.DrawEllipse(new Pen(color,DrawWidth),x-r,y-r,r*2,r*2);
+			using (Pen pen = new Pen(color,DrawWidth))
+				G.DrawEllipse(pen,x-r,y-r,r*2,r*2);
 		}
 		public Rectangle GetRect()
 		{

@@ -123,10 +123,12 @@ namespace CompLibViewer.Lib
 				int x = (int)((Locate.X - rect.Left) * zoom)+StartPoint.X;
 				int y = (int)((Locate.Y - rect.Top) * zoom)+StartPoint.Y;
 				Rectangle rectangle = new Rectangle(x-r,y-r,r*2,r*2);
-				G.DrawEllipse(new Pen(ColorPoint, drawwith), rectangle);
-				SolidBrush brush = new SolidBrush(ColorPoint);
-				G.FillEllipse(brush, rectangle);
-				G.DrawEllipse(new Pen(border, drawwith), rectangle);
+				using (Pen pen = new Pen(ColorPoint, drawwith))
+					G.DrawEllipse(pen, rectangle);
+				using (SolidBrush brush = new SolidBrush(ColorPoint))
+					G.FillEllipse(brush, rectangle);
+				using (Pen pen = new Pen(border, drawwith))
+					G.DrawEllipse(pen, rectangle);
 			}
 		}
 	}

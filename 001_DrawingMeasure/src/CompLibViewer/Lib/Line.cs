@@ -42,6 +42,8 @@ namespace CompLibViewer.Lib
                 this.color = Color.FromArgb(int.Parse(colors[0]), int.Parse(colors[1]), int.Parse(colors[2]));
                 this.DrawWidth = int.Parse(data[7]);
                 this.Visible = bool.Parse(data[8]);
+                if (this.pen != null)
+                    this.pen.Dispose();
                 this.pen = new Pen(color, DrawWidth);
             }
         }

@@ -63,6 +63,7 @@ namespace CompLibViewer.DrawingMeasure
                     m_viewer.Library.Add(lbl);
                     m_viewer.Render();
                 }
+                sc.Dispose();
             }
         }
     }

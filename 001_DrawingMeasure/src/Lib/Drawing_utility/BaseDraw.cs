@@ -128,7 +128,9 @@ namespace CompLibViewer.DrawingMeasure
                 newPath.AddPolygon(points);
 
                 Region rgn = new Region(newPath);
-                IntPtr hrgn = rgn.GetHrgn(m_viewer.CreateGraphics());
+                Graphics rgn_g = m_viewer.CreateGraphics();
+                IntPtr hrgn = rgn.GetHrgn(rgn_g);
+                rgn_g.Dispose();
                 
                 // find polygon rect
                 RectangleF rect =  newPath.GetBounds();
@@ -143,6 +145,9 @@ namespace CompLibViewer.DrawingMeasure
                         }
                     }
                 }
+                rgn.ReleaseHrgn(hrgn);
+                rgn.Dispose();
+                newPath.Dispose();
                 double formola = m_viewer.Calibration *
                                  m_viewer.MesurFactor*m_viewer.Calibration*
                                  m_viewer.MesurFactor;

@@ -30,6 +30,7 @@ public class Lable
                   Font F = new Font(FontName, FontSize);
                 SizeF s = G.MeasureString(Text, F);
                 Size = s;
+                F.Dispose();
    
                 F = new Font(FontName, FontSize * (float)zoom);
 
@@ -55,7 +56,9 @@ public class Lable
                 float x = (float)((Location.X - rect.Left + dx) * zoom) + StartPoint.X;
                 float y = (float)((Location.Y - rect.Top + dy) * zoom) + StartPoint.Y;
 
-                G.DrawString(this.Text, F, new SolidBrush(TextColor), x, y);
+                using (SolidBrush B = new SolidBrush(TextColor))
+                        G.DrawString(this.Text, F, B, x, y);
+                F.Dispose();
         }
 
         public Rectangle GetRect()
@@ -132,7 +135,9 @@ public class Lable
         " FontSize="+this.FontSize.ToString() +
         " TextColor=" +TextColor.R.ToString() +"," +TextColor.G.ToString() +"," +TextColor.B.ToString() +
         " Visible=" +Visible.ToString() +
-        " Key="+ Key ;
+        " Key="+ Key +
+        " HAlign="+ TextHorizontalAlingment.ToString() +
+        " VAlign="+ TextVerticalAlingment.ToString();
         }
         
         public void LoadFromString(String str)
@@ -141,8 +146,8 @@ public class Lable
                 str = str.Trim();				
                 String[] s1 = str.Split(
             new String[] { 
-                   "XC="," YC=", " Text="," FontName=" ," FontSize=" ," TextColor=", " Visible=", " Key="} ,StringSplitOptions.None);
-                 if (s1.Length == 9)
+                   "XC="," YC=", " Text="," FontName=" ," FontSize=" ," TextColor=", " Visible=", " Key=", " HAlign=", " VAlign="} ,StringSplitOptions.None);
+                 if (s1.Length == 9 || s1.Length == 11)
                 {
                         this.Location = new PointF(Single.Parse(s1[1]), Single.Parse(s1[2]));
                         this.Text = s1[3].Trim();
@@ -153,6 +158,11 @@ public class Lable
                         this.Visible = Boolean.Parse(s1[7]);
 
                         this.Key = s1[8];
+                        if (s1.Length == 11)
+                        {
+                                TextHorizontalAlingment = (LablTexteAlingmentHorizontal)Enum.Parse(typeof(LablTexteAlingmentHorizontal), s1[9]);
+                                TextVerticalAlingment = (LablTexteAlingmentVertical)Enum.Parse(typeof(LablTexteAlingmentVertical), s1[10]);
+                        }
                 }
         }
 }

@@ -60,6 +60,7 @@ namespace CompLibViewer.DrawingMeasure.Forms
             fd.Font = font;
             if (fd.ShowDialog() == DialogResult.OK)
                 font = fd.Font;
+            fd.Dispose();
         }
 
         void btnColor_Click(object sender, EventArgs e)
@@ -68,6 +69,7 @@ namespace CompLibViewer.DrawingMeasure.Forms
             cd.Color = color;
             if (cd.ShowDialog() == DialogResult.OK)
                 color = cd.Color;
+            cd.Dispose();
         }
 
         void btnOK_Click(object sender, EventArgs e)
