@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using ImageLib.Classes.Special_Project.IrisDetection;
 using ImageLib.Classes.Special_Project.RTI;
 using Xunit;
 
@@ -84,6 +85,24 @@ namespace ImageLib.Tests
             Assert.True(Within(red, 48, 352, 98, 202) > 600);
             Assert.Equal(0, red[150 * 400 + 100]);
             Assert.Equal(new byte[] { 200, 200, 200, 30, 30, 30 }, new[] { rgb[(150 * 400 + 100) * 4], rgb[(150 * 400 + 100) * 4 + 1], rgb[(150 * 400 + 100) * 4 + 2], rgb[40], rgb[41], rgb[42] });
+        }
+
+        // An even dark image leaves no object after thresholding: no seam is found, and nothing throws.
+        [Fact]
+        public void EdgeDetect_NoObject_GivesNoSeam()
+        {
+            RTI_EdgeDetect rti = new RTI_EdgeDetect();
+            rti.EdgeDetect(new T_Matrix_Gray(400, 300, 30));
+            Assert.Equal(0, Make.Count(rti.GetMbinEdge));
+        }
+
+        // Iris ring reaching past the image's left edge: samples outside the image stay 0.
+        [Fact]
+        public void Normalize_RingPastTheEdge_OutsideSamplesAreZero()
+        {
+            T_Matrix_Gray strip = T_normalizeImage.Normalize(new T_Matrix_Gray(16, 16, 200), 2, 8, 4, 4);
+            byte[] s = Make.Bytes(strip);
+            Assert.Equal(new byte[] { 200, 200, 0, 200 }, new[] { s[0], s[90], s[180], s[270] });
         }
     }
 }

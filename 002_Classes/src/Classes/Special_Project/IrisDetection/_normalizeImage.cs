@@ -44,7 +44,8 @@ namespace ImageLib.Classes.Special_Project.IrisDetection
 
                     Y = (int)Math.Round(sin[teta] * r) + cy;
                     X = (int)Math.Round(cos[teta] * r) + cx;
-                    *R = *(S + Y * ws + X);
+                    if (X >= 0 && X < ws && Y >= 0 && Y < hs)
+                        *R = *(S + Y * ws + X);
                     R++;
                 }
             }

@@ -165,7 +165,7 @@ namespace ImageLib.Classes.Special_Project.RTI
                 }
             }
 
-            if (OBJS[max_id].CenterRectangel.Y <= part_center_dy || OBJS[max_id].CenterRectangel.Y >= center_y1)
+            if (max_id >= 0 && (OBJS[max_id].CenterRectangel.Y <= part_center_dy || OBJS[max_id].CenterRectangel.Y >= center_y1))
                 RMV.RemoveObjectVoid(b_Erodi, OBJS[max_id]);
 
             T_Matrix_Binary b_Dilate = ImageLib.Classes.Binary_Image.BinaryOperation.T_Dilate.Dilate(b_Erodi, new T_StructureElement(EnumStructureElementType.VerticalRectangle, 21));
@@ -219,7 +219,7 @@ namespace ImageLib.Classes.Special_Project.RTI
                     number_of_lines++;
             }
             // if less than 50% was black
-            if (((double)(y2 - y1) / number_of_lines) >= 0.5)
+            if (((double)number_of_lines / (y2 - y1 + 1)) >= 0.5)
                 return true;
             return false;
         }
@@ -371,10 +371,13 @@ namespace ImageLib.Classes.Special_Project.RTI
         private unsafe void RemoveHashiye(T_Matrix_Binary b_bin)
         {
             byte* ptr = b_bin.Adr;
-            for (int i = 0; i < Hashiye_x; i++)
+            for (int y = 0; y < b_bin.Height; y++)
             {
-                // remove left margin
-                ptr[i * b_bin.Width + Hashiye_x] = 0;
+                for (int i = 0; i < Hashiye_x; i++)
+                {
+                    // remove left margin
+                    ptr[y * b_bin.Width + i] = 0;
+                }
             }
         }
 
@@ -407,14 +410,17 @@ namespace ImageLib.Classes.Special_Project.RTI
 
         public void EdgeDetect(T_Matrix_Gray gary)
         {
+            Dispose();
             G_Orgin = new T_Matrix_Gray(gary);
             G_Smoot = ImageLib.Classes.Gray_Image.SmootFilters.T_Gaussian.Gaussian(G_Orgin, 5.0, 9);
             T_Matrix_Binary b_TrsiMbinEdge = Thereshold(G_Smoot);
             MbinEdge = ImprovmentDetect(b_TrsiMbinEdge);
+            b_TrsiMbinEdge.Dispose();
         }
 
         public void EdgeDetect(System.Drawing.Bitmap image)
         {
+            Dispose();
             System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(image);
             // Load bitmap in rgb
             T_Matrix_RGB rgb = T_Image.LoadBitmapToRGB(bmp);
@@ -424,10 +430,14 @@ namespace ImageLib.Classes.Special_Project.RTI
 
             T_Matrix_Binary b_TrsiMbinEdge = Thereshold(G_Smoot);
             MbinEdge = ImprovmentDetect(b_TrsiMbinEdge);
+            b_TrsiMbinEdge.Dispose();
+            rgb.Dispose();
+            bmp.Dispose();
         }
 
         public void EdgeDetect(string path)
         {
+            Dispose();
             ImageLib.Classes.Binary_Image.T_SearchObj SEARCHOBJ = new ImageLib.Classes.Binary_Image.T_SearchObj();
             System.Drawing.Image image = System.Drawing.Image.FromFile(path);
             System.Drawing.Size size = new System.Drawing.Size();
@@ -442,10 +452,14 @@ namespace ImageLib.Classes.Special_Project.RTI
 
             T_Matrix_Binary b_TrsiMbinEdge = Thereshold(G_Smoot);
             MbinEdge = ImprovmentDetect(b_TrsiMbinEdge);
+            b_TrsiMbinEdge.Dispose();
 
             T_Matrix_Binary b_NiblackError = GetErrors(G_Smoot, MbinEdge);
             MRGBEdge = ShowEdge(rgb, MbinEdge, System.Drawing.Color.Red);
             MbinErr = ImprovmentErrors(b_NiblackError);
+            b_NiblackError.Dispose();
+            rgb.Dispose();
+            bmp.Dispose();
         }
 
     }
