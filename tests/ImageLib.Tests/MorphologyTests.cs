@@ -159,6 +159,13 @@ namespace ImageLib.Tests
             Assert.Equal(Make.Bytes(line), Make.Bytes(new T_ConvexHull().ConvexHullObjects(line, 1)));
         }
 
+        // The hull of an image with no object pixels is a blank image.
+        [Fact]
+        public void ConvexHullImage_OfABlankImage_IsBlank()
+        {
+            Assert.Equal(0, Make.Count(new T_ConvexHull().ConvexHullImage(new T_Matrix_Binary(8, 6), 1)));
+        }
+
         // I28: chessboard distance to the background times the scale; the image border ends the search.
         [Fact]
         public void DistanceTransform_GivesScaledChessboardDistance()

@@ -160,6 +160,8 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
 
 
             segmens.Clear();
+            if (points.Count == 0)
+                return;
 
             for (int i = 0; i < points.Count; i++)
             {
