@@ -51,5 +51,13 @@ namespace ImageLib.Tests
             // an unknown method gives nothing
             Assert.Null(T_GrayMultiMean.MultiMerge(mean, "median"));
         }
+
+        // Gaussian weights with fractional amplitude, centre and sigma.
+        [Fact]
+        public void MultiMerge_GaussianWithFractions()
+        {
+            T_Matrix_Gray[] gauss = { Make.Gray(1, 1, 100), Make.Gray(1, 1, 104), Make.Gray(1, 1, 255) };
+            Assert.Equal(new byte[] { 101 }, Make.Bytes(T_GrayMultiMean.MultiMerge(gauss, "gaussian(0.5,100.5,2.5)")));
+        }
     }
 }

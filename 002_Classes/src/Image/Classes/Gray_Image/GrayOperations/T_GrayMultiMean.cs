@@ -15,7 +15,7 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations
                 return Mean_Merge(gray);
             }
             //Else jeżeli jest gaussian
-            if (operation.IndexOf("gaussian") >= 0)
+            if (operation.ToLower().IndexOf("gaussian") >= 0)
             {
                 int pos1 = operation.IndexOf('(');
                 int pos2 = operation.IndexOf(')');
@@ -23,7 +23,7 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations
                 string tt = operation.Substring(pos1 + 1, pos2 - pos1 - 1);
                 string[] sss = tt.Split(',');
 
-                return gaussian_Merge(gray, System.Convert.ToInt64(sss[0]), System.Convert.ToInt64(sss[1]), System.Convert.ToInt64(sss[2]));
+                return gaussian_Merge(gray, System.Convert.ToDouble(sss[0], System.Globalization.CultureInfo.InvariantCulture), System.Convert.ToDouble(sss[1], System.Globalization.CultureInfo.InvariantCulture), System.Convert.ToDouble(sss[2], System.Globalization.CultureInfo.InvariantCulture));
             }
             return null;
         }
