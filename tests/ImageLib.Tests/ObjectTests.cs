@@ -71,6 +71,18 @@ namespace ImageLib.Tests
             Assert.Null(l[1].X);
         }
 
+        // After a search with a colour image, a search without one lists no colour values.
+        [Fact]
+        public void SearchObjects_WithoutColourImage_ListsNoColours()
+        {
+            T_SearchObj s = new T_SearchObj();
+            T_Matrix_Binary b = Two();
+            T_Matrix_Gray g = Index();
+            s.SearchObjects(b, g, new T_Matrix_RGB(g), 8192);
+            T_ObjectsList l = s.SearchObjects(b, g, 8192);
+            Assert.Empty(l[0].Red);
+        }
+
         // I23: removal by area (copy and in place), by object, by seed, and of border objects.
         [Fact]
         public void RemoveObject_ByAreaObjectSeedAndBorder()

@@ -69,6 +69,7 @@ namespace ImageLib.Classes.Binary_Image
             T_Matrix_Binary M1 = new T_Matrix_Binary(matrix);
 
             Gstart = orginmatrix.Adr;
+            RGBStart = null;
             Lenght = matrix.Lenght;
             start = M1.Adr;
             Ostart = matrix.Adr;
