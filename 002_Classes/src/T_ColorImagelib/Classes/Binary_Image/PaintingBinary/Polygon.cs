@@ -66,6 +66,9 @@ namespace ImageLib.Classes.Binary_Image.PaintingBinary
                     }
                 }
             }
+            rg.ReleaseHrgn(hRgn);
+            rg.Dispose();
+            gp.Dispose();
             gr.Dispose();
             bm.Dispose();
         }
@@ -74,8 +77,8 @@ namespace ImageLib.Classes.Binary_Image.PaintingBinary
             int minX, minY, maxX, maxY, dx, dy, sizeH, sizeW;
             minX = p[0].X;
             minY = p[0].Y;
-            maxX = 0;
-            maxY = 0;
+            maxX = p[0].X;
+            maxY = p[0].Y;
             for(int i = 0; i < p.Length; i++)
             {
                 if(minX > p[i].X)
@@ -150,6 +153,9 @@ namespace ImageLib.Classes.Binary_Image.PaintingBinary
 
                     }
                 }
+                rg.ReleaseHrgn(hRgn);
+                rg.Dispose();
+                gp.Dispose();
                 gr.Dispose();
                 bm.Dispose();
 
