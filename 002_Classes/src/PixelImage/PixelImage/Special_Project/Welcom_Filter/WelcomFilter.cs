@@ -48,9 +48,13 @@ namespace ImageLib.Special_Project.Welcom_Filter
 			{
 				T_Matrix_Gray t_Matrix_Gray2 = T_Average.Average(t_Matrix_Gray, (int)ss * 2 + 1);
 				t_Matrix_Gray.Dispose();
-				return T_Image.GetImage(t_Matrix_Gray2);
+				Bitmap result = T_Image.GetImage(t_Matrix_Gray2);
+				t_Matrix_Gray2.Dispose();
+				return result;
 			}
-			return T_Image.GetImage(t_Matrix_Gray);
+			Bitmap result2 = T_Image.GetImage(t_Matrix_Gray);
+			t_Matrix_Gray.Dispose();
+			return result2;
 		}
 	}
 }
