@@ -151,6 +151,14 @@ namespace ImageLib.Tests
             Assert.Equal(new byte[] { 255, 255, 0 }, Make.Bytes(T_SauvolaThreshold.Sauvola(g, 0.0, 3)));
         }
 
+        // Issue 18 (20): the two work arrays are unpinned once a call is done, so repeated calls hold no memory.
+        [Fact]
+        public void Sauvola_ReleasesItsWorkArrays()
+        {
+            T_Matrix_Gray g = new T_Matrix_Gray(500, 500, 10); // 4 MB of doubles a call
+            Assert.InRange(GrayFilterTests.Held(() => T_SauvolaThreshold.Sauvola(g, 0.5, 1).Dispose()), long.MinValue, 10000000);
+        }
+
         // I9: grows 8-connected from the seed over values within seed +- th.
         [Fact]
         public void PointThreshold_GrowsTheConnectedRegion()

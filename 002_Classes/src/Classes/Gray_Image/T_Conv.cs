@@ -1,15 +1,26 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace ImageLib.Classes.Gray_Image
 {
     public class T_Conv
     {
-        // the array stays pinned, so the pointer stays valid
+        // the array stays pinned until FreePtr(arr), so the pointer stays valid while the caller uses it
+        [ThreadStatic]
+        private static Dictionary<byte[], GCHandle> pinned;
         public static unsafe byte* GetPtr(byte[] arr)
         {
             GCHandle handle = GCHandle.Alloc(arr, GCHandleType.Pinned);
+            if (pinned == null)
+                pinned = new Dictionary<byte[], GCHandle>();
+            pinned.Add(arr, handle);
             return (byte*)handle.AddrOfPinnedObject();
+        }
+        public static void FreePtr(byte[] arr)
+        {
+            pinned[arr].Free();
+            pinned.Remove(arr);
         }
         /// <summary>
         /// local maximum of each size x size window (clipped at the border) into dst

@@ -42,6 +42,8 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
                 sgm_phik_ptr_2 = sgm_phik_ptr_2 + 1;
                 sigma_ptr_2 = sigma_ptr_2 + 1;
             }
+            FreePtrdouble(arr_sigma);
+            FreePtrdouble(arr_mu);
             arr_sigma=null;
             arr_mu=null;
             return bin;

@@ -28,6 +28,7 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations
                 CurrentPointerMatrix++;
                 CurrentPointerMask++;
             }
+            T_Conv.FreePtr(Mask);
 
             return matrixRes;
         }
