@@ -79,6 +79,15 @@ namespace ImageLib.Tests
             Assert.Equal(-20.0, lines[1].b, 6); // horizontal: y - 50 = -20
         }
 
+        [Fact] // issue 18 (15): a blank image gives a blank accumulator and no lines
+        public void Hough_BlankImage_NoLines()
+        {
+            List<T_HoughTransformation_LineData> lines = new List<T_HoughTransformation_LineData>();
+            T_Matrix_Gray hough = T_HoughTransformation_LineDetecion.Hough(new T_Matrix_Binary(20, 10), ref lines, 200);
+            Assert.Empty(lines);
+            Assert.All(Make.Bytes(hough), v => Assert.Equal(0, v));
+        }
+
         [Fact] // I29
         public void BinaryFeature_MeanCountEmptyAndLineCentre()
         {

@@ -84,13 +84,15 @@ namespace ImageLib.Classes.Binary_Image.Morphology_Detection
                         ptr++;
                     }
                 }
+                if (houghMax == 0)
+                    minr = maxr = d; // no set pixel: one blank row at r = 0
 
                 T_Matrix_Gray hough = new T_Matrix_Gray(res, (maxr - minr) + 1, 0);
                 byte* adrHough = hough.Adr;
                 byte* adrHoughStart = adrHough;
 
-                double koHo = (((double)(255)) / ((double)(houghMax)));
-                for (int r1 = minr; r1 < maxr; r1++)
+                double koHo = (((double)(255)) / ((double)(Math.Max(houghMax, 1))));
+                for (int r1 = minr; r1 <= maxr; r1++)
                 {
                     for (int theta = 0; theta < res; theta++)
                     {
@@ -103,6 +105,7 @@ namespace ImageLib.Classes.Binary_Image.Morphology_Detection
                 T_SearchObj so = new T_SearchObj();
                 int flag = 0x1840;
                 T_ObjectsList ol = so.SearchObjects(houghBinary, hough, flag);
+                houghBinary.Dispose();
 
 
                  int maxGray = 0;
