@@ -174,7 +174,7 @@ namespace ImageLib
 
                         int surf = posY * size_ + posX;
 
-                        if ((surf < Lenght) && (surf >= 0)) this.bufer[surf] = value_;
+                        if ((posX < size_) && (surf < Lenght) && (surf >= 0)) this.bufer[surf] = value_;
                     }
                 }
                 return;

@@ -45,7 +45,8 @@ namespace ImageLib.Classes.Color_Image
             b /= N;
             g /= N;
 
-            return "{" + r.ToString() + "," + g.ToString() + "," + b.ToString() + "}";
+            System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+            return "{" + r.ToString(inv) + "," + g.ToString(inv) + "," + b.ToString(inv) + "}";
         }
         public unsafe static bool IsEmptyImage(T_Matrix_RGB matrix)
         {

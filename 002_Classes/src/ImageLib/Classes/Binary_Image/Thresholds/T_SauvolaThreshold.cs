@@ -31,6 +31,8 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
                     }
                     sgm_phik_ptr_2 = sgm_phik_ptr_2 + 1; ;
                 }
+                if (max == 0)
+                    max = 1; // every deviation is 0 (a uniform image): std / max is 0, not 0 / 0
                 sgm_phik_ptr_2=sgm_phik_ptr;
                 sigma_ptr_2=mu_ptr_2;
             for (int i = 0; i < width * height; i++)

@@ -19,7 +19,7 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations
                 if(grayValue > 255)
                     grayValue = 255;
                 gray[i] = (byte)grayValue;
-                if(i % Contour == 0 && i != 0)
+                if((i + 1) % Contour == 0)
                     ig++;
             }
 

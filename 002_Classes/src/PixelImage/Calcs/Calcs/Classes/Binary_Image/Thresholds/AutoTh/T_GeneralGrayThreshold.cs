@@ -37,8 +37,8 @@ namespace ImageLib.Classes.Binary_Image.Thresholds.AutoTh
 					}
 					adr += 1 / sizeof(byte);
 				}
-				num2 /= (double)num4;
-				num3 /= (double)num5;
+				num2 = (num4 == 0) ? b : num2 / (double)num4; // an empty class takes the threshold as its mean
+				num3 = (num5 == 0) ? b : num3 / (double)num5;
 				num4 = 0;
 				num5 = 0;
 				b2 = (byte)Math.Round((num2 + num3) / 2.0);
