@@ -73,7 +73,7 @@ namespace ImageLib.Tests
             Assert.Equal(new byte[] { 255, 0, 0 }, Rgb(new LockupTable(0.5, 0, 0, 0, 0, 0).Lut[100]));
             Assert.Equal(new byte[] { 255, 0, 0 }, Rgb(new LockupTable(FamousLut.Blue_Red).Lut[255]));
             Assert.Equal(new byte[] { 255, 0, 0 }, Rgb(new LockupTable(FamousLut.Hsl).Lut[0]));
-            Assert.Null(LockupTable.FromBitmap("unknown").Lut[0]);
+            Assert.Throws<ArgumentException>(() => LockupTable.FromBitmap("unknown"));
         }
 
         [Fact] // I52

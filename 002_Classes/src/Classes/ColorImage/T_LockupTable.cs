@@ -100,7 +100,7 @@ namespace ImageLib.Classes.Color_Image
             {
                 return LockupTable.FromBitmap(Resources.svg8);
             }
-            return new LockupTable();
+            throw new ArgumentException("no lut bitmap named " + svgName, "svgName");
         }
         public static LockupTable FromBitmap(BitmapLut svg)
         {
@@ -140,13 +140,15 @@ namespace ImageLib.Classes.Color_Image
                     }
                 default:
                     {
-                        return new LockupTable();
+                        throw new ArgumentException("no lut bitmap " + svg, "svg");
                     }
             }
         }
         public static unsafe LockupTable FromBitmap(System.Drawing.Bitmap bmp)
         {
-            T_Matrix_RGB Sour = T_Image.LoadBitmapToRGB(new System.Drawing.Bitmap(bmp));
+            System.Drawing.Bitmap copy = new System.Drawing.Bitmap(bmp);
+            T_Matrix_RGB Sour = T_Image.LoadBitmapToRGB(copy);
+            copy.Dispose();
             byte* res = Sour.Adr;
             Color clr;
             LockupTable lut = new LockupTable();

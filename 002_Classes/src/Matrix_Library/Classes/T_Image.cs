@@ -99,6 +99,7 @@ namespace ImageLib
             System.Drawing.Graphics Graph = System.Drawing.Graphics.FromImage(newbmp);
             Graph.DrawImage(bmp, new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height), 
                                new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height), System.Drawing.GraphicsUnit.Pixel);
+            Graph.Dispose();
 
             System.Drawing.Rectangle rect = new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height);
             System.Drawing.Imaging.BitmapData bmpData = newbmp.LockBits(rect, System.Drawing.Imaging.ImageLockMode.ReadOnly

@@ -18,11 +18,14 @@ namespace ImageLib.Classes.Editor.Drawing
             }
 
             int color = (textcolor.R + textcolor.G + textcolor.B) / 3;
-            g.DrawString(text, font, new SolidBrush(Color.FromArgb(color, color, color)),
-                new PointF(left, top));
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(color, color, color)))
+                g.DrawString(text, font, brush,
+                    new PointF(left, top));
+            g.Dispose();
             gray.Dispose();
 
             gray = T_Image.LoadBitmapToGray(b);
+            b.Dispose();
         }
         public static void DrawString(ref T_Matrix_Gray gray, Font font, Color textcolor, String[] text, double[] left, double[] top, bool Is_Center)
         {
@@ -38,12 +41,15 @@ namespace ImageLib.Classes.Editor.Drawing
                     top[x] = top[x] - leng.Height / 2;
                 }
 
-                g.DrawString(text[x], font, new SolidBrush(Color.FromArgb(color, color, color)),
-                    new PointF((float)left[x], (float)top[x]));
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(color, color, color)))
+                    g.DrawString(text[x], font, brush,
+                        new PointF((float)left[x], (float)top[x]));
             }
+            g.Dispose();
             gray.Dispose();
 
             gray = T_Image.LoadBitmapToGray(b);
+            b.Dispose();
         }
         public static void DrawString(ref T_Matrix_RGB RGB, Font font, Color textcolor, String text, int left, int top, bool Is_Center)
         {
@@ -55,11 +61,14 @@ namespace ImageLib.Classes.Editor.Drawing
                 left = left - (int)Math.Round(leng.Width / 2);
                 top = top - (int)Math.Round(leng.Height / 2);
             }
-            g.DrawString(text, font, new SolidBrush(textcolor),
-                new PointF(left, top));
+            using (SolidBrush brush = new SolidBrush(textcolor))
+                g.DrawString(text, font, brush,
+                    new PointF(left, top));
+            g.Dispose();
             RGB.Dispose();
 
             RGB = T_Image.LoadBitmapToRGB(b);
+            b.Dispose();
         }
         public static void DrawString(ref T_Matrix_RGB RGB, Font font, Color textcolor, String[] text, double[] left, double[] top, bool Is_Center)
         {
@@ -73,13 +82,15 @@ namespace ImageLib.Classes.Editor.Drawing
                     left[x] = left[x] - leng.Width / 2;
                     top[x] = top[x] - leng.Height / 2;
                 }
-                g.DrawString(text[x], font, new SolidBrush(textcolor),
-                    new PointF((float)left[x], (float)top[x]));
+                using (SolidBrush brush = new SolidBrush(textcolor))
+                    g.DrawString(text[x], font, brush,
+                        new PointF((float)left[x], (float)top[x]));
             }
             g.Dispose();
             RGB.Dispose();
             RGB = null;
             RGB = T_Image.LoadBitmapToRGB(b);
+            b.Dispose();
         }
     }
 }
