@@ -22,8 +22,8 @@ namespace ImageLib.Tests
         {
             T_Matrix_Gray g = Make.Gray(4, 1, 0, 64, 65, 255);
             Assert.Equal(new byte[] { 32, 96, 96, 224 }, Make.Bytes(T_ContourPlan.ContourPlan(g, 4)));
-            // bands of hue 1/4, 2/4, 3/4 and 4/4 (red), stored B,G,R,A
-            Assert.Equal(new byte[] { 0, 255, 128, 255, 0, 255, 128, 255, 255, 255, 0, 255, 0, 0, 255, 255 },
+            // hues 1/4, 2/4, 2/4 and 4/4 (red): 64 starts the second band; stored B,G,R,A
+            Assert.Equal(new byte[] { 0, 255, 128, 255, 255, 255, 0, 255, 255, 255, 0, 255, 0, 0, 255, 255 },
                 Make.Bytes(T_ContourPlanColor.ContourPlan(g, 4)));
             Assert.Null(T_ContourPlanColor.ContourPlan(null, 4));
         }

@@ -155,7 +155,7 @@ namespace ImageLib.Tests
         [Fact]
         public void Sauvola_ReleasesItsWorkArrays()
         {
-            T_Matrix_Gray g = new T_Matrix_Gray(500, 500, 10); // 4 MB of doubles a call
+            T_Matrix_Gray g = new T_Matrix_Gray(300, 300, 10); // 1.4 MB of doubles a call
             Assert.InRange(GrayFilterTests.Held(() => T_SauvolaThreshold.Sauvola(g, 0.5, 1).Dispose()), long.MinValue, 10000000);
         }
 

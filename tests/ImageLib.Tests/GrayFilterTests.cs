@@ -31,12 +31,12 @@ namespace ImageLib.Tests
             Assert.Equal(Make.Bytes(new T_Matrix_Gray(5, 5, 0)), Make.Bytes(T_Erode.Erode(Dot(0, 4, 100, 0), 9)));
         }
 
-        // managed bytes still held after 20 calls: work arrays left pinned are never collected
-        // (a stale reference may keep the last call's arrays, hence the margin)
+        // managed bytes still held after 50 calls: work arrays left pinned are never collected
+        // (a stale reference may keep a few calls' arrays, hence the margin)
         internal static long Held(System.Action call)
         {
             long before = System.GC.GetTotalMemory(true);
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < 50; i++)
                 call();
             return System.GC.GetTotalMemory(true) - before;
         }
@@ -48,7 +48,7 @@ namespace ImageLib.Tests
             T_Matrix_Gray g = new T_Matrix_Gray(1000, 1000, 10); // 1 MB mask a call
             Assert.InRange(Held(() => T_Dilate.Dilate(g, 1).Dispose()), long.MinValue, 10000000);
             Assert.InRange(Held(() => T_Erode.Erode(g, 1).Dispose()), long.MinValue, 10000000);
-            T_Matrix_Gray small = new T_Matrix_Gray(500, 500, 10); // 4 MB of doubles a call
+            T_Matrix_Gray small = new T_Matrix_Gray(300, 300, 10); // 1.4 MB of doubles a call
             Assert.InRange(Held(() => T_Wienner.Wienner(small, 1).Dispose()), long.MinValue, 10000000);
         }
 

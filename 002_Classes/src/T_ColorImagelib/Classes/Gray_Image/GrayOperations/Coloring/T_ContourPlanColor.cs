@@ -31,7 +31,7 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations.Coloring
                 Rgray[i] = (byte)R;
                 Ggray[i] = (byte)G;
                 Bgray[i] = (byte)B;
-                if(i % Contour == 0 && i != 0)
+                if((i + 1) % Contour == 0)
                     Cur++;
             }
 
