@@ -8,16 +8,20 @@ namespace ImageLib.Classes.Gray_Image
     {
         // the array stays pinned until FreePtr(arr), so the pointer stays valid while the caller uses it
         [ThreadStatic]
-        private static Dictionary<byte[], GCHandle> pinned;
+        private static Dictionary<Array, GCHandle> pinned;
         public static unsafe byte* GetPtr(byte[] arr)
+        {
+            return (byte*)Pin(arr);
+        }
+        internal static IntPtr Pin(Array arr)
         {
             GCHandle handle = GCHandle.Alloc(arr, GCHandleType.Pinned);
             if (pinned == null)
-                pinned = new Dictionary<byte[], GCHandle>();
+                pinned = new Dictionary<Array, GCHandle>();
             pinned.Add(arr, handle);
-            return (byte*)handle.AddrOfPinnedObject();
+            return handle.AddrOfPinnedObject();
         }
-        public static void FreePtr(byte[] arr)
+        public static void FreePtr(Array arr)
         {
             pinned[arr].Free();
             pinned.Remove(arr);

@@ -44,8 +44,8 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
                 sgm_phik_ptr_2 = sgm_phik_ptr_2 + 1;
                 sigma_ptr_2 = sigma_ptr_2 + 1;
             }
-            FreePtrdouble(arr_sigma);
-            FreePtrdouble(arr_mu);
+            ImageLib.Classes.Gray_Image.T_Conv.FreePtr(arr_sigma);
+            ImageLib.Classes.Gray_Image.T_Conv.FreePtr(arr_mu);
             arr_sigma=null;
             arr_mu=null;
             return bin;

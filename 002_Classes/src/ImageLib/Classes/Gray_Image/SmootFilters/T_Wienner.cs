@@ -70,8 +70,8 @@ namespace ImageLib.Classes.Gray_Image.SmootFilters
                 mu_ptr=mu_ptr+1;
                 var_ptr++;
             }
-            FreePtrdouble(arr_mu);
-            FreePtrdouble(arr_sigma);
+            T_Conv.FreePtr(arr_mu);
+            T_Conv.FreePtr(arr_sigma);
             arr_mu = null;
             arr_sigma = null;
 
