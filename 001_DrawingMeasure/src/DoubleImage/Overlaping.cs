@@ -155,30 +155,30 @@ namespace CompLibViewer.DoubleImage
             List<int> left_add = new List<int>();
             List<int> right_add = new List<int>();
 
-            int X1 = picture.Width;
-            int Y1 = picture.Height;
+            int width = picture.Width;
+            int height = picture.Height;
             byte* tmp = picture.Adr;
-            int f = 0;//اول تا دوم
+            int phase = 0;//اول تا دوم
             int x1,x2;//رنگ سفید تا سفید
             byte max_light = 250;
 
-            for (int i = 20; i < Y1 - 20; i += 2)
+            for (int i = 20; i < height - 20; i += 2)
             {
-                tmp = ((byte*)picture.Adr) + (i * 4 * X1);
+                tmp = picture.Adr + (i * 4 * width);
 
-                f = 0;
+                phase = 0;
 
-                for (int j = 0; j < X1; j++)
+                for (int j = 0; j < width; j++)
                 {
-                    if (*tmp >= max_light && f == 0)
+                    if (*tmp >= max_light && phase == 0)
                     {
-                        f = 1;
+                        phase = 1;
                         left_add.Add(j - 1);
                     }
-                    else if (*tmp < max_light && f == 1)
+                    else if (*tmp < max_light && phase == 1)
                     {
                         right_add.Add(j);
-                        f = 2;
+                        phase = 2;
                     }
 
                     tmp += 4;
@@ -257,7 +257,7 @@ namespace CompLibViewer.DoubleImage
                     *ptmp = (byte)((*tmp)*TrueImagepresent + (*ptmp)* FalseImagepresent);//b
                     *(ptmp + 1) = (byte)((*(tmp + 1)) * TrueImagepresent + (*(ptmp + 1)) * FalseImagepresent);//g
                     *(ptmp + 2) = (byte)((*(tmp + 2)) * TrueImagepresent + (*(ptmp + 2)) * FalseImagepresent);//r
-                    *((sbyte*)ptmp + 3) = unchecked((sbyte)255);//alpha
+                    *(ptmp + 3) = 255;//alpha
 
                     ptmp += 4;
                     tmp += 4;
