@@ -85,37 +85,37 @@ namespace CompLibViewer
         }
         public double CalculateCalibration(double RealLength)
         {
-            double yob = 0;
+            double calibration = 0;
 
-            double s = 0;
+            double scale = 0;
             switch (m_viewer.MesurScale)
             { 
             case MesurmentScale.CentiMeter:
-                    s=10000;
+                    scale=10000;
                     break;
              case MesurmentScale.Meter:
-                    s=1000000;
+                    scale=1000000;
                     break;
              case MesurmentScale.MicroMeter:
-                    s=1;
+                    scale=1;
                     break;
              case MesurmentScale.MiliMeter:
-                    s=1000;
+                    scale=1000;
                     break;
              case MesurmentScale.Inch:
-                    s=25400;
+                    scale=25400;
                     break;
              case MesurmentScale.Foot:
-                 s=25400*12;
+                 scale=25400*12;
                     break;
              case MesurmentScale.NanoMeter:
-                 s=0.001;
+                 scale=0.001;
                     break;
             }
-            double l = lines[2].x2 - lines[2].x1 + 1;
+            double length = lines[2].x2 - lines[2].x1 + 1;
 
-            yob = RealLength * s / l;
-            return yob;
+            calibration = RealLength * scale / length;
+            return calibration;
 
         }
 
