@@ -95,8 +95,7 @@ namespace CompLibViewer
                                 h = lines[2].y1 - lines[0].y1;
 
 
-                                Rectangle r = new Rectangle(x, y, w, h);
-                                return r;
+                                return new Rectangle(x, y, w, h);
 
                         }
                 }
