@@ -433,29 +433,29 @@ namespace CompLibViewer
                 button1.Visible = false;
                 return;
             }
-            int Changelimit1 = (int)(matrix.Height * m_zoom) - ClientSize.Height;
-            int Changelimit2 = (int)(matrix.Width * m_zoom) - ClientSize.Width;
+            int ChangelimitHeight = (int)(matrix.Height * m_zoom) - ClientSize.Height;
+            int ChangelimitWidth = (int)(matrix.Width * m_zoom) - ClientSize.Width;
 
 
-            Changelimit1 = (int )Math.Truncate( (double)(Changelimit1 / StepScroll));
-            Changelimit2 = (int )Math.Truncate( (double)(Changelimit2 / StepScroll));
+            ChangelimitHeight = (int )Math.Truncate( (double)(ChangelimitHeight / StepScroll));
+            ChangelimitWidth = (int )Math.Truncate( (double)(ChangelimitWidth / StepScroll));
 
 
 
-            int Changelimit1N = (int)(matrix.Height * m_zoom) - (ClientSize.Height - hScrollBar1.Height);
-            int Changelimit2N = (int)(matrix.Width * m_zoom) - (ClientSize.Width - vScrollBar1.Width);
+            int ChangelimitHeightN = (int)(matrix.Height * m_zoom) - (ClientSize.Height - hScrollBar1.Height);
+            int ChangelimitWidthN = (int)(matrix.Width * m_zoom) - (ClientSize.Width - vScrollBar1.Width);
 
-            Changelimit1N = (int )Math.Truncate( (double)(Changelimit1N / StepScroll));
-            Changelimit2N = (int )Math.Truncate( (double)(Changelimit2N / StepScroll));
+            ChangelimitHeightN = (int )Math.Truncate( (double)(ChangelimitHeightN / StepScroll));
+            ChangelimitWidthN = (int )Math.Truncate( (double)(ChangelimitWidthN / StepScroll));
 
-            if (Changelimit1 >= StepScroll)
+            if (ChangelimitHeight >= StepScroll)
                 IsScrollHeight = true;
-            if (Changelimit2 >= StepScroll)
+            if (ChangelimitWidth >= StepScroll)
                 IsScrollWidth = true;
 
-            if (Changelimit1N >= StepScroll)
+            if (ChangelimitHeightN >= StepScroll)
                 IsSHeight = true;
-            if (Changelimit2N >= StepScroll)
+            if (ChangelimitWidthN >= StepScroll)
                 IsSWidth = true;
 
 
@@ -463,22 +463,22 @@ namespace CompLibViewer
             {
                 IsScrollV = true;
                 IsScrollH = true;
-                Changelimit1 = Changelimit1N;
-                Changelimit2 = Changelimit2N;
+                ChangelimitHeight = ChangelimitHeightN;
+                ChangelimitWidth = ChangelimitWidthN;
 
             }
             else if (IsScrollHeight && IsSWidth == false)
             {
                 IsScrollV = true;
                 IsScrollH = false;
-                Changelimit2 = Changelimit2N;
+                ChangelimitWidth = ChangelimitWidthN;
 
             }
             else if (IsScrollWidth && IsSHeight == false)
             {
                 IsScrollV = false;
                 IsScrollH = true;
-                Changelimit1 = Changelimit1N;
+                ChangelimitHeight = ChangelimitHeightN;
 
             }
             else
@@ -487,17 +487,17 @@ namespace CompLibViewer
                 IsScrollH = false;
             }
 
-            int Sholder = 0;
+            int oldMaximum = 0;
             if (IsScrollV)
             {
-                Sholder = vScrollBar1.Maximum;
-                vScrollBar1.Maximum = Changelimit1;
-                vScrollBar1.SmallChange = Changelimit1 / 50;
-                vScrollBar1.LargeChange = Changelimit1 / 10;
+                oldMaximum = vScrollBar1.Maximum;
+                vScrollBar1.Maximum = ChangelimitHeight;
+                vScrollBar1.SmallChange = ChangelimitHeight / 50;
+                vScrollBar1.LargeChange = ChangelimitHeight / 10;
                 vScrollBar1.Maximum = vScrollBar1.Maximum + vScrollBar1.LargeChange;
-                if (Sholder == 0)
-                    Sholder = 1;
-                int vscr = (vScrollBar1.Maximum * vScrollBar1.Value) / Sholder;
+                if (oldMaximum == 0)
+                    oldMaximum = 1;
+                int vscr = (vScrollBar1.Maximum * vScrollBar1.Value) / oldMaximum;
                 if (vscr > 0)
                     vScrollBar1.Value = vscr;
 
@@ -507,14 +507,14 @@ namespace CompLibViewer
 
             if (IsScrollH)
             {
-                Sholder = hScrollBar1.Maximum;
-                hScrollBar1.Maximum = Changelimit2;
-                hScrollBar1.SmallChange = Changelimit2 / 50;
-                hScrollBar1.LargeChange = Changelimit2 / 10;
+                oldMaximum = hScrollBar1.Maximum;
+                hScrollBar1.Maximum = ChangelimitWidth;
+                hScrollBar1.SmallChange = ChangelimitWidth / 50;
+                hScrollBar1.LargeChange = ChangelimitWidth / 10;
                 hScrollBar1.Maximum = hScrollBar1.Maximum + hScrollBar1.LargeChange;
-                if (Sholder == 0)
-                    Sholder = 1;
-                int hscr = ((hScrollBar1.Maximum) * hScrollBar1.Value) / Sholder;
+                if (oldMaximum == 0)
+                    oldMaximum = 1;
+                int hscr = ((hScrollBar1.Maximum) * hScrollBar1.Value) / oldMaximum;
                 if (hscr > 0)
                     hScrollBar1.Value = hscr;
 
@@ -653,8 +653,8 @@ namespace CompLibViewer
         }
         public void ScrollHMove(double Percent)
         {
-            double m = (double)(hScrollBar1.Maximum - hScrollBar1.LargeChange);
-            int x = (int)(m * Percent);
+            double range = hScrollBar1.Maximum - hScrollBar1.LargeChange;
+            int x = (int)(range * Percent);
             ScrollHMove(x);
         }
 
