@@ -18,22 +18,22 @@ namespace CompLibViewer.ImageStore
 		#region privates
 		private static Matrix loadbmp(Bitmap bmp)
 		{
-			Bitmap faboo = new Bitmap(bmp);
+			Bitmap copy = new Bitmap(bmp);
 			Rectangle rect = new Rectangle(0, 0, bmp.Width, bmp.Height);
-			BitmapData facebookPicture32bpp = faboo.LockBits(rect, ImageLockMode.ReadOnly, faboo.PixelFormat);
-			IntPtr ptr = facebookPicture32bpp.Scan0;
-			Matrix m=new Matrix(ptr,facebookPicture32bpp.Stride*facebookPicture32bpp.Height,bmp.Width,bmp.Height);
-			faboo.UnlockBits(facebookPicture32bpp);
-			faboo.Dispose();
+			BitmapData bmpData = copy.LockBits(rect, ImageLockMode.ReadOnly, copy.PixelFormat);
+			IntPtr ptr = bmpData.Scan0;
+			Matrix m=new Matrix(ptr,bmpData.Stride*bmpData.Height,bmp.Width,bmp.Height);
+			copy.UnlockBits(bmpData);
+			copy.Dispose();
 			return m;
 		}
 		public static Matrix LoadBitmapToRGBDispose_bmp(Bitmap bmp)
 		{
 			Rectangle rect = new Rectangle(0, 0, bmp.Width, bmp.Height);
-			BitmapData facebookPicture32bpp = bmp.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-			IntPtr ptr = facebookPicture32bpp.Scan0;
-			Matrix m = new Matrix(ptr, facebookPicture32bpp.Stride * facebookPicture32bpp.Height, bmp.Width, bmp.Height);
-			bmp.UnlockBits(facebookPicture32bpp);
+			BitmapData bmpData = bmp.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+			IntPtr ptr = bmpData.Scan0;
+			Matrix m = new Matrix(ptr, bmpData.Stride * bmpData.Height, bmp.Width, bmp.Height);
+			bmp.UnlockBits(bmpData);
 			bmp.Dispose();
 			return m;
 		}
