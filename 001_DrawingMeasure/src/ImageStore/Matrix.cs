@@ -233,14 +233,14 @@ namespace CompLibViewer.ImageStore
            bufer = (byte*)PtrBufer.ToPointer();
            byte* t1 = Adr;
            byte red = BackColor.R;
-           byte blue = BackColor.G;
-           byte green = BackColor.B;
+           byte green = BackColor.G;
+           byte blue = BackColor.B;
 
            for (int i = 0; i < height_; i++)
                for (int j = 0; j < width_; j++)
                {
-                   *t1 = green;
-                   *(t1 + 1) = blue;
+                   *t1 = blue;
+                   *(t1 + 1) = green;
                    *(t1 + 2) = red;
                    *(t1 + 3) = 255;
                    t1 = t1 + 4;
@@ -253,14 +253,14 @@ namespace CompLibViewer.ImageStore
            int h_ = Height;
            int w_ = Width;
            byte red = BackColor.R;
-           byte blue = BackColor.G;
-           byte green = BackColor.B;
+           byte green = BackColor.G;
+           byte blue = BackColor.B;
 
            for (int i = 0; i < h_; i++)
                for (int j = 0; j < w_; j++)
                {
-                   *t1 = green;
-                   *(t1 + 1) = blue;
+                   *t1 = blue;
+                   *(t1 + 1) = green;
                    *(t1 + 2) = red;
                    t1 = t1 + 4;
                }
