@@ -8,7 +8,7 @@ namespace CompLibViewer.ImageStore
             int _Width = arr.Width;
             int _Height = arr.Height;
             byte* src1 = arr.Adr, src = src1, dis = (byte*)((int*)src1 + (_Width - 1));
-            byte butter = 0;
+            byte buffer = 0;
             int i=0;
             int j=_Width-1;
             for (int y = _Top; y <= _Bottom; y++)
@@ -19,14 +19,14 @@ namespace CompLibViewer.ImageStore
                 dis = (byte*)((int*)src1 + (y * _Width + _Right));
                 for (; j > i; i++, j--)
                 {
-                    butter = *src;
-                    *src = *dis; *dis = butter;
+                    buffer = *src;
+                    *src = *dis; *dis = buffer;
 
-                    butter = *(src + 1);
-                    *(src + 1) = *(dis + 1); *(dis + 1) = butter;
+                    buffer = *(src + 1);
+                    *(src + 1) = *(dis + 1); *(dis + 1) = buffer;
 
-                    butter = *(src + 2);
-                    *(src + 2) = *(dis + 2); *(dis + 2) = butter;
+                    buffer = *(src + 2);
+                    *(src + 2) = *(dis + 2); *(dis + 2) = buffer;
                     src += 4;
                     dis -= 4;
                 }
@@ -37,7 +37,7 @@ namespace CompLibViewer.ImageStore
             int _Width = arr.Width;
             int _Height = arr.Height;
             byte* src1 = arr.Adr, src = src1, dis = (byte*)((int*)src1 + (_Width * (_Height - 1)));
-            byte butter = 0;
+            byte buffer = 0;
             int i=_Top;
             int j=_Bottom;
             
@@ -49,14 +49,14 @@ namespace CompLibViewer.ImageStore
                 dis = (byte*)((int*)src1 + (_Bottom * _Width + x));
                 for (; j > i; i++, j--)
                 {
-                    butter = *src;
-                    *src = *dis; *dis = butter;
+                    buffer = *src;
+                    *src = *dis; *dis = buffer;
 
-                    butter = *(src + 1);
-                    *(src + 1) = *(dis + 1); *(dis + 1) = butter;
+                    buffer = *(src + 1);
+                    *(src + 1) = *(dis + 1); *(dis + 1) = buffer;
 
-                    butter = *(src + 2);
-                    *(src + 2) = *(dis + 2); *(dis + 2) = butter;
+                    buffer = *(src + 2);
+                    *(src + 2) = *(dis + 2); *(dis + 2) = buffer;
                     src = (byte*)((int*)src + _Width);
                     dis = (byte*)((int*)dis - _Width);
                 }
