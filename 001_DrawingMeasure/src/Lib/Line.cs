@@ -252,9 +252,9 @@ namespace CompLibViewer.Lib
                 return false;
             }
 
-            lm = (double)((double)(y2 - y1) / (double)(x2- x1));
+            lm = (double)(y2 - y1) / (double)(x2- x1);
 
-            int y3 = (int)(((double)lm * (double)(x - x1)) + y1);
+            int y3 = (int)((lm * (double)(x - x1)) + y1);
             if (y <= y3 + sense && y >= y3 - sense && x <= Math.Max(x1, x2) && x >= Math.Min(x1, x2))
                 return true;
 

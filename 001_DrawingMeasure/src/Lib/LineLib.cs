@@ -179,11 +179,11 @@ namespace CompLibViewer.Lib
                 arr[i].y1 += movey;
                 arr[i].y2 += movey;
 
-                arr[i].x1 = (int)System.Math.Round((double)((double)(arr[i].x1-NewRect.Left) *((double)NewRect.Width/(double)rect.Width)))+ NewRect.Left;
-                arr[i].x2 = (int)System.Math.Round((double)((double)(arr[i].x2 - NewRect.Left) * ((double)NewRect.Width / (double)rect.Width))) + NewRect.Left;
+                arr[i].x1 = (int)System.Math.Round((double)(arr[i].x1-NewRect.Left) *((double)NewRect.Width/(double)rect.Width))+ NewRect.Left;
+                arr[i].x2 = (int)System.Math.Round((double)(arr[i].x2 - NewRect.Left) * ((double)NewRect.Width / (double)rect.Width)) + NewRect.Left;
 
-                arr[i].y1 = (int)System.Math.Round((double)((double)(arr[i].y1 - NewRect.Top) * ((double)NewRect.Height / (double)rect.Height))) + NewRect.Top;
-                arr[i].y2 = (int)System.Math.Round((double)((double)(arr[i].y2 - NewRect.Top) * ((double)NewRect.Height / (double)rect.Height))) + NewRect.Top;
+                arr[i].y1 = (int)System.Math.Round((double)(arr[i].y1 - NewRect.Top) * ((double)NewRect.Height / (double)rect.Height)) + NewRect.Top;
+                arr[i].y2 = (int)System.Math.Round((double)(arr[i].y2 - NewRect.Top) * ((double)NewRect.Height / (double)rect.Height)) + NewRect.Top;
             }
         }
 
@@ -208,11 +208,11 @@ namespace CompLibViewer.Lib
                 arr[i].y1 += movey;
                 arr[i].y2 += movey;
 
-                arr[i].x1 = (int)System.Math.Round((double)((double)(OldPoints[i*2].X - old_rect.Left) * ((double)NewRect.Width / (double)old_rect.Width))) + NewRect.Left;
-                arr[i].x2 = (int)System.Math.Round((double)((double)(OldPoints[i * 2 + 1].X - old_rect.Left) * ((double)NewRect.Width / (double)old_rect.Width))) + NewRect.Left;
+                arr[i].x1 = (int)System.Math.Round((double)(OldPoints[i*2].X - old_rect.Left) * ((double)NewRect.Width / (double)old_rect.Width)) + NewRect.Left;
+                arr[i].x2 = (int)System.Math.Round((double)(OldPoints[i * 2 + 1].X - old_rect.Left) * ((double)NewRect.Width / (double)old_rect.Width)) + NewRect.Left;
 
-                arr[i].y1 = (int)System.Math.Round((double)((double)(OldPoints[i * 2].Y- old_rect.Top) * ((double)NewRect.Height / (double)old_rect.Height))) + NewRect.Top;
-                arr[i].y2 = (int)System.Math.Round((double)((double)(OldPoints[i * 2 + 1].Y - old_rect.Top) * ((double)NewRect.Height / (double)old_rect.Height))) + NewRect.Top;
+                arr[i].y1 = (int)System.Math.Round((double)(OldPoints[i * 2].Y- old_rect.Top) * ((double)NewRect.Height / (double)old_rect.Height)) + NewRect.Top;
+                arr[i].y2 = (int)System.Math.Round((double)(OldPoints[i * 2 + 1].Y - old_rect.Top) * ((double)NewRect.Height / (double)old_rect.Height)) + NewRect.Top;
             }
         }
 
