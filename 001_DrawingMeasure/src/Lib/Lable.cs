@@ -144,24 +144,24 @@ public class Lable
         {
 
                 str = str.Trim();				
-                String[] s1 = str.Split(
+                String[] data = str.Split(
             new String[] { 
                    "XC="," YC=", " Text="," FontName=" ," FontSize=" ," TextColor=", " Visible=", " Key=", " HAlign=", " VAlign="} ,StringSplitOptions.None);
-                 if (s1.Length == 9 || s1.Length == 11)
+                 if (data.Length == 9 || data.Length == 11)
                 {
-                        this.Location = new PointF(Single.Parse(s1[1]), Single.Parse(s1[2]));
-                        this.Text = s1[3].Trim();
-                        this.FontName = s1[4].Trim();
-                        this.FontSize = Single.Parse(s1[5].Trim());
-                        String[] ss = s1[6].Split(new Char[] {','}, StringSplitOptions.RemoveEmptyEntries);
-                        TextColor = Color.FromArgb(Int32.Parse(ss[0]), Int32.Parse(ss[1]), Int32.Parse(ss[2])) ;
-                        this.Visible = Boolean.Parse(s1[7]);
+                        this.Location = new PointF(Single.Parse(data[1]), Single.Parse(data[2]));
+                        this.Text = data[3].Trim();
+                        this.FontName = data[4].Trim();
+                        this.FontSize = Single.Parse(data[5].Trim());
+                        String[] colors = data[6].Split(new Char[] {','}, StringSplitOptions.RemoveEmptyEntries);
+                        TextColor = Color.FromArgb(Int32.Parse(colors[0]), Int32.Parse(colors[1]), Int32.Parse(colors[2])) ;
+                        this.Visible = Boolean.Parse(data[7]);
 
-                        this.Key = s1[8];
-                        if (s1.Length == 11)
+                        this.Key = data[8];
+                        if (data.Length == 11)
                         {
-                                TextHorizontalAlingment = (LablTexteAlingmentHorizontal)Enum.Parse(typeof(LablTexteAlingmentHorizontal), s1[9]);
-                                TextVerticalAlingment = (LablTexteAlingmentVertical)Enum.Parse(typeof(LablTexteAlingmentVertical), s1[10]);
+                                TextHorizontalAlingment = (LablTexteAlingmentHorizontal)Enum.Parse(typeof(LablTexteAlingmentHorizontal), data[9]);
+                                TextVerticalAlingment = (LablTexteAlingmentVertical)Enum.Parse(typeof(LablTexteAlingmentVertical), data[10]);
                         }
                 }
         }
