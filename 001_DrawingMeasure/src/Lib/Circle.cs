@@ -54,12 +54,12 @@ namespace CompLibViewer.Lib
 		}
 		public bool IsPointTopofCircle(int x, int y)
 		{
-			int zero = 500;
+			int tolerance = 500;
 			Rectangle rect = GetRect();
 			x = x - O.X;
 			y = y - O.Y;
 			int distance = x * x + y * y-R*R;
-			if (distance <= zero && distance >= -zero)
+			if (distance <= tolerance && distance >= -tolerance)
 			{
 				return true;
 			}
@@ -82,11 +82,9 @@ namespace CompLibViewer.Lib
 		{
 			str = str.Trim();
 
-			string temp;
 			string[] c;
-			string[] value;
-			temp = str;
-			c = temp.Split(new string[] { "XC=", " YC=", " R=", " Color=", " DrawWidth=", " Visible=", " Key="," Data=" }, StringSplitOptions.None);
+			string[] colors;
+			c = str.Split(new string[] { "XC=", " YC=", " R=", " Color=", " DrawWidth=", " Visible=", " Key="," Data=" }, StringSplitOptions.None);
 			if (c.Length > 2)
 			{
 				O = new Point(int.Parse(c[1]), int.Parse(c[2]));
@@ -97,8 +95,8 @@ namespace CompLibViewer.Lib
 			}
 			if (c.Length > 4)
 			{
-				value = c[4].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-				color = Color.FromArgb(int.Parse(value[0]), int.Parse(value[1]), int.Parse(value[2]));
+				colors = c[4].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+				color = Color.FromArgb(int.Parse(colors[0]), int.Parse(colors[1]), int.Parse(colors[2]));
 			}
 			if (c.Length > 5)
 			{
