@@ -148,11 +148,11 @@ namespace CompLibViewer.DrawingMeasure
                 rgn.ReleaseHrgn(hrgn);
                 rgn.Dispose();
                 newPath.Dispose();
-                double formola = m_viewer.Calibration *
+                double pixelArea = m_viewer.Calibration *
                                  m_viewer.MesurFactor*m_viewer.Calibration*
                                  m_viewer.MesurFactor;
-                double area = (double)Math.Round(numOfPixelsInRect * formola, 2);
-                double length = Math.Round((double)len * m_viewer.Calibration
+                double area = Math.Round(numOfPixelsInRect * pixelArea, 2);
+                double length = Math.Round(len * m_viewer.Calibration
                                 * m_viewer.MesurFactor, 2);
                 demo_line.Data.Tag = "Polygon";
                 demo_line.Data.Scale1 = m_viewer.MesurmentAreaStrting();
