@@ -40,7 +40,7 @@ namespace CompLibViewer.DrawingMeasure
                 int width = m_viewer.matrix.Width;
                 double k1, k2;
                 int x1 = p[0].X, y1 = p[0].Y, x2 = p[1].X, y2 = p[1].Y, x3 = p[2].X, y3 = p[2].Y;
-                double line1_x1 = 0, line1_y1 = 0, line1_x2 = 0, line1_y2 = 0, line2_x3 = 0, line2_y3 = 0, line2_x4 = 0, line2_y4 = 0, crossLine_x1 = 0, crossLine_y1 = 0, crossLine_x2 = 0, crossLine_y2 = 0;
+                double line1_x1 = 0, line1_y1 = 0, line1_x2 = 0, line1_y2 = 0, line2_x3 = 0, line2_y3 = 0, line2_x4 = 0, line2_y4 = 0, crossLine_x1 = 0, crossLine_y1 = 0;
                 if (y2 - y1 != 0 && x2 - x1 != 0)
                 {
                     k1 = (double)(y2 - y1) / (x2 - x1);
