@@ -55,7 +55,7 @@ namespace CompLibViewer.DrawingMeasure
                     lbl.TextColor = DefaultSettings.DefaultFontColor;
                     lenght = sc.GetScaleLenght;
                     lbl.Text = lenght.ToString() + m_viewer.MesurmentPrimeterStrting(scal);
-                    lbl.Location = (PointF)p[0];
+                    lbl.Location = p[0];
                     lbl.TextVerticalAlingment = LablTexteAlingmentVertical.Bottom;
                     lbl.ChangeFont(DefaultSettings.DefaultFont);
 
