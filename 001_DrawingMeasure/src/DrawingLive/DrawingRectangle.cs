@@ -93,12 +93,12 @@ namespace CompLibViewer.DrawingLive
 
         public Point GetCenterRect()
         {
-            return new Point((int)Math.Min(m_LineLib[0].x2, m_LineLib[0].x1) + (int)Math.Abs(m_LineLib[0].x2 - m_LineLib[0].x1) / 2,
-                             (int)Math.Min(m_LineLib[1].y2, m_LineLib[1].y1) + (int)Math.Abs(m_LineLib[1].y2 - m_LineLib[1].y1) / 2);
+            return new Point(Math.Min(m_LineLib[0].x2, m_LineLib[0].x1) + Math.Abs(m_LineLib[0].x2 - m_LineLib[0].x1) / 2,
+                             Math.Min(m_LineLib[1].y2, m_LineLib[1].y1) + Math.Abs(m_LineLib[1].y2 - m_LineLib[1].y1) / 2);
         }
         public Rectangle GetRect()
         {
-            return new Rectangle((int)Math.Min(m_LineLib[0].x2, m_LineLib[0].x1), (int)Math.Min(m_LineLib[1].y2, m_LineLib[1].y1), Math.Abs(m_LineLib[0].x2 - m_LineLib[0].x1), Math.Abs(m_LineLib[1].y2 - m_LineLib[1].y1));
+            return new Rectangle(Math.Min(m_LineLib[0].x2, m_LineLib[0].x1), Math.Min(m_LineLib[1].y2, m_LineLib[1].y1), Math.Abs(m_LineLib[0].x2 - m_LineLib[0].x1), Math.Abs(m_LineLib[1].y2 - m_LineLib[1].y1));
         }
 
         public void Start()
