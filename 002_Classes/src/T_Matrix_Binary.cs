@@ -53,7 +53,7 @@ namespace ImageLib
                 //و همچنین مقابل تصویر دودویی بیتمپ هم تصاویری ک//ه 
                 //دودویی شده با رنگ 
                 //به رنگ سیاه  می آوریم
-                *adr_binary = ((*adr_gray) > 0 ? (byte)TRUE : (byte)FALSE);
+                *adr_binary = ((*adr_gray) > 0 ? TRUE : FALSE);
                 adr_binary++;
                 adr_gray++;
             }
@@ -79,7 +79,7 @@ namespace ImageLib
                 //و همچنین مقابل تصویر دودویی بیتمپ هم تصاویری ک//ه 
                 //دودویی شده با رنگ 
                 //به رنگ سیاه  می آوریم
-                *adr_binary = ((*adr_rgb > 0 || *(adr_rgb + 1) > 0 || *(adr_rgb + 2) > 0) ? (byte)TRUE : (byte)FALSE);
+                *adr_binary = ((*adr_rgb > 0 || *(adr_rgb + 1) > 0 || *(adr_rgb + 2) > 0) ? TRUE : FALSE);
                 adr_binary++;
                 adr_rgb += 4;
             }
@@ -106,7 +106,7 @@ namespace ImageLib
             byte* adr_matrix = Adr;
             for (int i = 0; i < Lenght; i++)
             {
-                *adr_matrix = (byte)255;
+                *adr_matrix = TRUE;
                 adr_matrix++;
             }
         }
@@ -148,7 +148,7 @@ namespace ImageLib
         /// <summary>
         public unsafe byte GetPoint(int x, int y)
         {
-            return *(byte*)((byte*)Adr + ((y * (Width)) + x));
+            return *(Adr + ((y * (Width)) + x));
         }
 
         private unsafe void new_matrix(int lenght_, int width_, int height_)
@@ -163,7 +163,7 @@ namespace ImageLib
             m_height = height_;
 
             PtrBufer = Marshal.AllocHGlobal(lenght_);
-            bufer = (byte*)((IntPtr)PtrBufer).ToPointer();
+            bufer = (byte*)PtrBufer.ToPointer();
             byte* adr_matrix = Adr;
             for (int i = 0; i < lenght_; i++)
             {
@@ -191,12 +191,12 @@ namespace ImageLib
 
             byte* ptrDis = ptrSrcAndDis;
 
-            long Num = width * height;
+            long lenght = width * height;
 
             switch (operate)
             {
                 case EnumMatrixBinaryOperation.BinaryOperation_AND:
-                for (long i = 0; i < Num; i++)
+                for (long i = 0; i < lenght; i++)
                 {
                     if (*ptrSrc == 255 && *ptrSrcAndDis == 255)
                         *ptrDis = 255;
@@ -209,7 +209,7 @@ namespace ImageLib
                 }
                 break;
                 case EnumMatrixBinaryOperation.BinaryOperation_NAND:
-                for (long i = 0; i < Num; i++)
+                for (long i = 0; i < lenght; i++)
                 {
                     if (*ptrSrc == 255 && *ptrSrcAndDis == 255)
                         *ptrDis = 0;
@@ -222,7 +222,7 @@ namespace ImageLib
                 }
                 break;
                 case EnumMatrixBinaryOperation.BinaryOperation_OR:
-                for (long i = 0; i < Num; i++)
+                for (long i = 0; i < lenght; i++)
                 {
                     if (*ptrSrc == 255 || *ptrSrcAndDis == 255)
                         *ptrDis = 255;
@@ -235,7 +235,7 @@ namespace ImageLib
                 }
                 break;
                 case EnumMatrixBinaryOperation.BinaryOperation_NOR:
-                for (long i = 0; i < Num; i++)
+                for (long i = 0; i < lenght; i++)
                 {
                     if (*ptrSrc == 255 || *ptrSrcAndDis == 255)
                         *ptrDis = 0;
@@ -248,7 +248,7 @@ namespace ImageLib
                 }
                 break;
                 case EnumMatrixBinaryOperation.BinaryOperation_XOR:
-                for (long i = 0; i < Num; i++)
+                for (long i = 0; i < lenght; i++)
                 {
                     if ((*ptrSrc == 255 || *ptrSrcAndDis == 255) && !(*ptrSrc == 255 && *ptrSrcAndDis == 255))
                         *ptrDis = 255;
@@ -261,7 +261,7 @@ namespace ImageLib
                 }
                 break;
                 case EnumMatrixBinaryOperation.BinaryOperation_XNOR:
-                for (long i = 0; i < Num; i++)
+                for (long i = 0; i < lenght; i++)
                 {
                     if ((*ptrSrc == 255 || *ptrSrcAndDis == 255) && !(*ptrSrc == 255 && *ptrSrcAndDis == 255))
                         *ptrDis = 0;
@@ -274,7 +274,7 @@ namespace ImageLib
                 }
                 break;
                 case EnumMatrixBinaryOperation.BinaryOperation_NOT:
-                for (long i = 0; i < Num; i++)
+                for (long i = 0; i < lenght; i++)
                 {
                     if (*ptrSrc == 255)
                         *ptrDis = 0;
@@ -286,7 +286,7 @@ namespace ImageLib
                 }
                 break;
                 case EnumMatrixBinaryOperation.BinaryOperation_Exclude:
-                for (long i = 0; i < Num; i++)
+                for (long i = 0; i < lenght; i++)
                 {
                     if (*ptrSrc == 255 && *ptrSrcAndDis == 0)
                         *ptrDis = 255;
@@ -299,7 +299,7 @@ namespace ImageLib
                 }
                 break;
                 case EnumMatrixBinaryOperation.BinaryOperation_NExclude:
-                for (long i = 0; i < Num; i++)
+                for (long i = 0; i < lenght; i++)
                 {
                     if (*ptrSrc == 0 && *ptrSrcAndDis == 255)
                         *ptrDis = 255;

@@ -65,7 +65,7 @@ namespace ImageLib
             m_height = height_;
 
             PtrBufer = Marshal.AllocHGlobal(lenght_);
-            bufer = (byte*)((IntPtr)PtrBufer).ToPointer();
+            bufer = (byte*)PtrBufer.ToPointer();
             byte* adr_matrix = Adr;
             for (int i = 0; i < lenght_; i++)
             {
