@@ -91,18 +91,18 @@ namespace ImageLib
         }
         public byte[,] Export_2DMatrix()
         {
-            byte[,] mm = new byte[m_size, m_size];
+            byte[,] matrix = new byte[m_size, m_size];
 
             int p = 0;
             for (int j = 0; j < m_size; j++)
             {
                 for (int i = 0; i < m_size; i++)
                 {
-                    mm[j, i] = this.bufer[p];
+                    matrix[j, i] = this.bufer[p];
                     p++;
                 }
             }
-            return mm;
+            return matrix;
         }
         /// <summary>
         /// Importowanie elementu strukturalnego w postaci ciągu cyfr
@@ -128,12 +128,12 @@ namespace ImageLib
         /// </summary>
         public string Export_MatrixString()
         {
-            string tt = "";
+            string text = "";
             for (int i = 0; i < this.bufer.Length; i++)
             {
-                tt += this.bufer[i];
+                text += this.bufer[i];
             }
-            return tt;
+            return text;
         }
 
         public void create_Wizard(EnumStructureElementType type, int size_, byte value_)
@@ -214,7 +214,7 @@ namespace ImageLib
 
             if (type == EnumStructureElementType.HitAndMissStep1)
             {
-                string tt = "011211220";
+                string pattern = "011211220";
 
                 if (this.bufer.Length != 9) this.bufer = new byte[9];
 
@@ -223,7 +223,7 @@ namespace ImageLib
 
                 for (int i = 0; i < 9; i++)
                 {
-                    this.bufer[i] = System.Byte.Parse(tt[i].ToString());
+                    this.bufer[i] = System.Byte.Parse(pattern[i].ToString());
                 }
 
                 return;
@@ -231,7 +231,7 @@ namespace ImageLib
 
             if (type == EnumStructureElementType.HitAndMissStep2)
             {
-                string tt = "110112022";
+                string pattern = "110112022";
 
                 if (this.bufer.Length != 9) this.bufer = new byte[9];
 
@@ -240,7 +240,7 @@ namespace ImageLib
 
                 for (int i = 0; i < 9; i++)
                 {
-                    this.bufer[i] = System.Byte.Parse(tt[i].ToString());
+                    this.bufer[i] = System.Byte.Parse(pattern[i].ToString());
                 }
 
                 return;
@@ -248,7 +248,7 @@ namespace ImageLib
 
             if (type == EnumStructureElementType.HitAndMissStep3)
             {
-                string tt = "022112110";
+                string pattern = "022112110";
 
                 if (this.bufer.Length != 9) this.bufer = new byte[9];
 
@@ -257,7 +257,7 @@ namespace ImageLib
 
                 for (int i = 0; i < 9; i++)
                 {
-                    this.bufer[i] = System.Byte.Parse(tt[i].ToString());
+                    this.bufer[i] = System.Byte.Parse(pattern[i].ToString());
                 }
 
                 return;
@@ -265,7 +265,7 @@ namespace ImageLib
 
             if (type == EnumStructureElementType.HitAndMissStep4)
             {
-                string tt = "220211011";
+                string pattern = "220211011";
 
                 if (this.bufer.Length != 9) this.bufer = new byte[9];
 
@@ -274,7 +274,7 @@ namespace ImageLib
 
                 for (int i = 0; i < 9; i++)
                 {
-                    this.bufer[i] = System.Byte.Parse(tt[i].ToString());
+                    this.bufer[i] = System.Byte.Parse(pattern[i].ToString());
                 }
 
                 return;
@@ -282,7 +282,7 @@ namespace ImageLib
 
             if (type == EnumStructureElementType.ThiningStep1)
             {
-                string tt = "222010111";
+                string pattern = "222010111";
 
                 if (this.bufer.Length != 9) this.bufer = new byte[9];
 
@@ -291,7 +291,7 @@ namespace ImageLib
 
                 for (int i = 0; i < 9; i++)
                 {
-                    this.bufer[i] = System.Byte.Parse(tt[i].ToString());
+                    this.bufer[i] = System.Byte.Parse(pattern[i].ToString());
                 }
 
                 return;
@@ -299,7 +299,7 @@ namespace ImageLib
 
             if (type == EnumStructureElementType.ThiningStep2)
             {
-                string tt = "102112102";
+                string pattern = "102112102";
 
                 if (this.bufer.Length != 9) this.bufer = new byte[9];
 
@@ -308,7 +308,7 @@ namespace ImageLib
 
                 for (int i = 0; i < 9; i++)
                 {
-                    this.bufer[i] = System.Byte.Parse(tt[i].ToString());
+                    this.bufer[i] = System.Byte.Parse(pattern[i].ToString());
                 }
 
                 return;
@@ -316,7 +316,7 @@ namespace ImageLib
 
             if (type == EnumStructureElementType.ThiningStep3)
             {
-                string tt = "111010222";
+                string pattern = "111010222";
 
                 if (this.bufer.Length != 9) this.bufer = new byte[9];
 
@@ -325,7 +325,7 @@ namespace ImageLib
 
                 for (int i = 0; i < 9; i++)
                 {
-                    this.bufer[i] = System.Byte.Parse(tt[i].ToString());
+                    this.bufer[i] = System.Byte.Parse(pattern[i].ToString());
                 }
 
                 return;
@@ -333,7 +333,7 @@ namespace ImageLib
 
             if (type == EnumStructureElementType.ThiningStep4)
             {
-                string tt = "201211201";
+                string pattern = "201211201";
 
                 if (this.bufer.Length != 9) this.bufer = new byte[9];
 
@@ -342,7 +342,7 @@ namespace ImageLib
 
                 for (int i = 0; i < 9; i++)
                 {
-                    this.bufer[i] = System.Byte.Parse(tt[i].ToString());
+                    this.bufer[i] = System.Byte.Parse(pattern[i].ToString());
                 }
 
                 return;
