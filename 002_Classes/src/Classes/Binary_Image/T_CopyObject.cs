@@ -65,7 +65,7 @@ namespace ImageLib.Classes.Binary_Image
             start[startpoint] = FALSE;
             while (m_stack.Count > 0)
             {
-                P = (Point)m_stack.Pop();
+                P = m_stack.Pop();
                 x = P.X;
                 y = P.Y;
                 pt = y * W + x;
