@@ -10,7 +10,7 @@ namespace ImageLib.Classes.Binary_Image
         private int W, H;
         private unsafe byte* start;
         private int Lenght;
-        private byte flag;
+        private byte objectValue;
         private Stack<Point> m_stack;
 
         public unsafe T_RemoveObject()
@@ -18,7 +18,7 @@ namespace ImageLib.Classes.Binary_Image
             this.m_stack = new Stack<Point>();
             this.start = null;
             this.Lenght = 0;
-            this.flag = 0;
+            this.objectValue = 0;
         }
         ~T_RemoveObject()
         {
@@ -74,47 +74,47 @@ namespace ImageLib.Classes.Binary_Image
         public unsafe void RemoveBordersVoid(T_Matrix_Binary matrix)
         {
             byte* tempAdr=matrix.Adr;
-             byte* x;
-             x=tempAdr;
+             byte* current;
+             current=tempAdr;
 
              int w=matrix.Width;
              int h=matrix.Height;
 
              for (int i = 0; i < w; i++)
              {
-                 if (*x == 255)
+                 if (*current == TRUE)
                  {
                      this.RemoveObjectVoid(matrix, i, 0);
                  }
-                 x++;
+                 current++;
              }
-             x = tempAdr + (h - 1) * w;
+             current = tempAdr + (h - 1) * w;
              for (int i = 0; i < w; i++)
              {
-                 if (*x == 255)
+                 if (*current == TRUE)
                  {
                      this.RemoveObjectVoid(matrix, i, h - 1);
                  }
-                 x++;
+                 current++;
              }
 
-             x = tempAdr;
+             current = tempAdr;
              for (int j = 0; j < h; j++)
              {
-                 if (*x == 255)
+                 if (*current == TRUE)
                  {
                      this.RemoveObjectVoid(matrix, 0, j);
                  }
-                 x+=w;
+                 current+=w;
              }
-             x = tempAdr+w-1;
+             current = tempAdr+w-1;
              for (int j = 0; j < h; j++)
              {
-                 if (*x == 255)
+                 if (*current == TRUE)
                  {
                      this.RemoveObjectVoid(matrix, w-1, j);
                  }
-                 x+=w;
+                 current+=w;
              }
         }
 
@@ -137,8 +137,8 @@ namespace ImageLib.Classes.Binary_Image
 
             byte* output = matrix.Adr;
 
-            flag = start[pos];
-            start[pos]=(byte)(flag^(byte)127);
+            objectValue = start[pos];
+            start[pos]=(byte)(objectValue^127);
             while (m_stack.Count > 0)
             {
                 p = m_stack.Pop();
@@ -169,12 +169,12 @@ namespace ImageLib.Classes.Binary_Image
 
         private unsafe void testPoint(int x, int y)
         {
-            int	po2 = y*W+x;
-	        if ( po2 < Lenght && po2 >= 0)
+            int	pos = y*W+x;
+	        if ( pos < Lenght && pos >= 0)
             {
-		        byte* p2 = start+po2;
-		        if( *p2 == flag ){
-			        *p2 = (byte)(flag ^ (byte)127);
+		        byte* p = start+pos;
+		        if( *p == objectValue ){
+			        *p = (byte)(objectValue ^ 127);
 			        m_stack.Push(new Point(x, y));
 		        }
 	        }
