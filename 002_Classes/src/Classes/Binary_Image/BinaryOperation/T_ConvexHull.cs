@@ -11,21 +11,21 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
         private int W, H;
         private unsafe byte* start;
         private int Lenght;
-        private byte flag;
+        private byte objectValue;
         private Stack<Point> m_stack;
 
         List<Point> points;
-        List<Segment> segmens;
+        List<Segment> segments;
 
         public unsafe T_ConvexHull()
         {
             this.m_stack = new Stack<Point>();
             this.start = null;
             this.Lenght = 0;
-            this.flag = 0;
+            this.objectValue = 0;
 
             this.points = new List<Point>();
-            this.segmens = new List<Segment>(); 
+            this.segments = new List<Segment>(); 
         }
 
         ~T_ConvexHull()
@@ -37,8 +37,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
 
         private int Determinate(Point p1, Point p2, Point p3)
         {
-            int Det = p1.X * p2.Y + p3.X * p1.Y + p2.X * p3.Y - p3.X * p2.Y - p2.X * p1.Y - p1.X * p3.Y;
-            return Det;
+            return p1.X * p2.Y + p3.X * p1.Y + p2.X * p3.Y - p3.X * p2.Y - p2.X * p1.Y - p1.X * p3.Y;
         }
         private int MaxArea(Point p1, Point p2, List<int> points_i)
         {
@@ -126,7 +125,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                     seg.p = points[p1];
                     seg.q = points[p];
 
-                    segmens.Add(seg);
+                    segments.Add(seg);
                 }
                 if (ps_q.Count > 0)
                 {
@@ -138,7 +137,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                     seg.q = points[p2];
                     seg.p = points[p];
 
-                    segmens.Add(seg);
+                    segments.Add(seg);
                 }
 
 
@@ -148,7 +147,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                 Segment seg = new Segment();
                 seg.p = points[p1];
                 seg.q = points[p2];
-                segmens.Add(seg);
+                segments.Add(seg);
             }
         }
         private void CalculateConvexHull()
@@ -159,7 +158,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
             PointInit c = calc2Point();
 
 
-            segmens.Clear();
+            segments.Clear();
             if (points.Count == 0)
                 return;
 
@@ -183,9 +182,9 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
         
         private void Draw(T_Matrix_Binary bin,int Length)
         {
-            for (int i = 0; i < segmens.Count; i++)
+            for (int i = 0; i < segments.Count; i++)
             {
-                Editor.Drawing.T_DrawLine.DrawLineVoid(bin, segmens[i].p, segmens[i].q, 255, Length);
+                Editor.Drawing.T_DrawLine.DrawLineVoid(bin, segments[i].p, segments[i].q, TRUE, Length);
             }
         }
 
@@ -203,7 +202,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
             {
                 for (int i = 0; i < w; i++)
                 {
-                    if (*(ByteArray) == 255)
+                    if (*(ByteArray) == TRUE)
                     {
                         this.points = this.CalculatePoints(temp, i, j);
                         this.CalculateConvexHull();
@@ -231,7 +230,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
             {
                 for (int i = 0; i < w; i++)
                 {
-                    if (*ByteArray == 255)
+                    if (*ByteArray == TRUE)
                     {
                         points.Add(new Point(i, j));
                     }
@@ -263,15 +262,14 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
             Point p;
             List<Point> points = new List<Point>();
 
-            flag = start[pos];
-            start[pos] = (byte)(flag ^ (byte)127);
+            objectValue = start[pos];
+            start[pos] = (byte)(objectValue ^ 127);
             while (m_stack.Count > 0)
             {
                 p = m_stack.Pop();
                 x = p.X; y = p.Y;
 
-                Point pInit = new Point(x, y);
-                points.Add(pInit);
+                points.Add(new Point(x, y));
 
                 if (x > 0 && y > 0)
                     this.testPoint(x - 1, y - 1);
@@ -297,13 +295,13 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
 
         private unsafe void testPoint(int x, int y)
         {
-            int po2 = y * W + x;
-            if (po2 < Lenght && po2 >= 0)
+            int pos = y * W + x;
+            if (pos < Lenght && pos >= 0)
             {
-                byte* p2 = start + po2;
-                if (*p2 == flag)
+                byte* p = start + pos;
+                if (*p == objectValue)
                 {
-                    *p2 = (byte)(flag ^ (byte)127);
+                    *p = (byte)(objectValue ^ 127);
                     m_stack.Push(new Point(x, y));
                 }
             }
