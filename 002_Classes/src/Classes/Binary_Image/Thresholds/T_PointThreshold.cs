@@ -14,9 +14,9 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
         unsafe private byte* start_g;
         private int Lenght;
         private Stack<Point> m_stack;
-        private int valuepint;
-        private int valuepint_th;
-        private byte flag;
+        private int valuepoint;
+        private int valuepoint_th;
+        private byte objectValue;
         #endregion
 
         #region constructor & destructor
@@ -26,7 +26,7 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
             start = null;
             start_g = null;
             Lenght = 0;
-            flag = 0;
+            objectValue = 0;
         }
         ~T_PointThreshold()
         {
@@ -46,8 +46,8 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
             start = res.Adr;
             start_g = matrix_gray.Adr;
             Lenght = res.Lenght;
-            valuepint = start_g[start_n];
-            valuepint_th = th;
+            valuepoint = start_g[start_n];
+            valuepoint_th = th;
 
             if(start[start_n] == FALSE)
             {
@@ -59,17 +59,17 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
             m_stack.Push(new Point(x, y));
 
             Point p;
-            int LineW = 0;
-            byte* _sc = res.Adr;
-            flag = start[start_n];
-            start[start_n] = (byte)(flag ^ 127);
+            int pos = 0;
+            byte* output = res.Adr;
+            objectValue = start[start_n];
+            start[start_n] = (byte)(objectValue ^ 127);
             while(m_stack.Count > 0)
             {
                 p = m_stack.Pop();
                 x = p.X;
                 y = p.Y;
-                LineW = y * W + x;
-                _sc[LineW] = FALSE;
+                pos = y * W + x;
+                output[pos] = FALSE;
 
                 if(x > 0 && y > 0)
                     testPoint(x - 1, y - 1);
@@ -95,14 +95,14 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
 
         unsafe private void testPoint(int x, int y)
         {
-            int Line = y * W + x;
-            if(Line < Lenght && Line >= 0)
+            int pos = y * W + x;
+            if(pos < Lenght && pos >= 0)
             {
-                byte* curr_res = start + Line;
-                byte* curr_g = start_g + Line;
-                if(*curr_res == flag && *curr_g >= valuepint - valuepint_th && *curr_g <= valuepint + valuepint_th)
+                byte* curr_res = start + pos;
+                byte* curr_g = start_g + pos;
+                if(*curr_res == objectValue && *curr_g >= valuepoint - valuepoint_th && *curr_g <= valuepoint + valuepoint_th)
                 {
-                    *curr_res = (byte)(flag ^ 127);
+                    *curr_res = (byte)(objectValue ^ 127);
                     m_stack.Push(new Point(x, y));
                 }
             }
