@@ -6,8 +6,8 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
 		{
 			int lenght = matrix.Lenght;
 			byte* adr = matrix.Adr;
-			T_Matrix_Binary t_Matrix_Binary = new T_Matrix_Binary(matrix.Width, matrix.Height);
-			byte* ptr = t_Matrix_Binary.Adr;
+			T_Matrix_Binary result = new T_Matrix_Binary(matrix.Width, matrix.Height);
+			byte* ptr = result.Adr;
 			for (int i = 0; i < lenght; i++)
 			{
 				if (*adr == 0)
@@ -19,9 +19,9 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
 					*ptr = 0;
 				}
 				adr++;
-				ptr += 1 / sizeof(byte);
+				ptr++;
 			}
-			return t_Matrix_Binary;
+			return result;
 		}
 	}
 }
