@@ -16,26 +16,26 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
 
 		private unsafe byte* output;
 
-		private unsafe byte* orgin;
+		private unsafe byte* original;
 
 		public static T_Matrix_Binary Edge(T_Matrix_Binary matrix, T_StructureElement kernel)
 		{
-			T_Matrix_Binary t_Matrix_Binary = new T_Matrix_Binary(matrix.Width, matrix.Height);
-			T_BinaryOperationBase.Calcute(matrix, t_Matrix_Binary, kernel, BinaryFillterType.Edge);
-			return t_Matrix_Binary;
+			T_Matrix_Binary result = new T_Matrix_Binary(matrix.Width, matrix.Height);
+			T_BinaryOperationBase.Calcute(matrix, result, kernel, BinaryFillterType.Edge);
+			return result;
 		}
 
 		public unsafe T_Matrix_Binary Edge2(T_Matrix_Binary matrix)
 		{
-			T_Matrix_Binary t_Matrix_Binary = new T_Matrix_Binary(matrix);
-			T_Matrix_Binary t_Matrix_Binary2 = new T_Matrix_Binary(matrix.Width, matrix.Height);
-			this.W = t_Matrix_Binary.Width;
-			this.H = t_Matrix_Binary.Height;
-			this.Lenght = t_Matrix_Binary.Lenght;
-			this.start = t_Matrix_Binary.Adr;
-			this.output = t_Matrix_Binary2.Adr;
-			this.orgin = matrix.Adr;
-			byte* ptr = t_Matrix_Binary.Adr;
+			T_Matrix_Binary copy = new T_Matrix_Binary(matrix);
+			T_Matrix_Binary result = new T_Matrix_Binary(matrix.Width, matrix.Height);
+			this.W = copy.Width;
+			this.H = copy.Height;
+			this.Lenght = copy.Lenght;
+			this.start = copy.Adr;
+			this.output = result.Adr;
+			this.original = matrix.Adr;
+			byte* ptr = copy.Adr;
 			for (int i = 0; i < this.H; i++)
 			{
 				for (int j = 0; j < this.W; j++)
@@ -44,78 +44,78 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
 					{
 						this.searchobj(j, i);
 					}
-					ptr += 1 / sizeof(byte);
+					ptr++;
 				}
 			}
-			t_Matrix_Binary.Dispose();
-			return t_Matrix_Binary2;
+			copy.Dispose();
+			return result;
 		}
 
 		private unsafe void searchobj(int x, int y)
 		{
 			this.m_stack = new Stack<Point>();
 			this.m_stack.Push(new Point(x, y));
-			int num = 0;
-			int num2 = 0;
+			int pos = 0;
+			int neighbours = 0;
 			while (this.m_stack.Count > 0)
 			{
 				Point point = this.m_stack.Pop();
 				x = point.X;
 				y = point.Y;
-				num = y * this.W + x;
-				this.start[num] = 0;
-				num2 = 0;
+				pos = y * this.W + x;
+				this.start[pos] = 0;
+				neighbours = 0;
 				if (x > 0 && y > 0)
 				{
-					num2 += this.testPoint(x - 1, y - 1);
+					neighbours += this.testPoint(x - 1, y - 1);
 				}
 				if (x > 0)
 				{
-					num2 += this.testPoint(x - 1, y);
+					neighbours += this.testPoint(x - 1, y);
 				}
 				if (y > 0)
 				{
-					num2 += this.testPoint(x, y - 1);
+					neighbours += this.testPoint(x, y - 1);
 				}
 				if (x < this.W - 1)
 				{
-					num2 += this.testPoint(x + 1, y);
+					neighbours += this.testPoint(x + 1, y);
 				}
 				if (y < this.H - 1)
 				{
-					num2 += this.testPoint(x, y + 1);
+					neighbours += this.testPoint(x, y + 1);
 				}
 				if (x < this.W - 1 && y < this.H - 1)
 				{
-					num2 += this.testPoint(x + 1, y + 1);
+					neighbours += this.testPoint(x + 1, y + 1);
 				}
 				if (x > 0 && y < this.H - 1)
 				{
-					num2 += this.testPoint(x - 1, y + 1);
+					neighbours += this.testPoint(x - 1, y + 1);
 				}
 				if (x < this.W - 1 && y > 0)
 				{
-					num2 += this.testPoint(x + 1, y - 1);
+					neighbours += this.testPoint(x + 1, y - 1);
 				}
-				if (num2 < 8)
+				if (neighbours < 8)
 				{
-					this.output[num] = byte.MaxValue;
+					this.output[pos] = byte.MaxValue;
 				}
 			}
 		}
 
 		private unsafe int testPoint(int x, int y)
 		{
-			int num = y * this.W + x;
-			if (num < this.Lenght && num >= 0)
+			int pos = y * this.W + x;
+			if (pos < this.Lenght && pos >= 0)
 			{
-				byte* ptr = this.start + num * (1 / sizeof(byte));
+				byte* ptr = this.start + pos;
 				if (*ptr == 255)
 				{
 					*ptr = 0;
 					this.m_stack.Push(new Point(x, y));
 				}
-				if (this.orgin[num] > 0)
+				if (this.original[pos] > 0)
 				{
 					return 1;
 				}
