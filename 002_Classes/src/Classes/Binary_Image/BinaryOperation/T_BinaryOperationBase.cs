@@ -11,7 +11,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
         }
         /// <summary>
         /// Erode / Dilate / Edge of src into dst with the structure element centred on each pixel.
-        /// In elements that hold 2 (hit-and-miss and thinning, T_StructurElement.cs): Value must be object,
+        /// In elements that hold 2 (hit-and-miss and thinning, T_StructureElement.cs): Value must be object,
         /// 2 must be background, 0 is don't care (so they are the textbook thinning elements B1..B8).
         /// Pixels outside the image are background.
         /// </summary>

@@ -54,7 +54,7 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                 start += width;
             }
             start = newmatrix.Adr;
-            byte* oriend = binary.Adr;
+            byte* original = binary.Adr;
 
 
             for (int i = 0; i < height; i++)
@@ -62,18 +62,18 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                 for (int j = 0; j < width; j++)
                 {
                     if (*start == 0)
-                        *oriend = 255;
+                        *original = 255;
                     else if (*start == 1)
-                        *oriend = 0;
+                        *original = 0;
 
                     start++;
-                    oriend++;
+                    original++;
                 }
             }
             newmatrix.Dispose();
 
         }
-        unsafe private static void FillVoid(ref T_Matrix_Binary matrix, int pp, byte bit, byte changebit)
+        unsafe private static void FillVoid(ref T_Matrix_Binary matrix, int position, byte bit, byte changebit)
         {
             byte* start = matrix.Adr;
             int lenght = matrix.Lenght;
@@ -85,9 +85,9 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
 
             stack.Clear();
 
-            stack.Push(pp);
+            stack.Push(position);
             int index = 0;
-            int[] tst = new int[10];
+            int[] neighbours = new int[10];
 
             oldbit = start[stack.Peek()];
             start[stack.Peek()] = bit;
@@ -97,25 +97,25 @@ namespace ImageLib.Classes.Binary_Image.BinaryOperation
                 index = stack.Pop();
                 start[index] = changebit;
                 //---------------------------
-                tst[1] = index - w - 1;
-                tst[2] = tst[1] + w;
-                tst[3] = tst[2] + w;
-                tst[4] = tst[1] + 1;
-                tst[5] = tst[2] + 1;
-                tst[6] = tst[3] + 1;
-                tst[7] = tst[4] + 1;
-                tst[8] = tst[5] + 1;
-                tst[9] = tst[6] + 1;
+                neighbours[1] = index - w - 1;
+                neighbours[2] = neighbours[1] + w;
+                neighbours[3] = neighbours[2] + w;
+                neighbours[4] = neighbours[1] + 1;
+                neighbours[5] = neighbours[2] + 1;
+                neighbours[6] = neighbours[3] + 1;
+                neighbours[7] = neighbours[4] + 1;
+                neighbours[8] = neighbours[5] + 1;
+                neighbours[9] = neighbours[6] + 1;
 
                 for (int i = 2; i < 10; i += 2)
                 {
-                    if (tst[i] < lenght && tst[i] >= 0)
+                    if (neighbours[i] < lenght && neighbours[i] >= 0)
                     {
-                        byte* p = start + tst[i];
+                        byte* p = start + neighbours[i];
                         if (*p == oldbit)
                         {
                             *p = changebit;
-                            stack.Push(tst[i]);
+                            stack.Push(neighbours[i]);
                         }
                     }
                 }
