@@ -6,23 +6,23 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
     {
         public static unsafe T_Matrix_Binary niblock(T_Matrix_Gray matrix, double sigma, int size)
         {
-            int height = matrix.Width;
-            int width = matrix.Height;
+            int width = matrix.Width;
+            int height = matrix.Height;
             int length = size / 2;
 
-            T_Matrix_Binary bin = new T_Matrix_Binary(height, width);
+            T_Matrix_Binary bin = new T_Matrix_Binary(width, height);
 
             byte* src = matrix.Adr;
             byte* dest = bin.Adr;
 
-            byte[,] matrix1 = new byte[height, width];
+            byte[,] pixels = new byte[width, height];
 
             int i, j;
-            for (i = 0; i < width; i++)
+            for (i = 0; i < height; i++)
             {
-                for (j = 0; j < height; j++)
+                for (j = 0; j < width; j++)
                 {
-                    matrix1[j, i] = (*src);
+                    pixels[j, i] = (*src);
                     src++;
                 }
             }
@@ -31,9 +31,9 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
             double x_std = 0.0;
             int counter = 0;
 
-            for (int iy = 0; iy < width; iy++)
+            for (int iy = 0; iy < height; iy++)
             {
-                for (int ix = 0; ix < height; ix++)
+                for (int ix = 0; ix < width; ix++)
                 {
                     x_avg = 0;
                     x_std = 0;
@@ -42,10 +42,10 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
                     {
                         for (int ix1 = -length; ix1 <= length; ix1++)
                         {
-                            if (((ix1 + ix) >= 0) && ((ix1 + ix) < height) && ((iy1 + iy) >= 0) && ((iy1 + iy) < width))
+                            if (((ix1 + ix) >= 0) && ((ix1 + ix) < width) && ((iy1 + iy) >= 0) && ((iy1 + iy) < height))
                             {
-                                x_avg = x_avg + matrix1[ix + ix1, iy + iy1];
-                                x_std = x_std + (matrix1[ix + ix1, iy + iy1] * matrix1[ix + ix1, iy + iy1]);
+                                x_avg = x_avg + pixels[ix + ix1, iy + iy1];
+                                x_std = x_std + (pixels[ix + ix1, iy + iy1] * pixels[ix + ix1, iy + iy1]);
                                 counter++;
                             }
                         }
@@ -54,7 +54,7 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
                     x_std = x_std / counter;
                     x_std = Math.Sqrt(Math.Abs(x_std - (x_avg * x_avg)));
                     x_std = x_avg + sigma * x_std;
-                    *dest = Convert.ToByte((int)x_std > matrix1[ix, iy] ? 255 : 0);
+                    *dest = Convert.ToByte((int)x_std > pixels[ix, iy] ? 255 : 0);
                     dest++;
                 }
             }
