@@ -6,44 +6,44 @@ namespace ImageLib.Classes.Binary_Image.Thresholds.AutoTh
 		public unsafe static T_Matrix_Binary GeneralGrayThreshold(T_Matrix_Gray matrix)
 		{
 			byte* adr = matrix.Adr;
-			int num = matrix.Width * matrix.Height;
-			byte b = 0;
-			double num2 = 0.0;
-			double num3 = 0.0;
-			int num4 = 0;
-			int num5 = 0;
-			for (int i = 0; i < num; i++)
+			int lenght = matrix.Width * matrix.Height;
+			byte threshold = 0;
+			double low = 0.0;
+			double high = 0.0;
+			int countLow = 0;
+			int countHigh = 0;
+			for (int i = 0; i < lenght; i++)
 			{
-				num2 += (double)adr[i];
+				low += adr[i];
 			}
-			byte b2 = (byte)(num2 / (double)num);
+			byte newThreshold = (byte)(low / lenght);
 			do
 			{
 				adr = matrix.Adr;
-				b = b2;
-				num2 = 0.0;
-				num3 = 0.0;
-				for (int i = 0; i < num; i++)
+				threshold = newThreshold;
+				low = 0.0;
+				high = 0.0;
+				for (int i = 0; i < lenght; i++)
 				{
-					if (*adr <= b)
+					if (*adr <= threshold)
 					{
-						num2 += (double)(*adr);
-						num4++;
+						low += *adr;
+						countLow++;
 					}
 					else
 					{
-						num3 += (double)(*adr);
-						num5++;
+						high += *adr;
+						countHigh++;
 					}
-					adr += 1 / sizeof(byte);
+					adr++;
 				}
-				num2 = (num4 == 0) ? b : num2 / (double)num4; // an empty class takes the threshold as its mean
-				num3 = (num5 == 0) ? b : num3 / (double)num5;
-				num4 = 0;
-				num5 = 0;
-				b2 = (byte)Math.Round((num2 + num3) / 2.0);
-			} while (b2 != b);
-			return T_GrayThreshold.GrayThreshold(matrix, 0, b2);
+				low = (countLow == 0) ? threshold : low / countLow; // an empty class takes the threshold as its mean
+				high = (countHigh == 0) ? threshold : high / countHigh;
+				countLow = 0;
+				countHigh = 0;
+				newThreshold = (byte)Math.Round((low + high) / 2.0);
+			} while (newThreshold != threshold);
+			return T_GrayThreshold.GrayThreshold(matrix, 0, newThreshold);
 		}
 	}
 }
