@@ -11,38 +11,36 @@ namespace ImageLib.Classes.Binary_Image.Thresholds
             double T = 0;
             double[] arr_sigma= new double[width * height];  
             double[] arr_mu= new double[width * height];  
-            double* sigma_phik = (double*)GetPtrdouble(arr_sigma);
-            double* mu_ptr = (double*)GetPtrdouble(arr_mu);
+            double* sigma_ptr = GetPtrdouble(arr_sigma);
+            double* mu_ptr = GetPtrdouble(arr_mu);
 
-            double* mu_ptr_2 = mu_ptr;
-            double* sigma_ptr_2 = null;
-            double* sgm_phik_ptr = sigma_phik;
-            double* sgm_phik_ptr_2 = null;
+            double* mu_cur = null;
+            double* sigma_cur = null;
             byte* adr = matrix.Adr;
             T_Matrix_Binary bin = new T_Matrix_Binary(width, height);
             byte* new_bin = bin.Adr;
-            ImageLib.Classes.Gray_Image.T_Conv.GetMatrix_Min_Var(matrix,size,mu_ptr_2,sgm_phik_ptr);
-            sgm_phik_ptr_2 = sgm_phik_ptr;
+            ImageLib.Classes.Gray_Image.T_Conv.GetMatrix_Min_Var(matrix,size,mu_ptr,sigma_ptr);
+            sigma_cur = sigma_ptr;
                 for (int j = 0; j < width * height; j++)
                 {
-                    if (max < *sgm_phik_ptr_2)
+                    if (max < *sigma_cur)
                     {
-                        max = *sgm_phik_ptr_2;
+                        max = *sigma_cur;
                     }
-                    sgm_phik_ptr_2 = sgm_phik_ptr_2 + 1; ;
+                    sigma_cur = sigma_cur + 1;
                 }
                 if (max == 0)
                     max = 1; // every deviation is 0 (a uniform image): std / max is 0, not 0 / 0
-                sgm_phik_ptr_2=sgm_phik_ptr;
-                sigma_ptr_2=mu_ptr_2;
+                sigma_cur=sigma_ptr;
+                mu_cur=mu_ptr;
             for (int i = 0; i < width * height; i++)
             {
-                T = *sigma_ptr_2 * ( 1+ sigma*( *sgm_phik_ptr_2/max-1));
+                T = *mu_cur * ( 1+ sigma*( *sigma_cur/max-1));
                 *new_bin=Convert.ToByte((((int)T)>(*adr))?255:0);
                 adr = adr + 1;
                 new_bin = new_bin + 1;
-                sgm_phik_ptr_2 = sgm_phik_ptr_2 + 1;
-                sigma_ptr_2 = sigma_ptr_2 + 1;
+                sigma_cur = sigma_cur + 1;
+                mu_cur = mu_cur + 1;
             }
             ImageLib.Classes.Gray_Image.T_Conv.FreePtr(arr_sigma);
             ImageLib.Classes.Gray_Image.T_Conv.FreePtr(arr_mu);
