@@ -20,11 +20,11 @@ namespace ImageLib.Classes.Binary_Image.Morphology_Detection
         }
         private static double[] CosTable(int size)
         {
-            double[] sin = new double[size];
+            double[] cos = new double[size];
             const double rad = Math.PI / 180;
             for (int theta = 0; theta < size; theta++)
-                sin[theta] = Math.Cos(theta * rad);
-            return sin;
+                cos[theta] = Math.Cos(theta * rad);
+            return cos;
         }				
         public static T_Matrix_Gray Hough(T_Matrix_Binary bin, ref List<T_HoughTransformation_LineData> DataList, int Threshold)
         {
@@ -45,7 +45,7 @@ namespace ImageLib.Classes.Binary_Image.Morphology_Detection
                 byte* ptr = start;
                 int end = bin.Lenght - 1;
                 int houghMax = 0;
-                int houghmin = 0;
+                int votes = 0;
                 double[] sin = SinTable(res);
                 double[] cos = CosTable(res);
                 int minr = d * 2;
@@ -64,14 +64,14 @@ namespace ImageLib.Classes.Binary_Image.Morphology_Detection
 
                                 if ((r >= 0) && (r < 2 * d))
                                 {
-                                    houghmin = ++houghData[theta, r];
+                                    votes = ++houghData[theta, r];
                                     if (points[theta, r] == null)
                                         points[theta, r] = new PointStructure();
                                     points[theta, r].list.Add(new Point(x, y));
 
-                                    if (houghMax < houghmin)
-                                        houghMax = houghmin;
-                                    if (houghmin != 0)
+                                    if (houghMax < votes)
+                                        houghMax = votes;
+                                    if (votes != 0)
                                     {
                                         if (r < minr)
                                             minr = r;
@@ -103,8 +103,8 @@ namespace ImageLib.Classes.Binary_Image.Morphology_Detection
 
                 T_Matrix_Binary houghBinary = T_GrayThreshold.GrayThreshold(hough, (byte)Threshold, 255);
                 T_SearchObj so = new T_SearchObj();
-                int flag = 0x1840;
-                T_ObjectsList ol = so.SearchObjects(houghBinary, hough, flag);
+                int selectvar = 0x1840;
+                T_ObjectsList ol = so.SearchObjects(houghBinary, hough, selectvar);
                 houghBinary.Dispose();
 
 
@@ -158,17 +158,17 @@ namespace ImageLib.Classes.Binary_Image.Morphology_Detection
                 int takeMin = 0;
                 int takeMax = 0;
 
-                bool isString = true;
+                bool isVertical = true;
                 for (int i = 0; i < list.list.Count - 1; i++)
                 {
                     if (list.list[i].X != list.list[i + 1].X)
                     {
-                        isString = false;
+                        isVertical = false;
                         break;
                     }
                 }
 
-                if (!isString)
+                if (!isVertical)
                 {
                     for (int i = 1; i < list.list.Count; i++)
                     {
