@@ -13,8 +13,8 @@ namespace ImageLib.Classes.Binary_Image
             byte* bufer = matrix.Adr;
             byte* cur = bufer;
 
-            double b = 0;
-            long N = 0;
+            double white = 0;
+            long count = 0;
 
             int width = matrix.Width;
             int height = matrix.Height;
@@ -35,13 +35,13 @@ namespace ImageLib.Classes.Binary_Image
                 for(int i = x1; i <= x2; i++)
                 {
                     if(*cur != 0)
-                        b++;
+                        white++;
                     cur++;
-                    N++;
+                    count++;
                 }
             }
 
-            return b / N;
+            return white / count;
 
         }
         public unsafe static bool IsEmptyImage(T_Matrix_Binary matrix)

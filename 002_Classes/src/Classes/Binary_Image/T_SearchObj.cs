@@ -275,15 +275,15 @@ namespace ImageLib.Classes.Binary_Image
             int xmax, xmin, ymin, ymax;
 
             double sumofgray = 0;
-            double det = 0;
-            int edge = 0;
+            double perimeterLength = 0;
+            int pixelCount = 0;
             System.Collections.Generic.List<int> xarr = new List<int>();
             System.Collections.Generic.List<int> yarr = new List<int>();
 
             sumx = 0;
             sumy = 0;
-            edge = 0;
-            det = 0d;
+            pixelCount = 0;
+            perimeterLength = 0d;
 
             selectedpointnumber = 0;
 
@@ -308,8 +308,8 @@ namespace ImageLib.Classes.Binary_Image
             while (m_stack.Count > 0)
             {
                 selectedpointnumber = 0;
-                ++edge;
-                Point P = (Point)m_stack.Pop();
+                ++pixelCount;
+                Point P = m_stack.Pop();
 
                 x = P.X;
                 y = P.Y;
@@ -389,42 +389,42 @@ namespace ImageLib.Classes.Binary_Image
                         selectedpointnumber += 1;
 
                     if (x == 0 || x == W - 1 || y == 0 || y == H - 1)
-                        det++;
+                        perimeterLength++;
                     else
                     {
                         switch (selectedpointnumber)
                         {
                             case (5):
-                                det++;
+                                perimeterLength++;
                                 break;
                             case (7):
-                                det++;
+                                perimeterLength++;
                                 break;
                             case (15):
-                                det++;
+                                perimeterLength++;
                                 break;
                             case (17):
-                                det++;
+                                perimeterLength++;
                                 break;
                             case (25):
-                                det++;
+                                perimeterLength++;
                                 break;
                             case (27):
-                                det++;
+                                perimeterLength++;
                                 break;
                             //-----------------------------
                             case (13):
-                                det = det + (1 + SQR2) / 2;
+                                perimeterLength = perimeterLength + (1 + SQR2) / 2;
                                 break;
                             case (23):
-                                det = det + (1 + SQR2) / 2;
+                                perimeterLength = perimeterLength + (1 + SQR2) / 2;
                                 break;
                             //-----------------------------
                             case (21):
-                                det = det + SQR2;
+                                perimeterLength = perimeterLength + SQR2;
                                 break;
                             case (33):
-                                det = det + SQR2;
+                                perimeterLength = perimeterLength + SQR2;
                                 break;
 
 
@@ -434,17 +434,17 @@ namespace ImageLib.Classes.Binary_Image
             }
             if (averagecolor)
             {
-                sumofgray /= edge;
+                sumofgray /= pixelCount;
                 objects.AverageColor = (byte)Math.Round(sumofgray);
             }
             if (area)
             {
-                objects.area = edge;
+                objects.area = pixelCount;
             }
             if (centroid)
             {
-                if (edge != 0)
-                    objects.Center = new System.Drawing.Point((int)(sumx / edge), (int)(sumy / edge));
+                if (pixelCount != 0)
+                    objects.Center = new System.Drawing.Point((int)(sumx / pixelCount), (int)(sumy / pixelCount));
                 else
                     objects.Center = new System.Drawing.Point((int)sumx, (int)sumy);
             }
@@ -459,8 +459,8 @@ namespace ImageLib.Classes.Binary_Image
                 double xi, yi;
                 double Xmean, Ymean;
                 int sum_selected_point, i;
-                Xmean = (double)sumx / edge;
-                Ymean = (double)sumy / edge;
+                Xmean = (double)sumx / pixelCount;
+                Ymean = (double)sumy / pixelCount;
                 sum_selected_point = xarr.Count;
                 for (i = 0; i < sum_selected_point; i++)
                 {
@@ -474,9 +474,9 @@ namespace ImageLib.Classes.Binary_Image
                 }
                 xarr.Clear();
                 yarr.Clear();
-                SXX = SXX / edge + (1.0 / 12.0);
-                SYY = SYY / edge + (1.0 / 12.0);
-                SXY /= edge;
+                SXX = SXX / pixelCount + (1.0 / 12.0);
+                SYY = SYY / pixelCount + (1.0 / 12.0);
+                SXY /= pixelCount;
             }
             if (orientation)
             {
@@ -505,9 +505,9 @@ namespace ImageLib.Classes.Binary_Image
             }
             if (perimeter)
             {
-                if (det == 0)
-                    det = edge;
-                objects.perimeter = det;
+                if (perimeterLength == 0)
+                    perimeterLength = pixelCount;
+                objects.perimeter = perimeterLength;
             }
             if (bol_mbb)
             {
@@ -587,10 +587,10 @@ namespace ImageLib.Classes.Binary_Image
             double px = 0, py = 0;
             //------------------------------
             int theta = 0;
-            double wa = 0;
+            double minArea = 0;
             //------------------------------
-            double A = 0;
-            wa = double.MaxValue;
+            double area = 0;
+            minArea = double.MaxValue;
             for (int i = 0; i < 180; i += 2)
             {
                 for (int j = 0; j < S1; j++)
@@ -618,10 +618,10 @@ namespace ImageLib.Classes.Binary_Image
                             maxy = py;
                     }
                 }
-                A = Math.Abs(maxy - miny) * Math.Abs(maxx - minx);
-                if (wa > A)
+                area = Math.Abs(maxy - miny) * Math.Abs(maxx - minx);
+                if (minArea > area)
                 {
-                    wa = A;
+                    minArea = area;
                     theta = i;
                 }
             }
