@@ -75,7 +75,7 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations
                             i = *adr1;
                             j = *adr2;
                             j = i + j;
-                            j =(int) Math.Round((double)(j / 2d));
+                            j =(int) Math.Round(j / 2d);
                             *adrRES = (j < 0) ? ((byte)0) : ((byte)j);
 
                             adr1++;

@@ -15,8 +15,8 @@ namespace ImageLib.Classes.Gray_Image.SmootFilters
 
 
 
-            double* sigma = (double*)GetPtrdouble(arr_sigma);
-            double* mu = (double*)GetPtrdouble(arr_mu);
+            double* sigma = GetPtrdouble(arr_sigma);
+            double* mu = GetPtrdouble(arr_mu);
             double summa = 0;
             double new_pixel;
             double old_pixel;
@@ -46,7 +46,7 @@ namespace ImageLib.Classes.Gray_Image.SmootFilters
 
             for (int j = 0; j < width * height;j++ )
             {
-                old_pixel = (double)Convert.ToDouble(*adr);
+                old_pixel = Convert.ToDouble(*adr);
                 new_pixel=*mu_ptr;
                 variance=*var_ptr;
                 variance*=variance;
