@@ -10,17 +10,17 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations
                 return null;
 
             byte[] gray = new Byte[256];
-            int ig = 0;
+            int band = 0;
             Contour = (int)Math.Round(256.0 / Contour);
             int grayValue = 0;
             for(int i = 0; i < 256; i++)
             {
-                grayValue = (int)Math.Round((double)(Contour * ig + Contour * (ig + 1)) / 2);
+                grayValue = (int)Math.Round((double)(Contour * band + Contour * (band + 1)) / 2);
                 if(grayValue > 255)
                     grayValue = 255;
                 gray[i] = (byte)grayValue;
                 if((i + 1) % Contour == 0)
-                    ig++;
+                    band++;
             }
 
             T_Matrix_Gray res = new T_Matrix_Gray(src.Width, src.Height);

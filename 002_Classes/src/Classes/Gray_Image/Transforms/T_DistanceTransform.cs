@@ -19,7 +19,7 @@ namespace ImageLib.Classes.Gray_Image.Transforms
             int i;
             int j;
             int t;
-            bool n = false;
+            bool grow = false;
 
             for (j = 0; j < height; j++)
                 for (i = 0; i < width; i++)
@@ -29,35 +29,35 @@ namespace ImageLib.Classes.Gray_Image.Transforms
                     if (*data_ptr_t == TRUE)
                     {
                         m = 0;
-                        n = true;
+                        grow = true;
 
-                        while (n)
+                        while (grow)
                         {
                             m++;
 
                             if (i - m >= 0 && i + m < width && j - m >= 0 && j + m < height)
                             {
-                                for (t = -m; t <= m && n; t++)
+                                for (t = -m; t <= m && grow; t++)
                                 {
                                     if (data_ptr[(j - m) * width + i + t] == FALSE)
-                                        n = false;
+                                        grow = false;
 
                                     if (data_ptr[(j + m) * width + i + t] == FALSE)
-                                        n = false;
+                                        grow = false;
                                 }
 
-                                for (t = -m; t <= m && n; t++)
+                                for (t = -m; t <= m && grow; t++)
                                 {
                                     if (data_ptr[(j + t) * width + i - m] == FALSE)
-                                        n = false;
+                                        grow = false;
 
                                     if (data_ptr[(j + t) * width + i + m] == FALSE)
-                                        n = false;
+                                        grow = false;
                                 }
                             }
                             else
                             {
-                                n = false;
+                                grow = false;
                             }
                         }
                         m = (int)(m * scale);

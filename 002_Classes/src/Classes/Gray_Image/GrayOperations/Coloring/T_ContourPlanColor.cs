@@ -16,13 +16,13 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations.Coloring
 
             double[] Hgray = new Double[256];
             int Cur = 1;
-            int temp = Contour;
+            int contourCount = Contour;
             Contour = (int)Math.Round(256.0 / Contour);
 
             double H = 0;
             for(int i = 0; i < 256; i++)
             {
-                H = 1.0 / temp * Cur;
+                H = 1.0 / contourCount * Cur;
                 Hgray[i] = H;
                 int R = 0;
                 int G = 0;
