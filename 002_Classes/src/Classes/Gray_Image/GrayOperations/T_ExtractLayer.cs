@@ -10,11 +10,11 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations
             byte* adr = matrix.Adr;
             int length = matrix.Lenght;
 
-            int[] tt = new int[] { 1, 2, 4, 8, 16, 32, 64, 128 };
+            int[] masks = new int[] { 1, 2, 4, 8, 16, 32, 64, 128 };
 
             if (layer >= 0 && layer <= 7)
             {
-                int mask = tt[layer];
+                int mask = masks[layer];
 
                 T_Matrix_Binary temp = new T_Matrix_Binary(matrix.Width,matrix.Height);
                 byte* adrw=temp.Adr;

@@ -20,32 +20,32 @@ namespace ImageLib.Classes.Gray_Image.GrayOperations
                 int pos1 = operation.IndexOf('(');
                 int pos2 = operation.IndexOf(')');
 
-                string tt = operation.Substring(pos1 + 1, pos2 - pos1 - 1);
-                string[] sss = tt.Split(',');
+                string parameters = operation.Substring(pos1 + 1, pos2 - pos1 - 1);
+                string[] values = parameters.Split(',');
 
-                return gaussian_Merge(gray, System.Convert.ToDouble(sss[0], System.Globalization.CultureInfo.InvariantCulture), System.Convert.ToDouble(sss[1], System.Globalization.CultureInfo.InvariantCulture), System.Convert.ToDouble(sss[2], System.Globalization.CultureInfo.InvariantCulture));
+                return gaussian_Merge(gray, System.Convert.ToDouble(values[0], System.Globalization.CultureInfo.InvariantCulture), System.Convert.ToDouble(values[1], System.Globalization.CultureInfo.InvariantCulture), System.Convert.ToDouble(values[2], System.Globalization.CultureInfo.InvariantCulture));
             }
             return null;
         }
 
         private static T_Matrix_Gray Mean_Merge(T_Matrix_Gray[] gray)
         {
-            double[] temp = new double[256];
+            double[] weight = new double[256];
             for (int i = 0; i < 256; i++)
             {
-                temp[i] = 1;
+                weight[i] = 1;
             }
-            return Merge(gray, temp);
+            return Merge(gray, weight);
         }
         private static T_Matrix_Gray gaussian_Merge(T_Matrix_Gray[] gray, double A, double B, double sigma)
         { 
 
-            double[] temp = new double[256];
+            double[] weight = new double[256];
             for (int i = 0; i < 256; i++)
             {
-                temp[i] = A * System.Math.Exp(-1.0 * ((i - B) * (i - B)) / (2 * sigma * sigma));
+                weight[i] = A * System.Math.Exp(-1.0 * ((i - B) * (i - B)) / (2 * sigma * sigma));
             }
-            return Merge(gray, temp);
+            return Merge(gray, weight);
         }
 
     }
