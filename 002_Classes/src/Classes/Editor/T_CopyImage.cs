@@ -10,25 +10,25 @@ namespace ImageLib.Classes.Editor
 
 		public static T_Matrix_Gray CopyImage(T_Matrix_Gray bitmap1, T_Matrix_Binary bitmap2, int xDis, int yDis, int x1, int y1, int x2, int y2)
 		{
-			T_Matrix_Gray t_Matrix_Gray = new T_Matrix_Gray(bitmap2);
-			T_Matrix_Gray result = T_CopyImage.CopyImage(bitmap1, t_Matrix_Gray, xDis, yDis, x1, y1, x2, y2);
-			t_Matrix_Gray.Dispose();
+			T_Matrix_Gray gray = new T_Matrix_Gray(bitmap2);
+			T_Matrix_Gray result = T_CopyImage.CopyImage(bitmap1, gray, xDis, yDis, x1, y1, x2, y2);
+			gray.Dispose();
 			return result;
 		}
 
 		public static T_Matrix_Gray CopyImage(T_Matrix_Binary bitmap1, T_Matrix_Gray bitmap2, int xDis, int yDis, int x1, int y1, int x2, int y2)
 		{
-			T_Matrix_Gray t_Matrix_Gray = new T_Matrix_Gray(bitmap1);
-			T_Matrix_Gray result = T_CopyImage.CopyImage(t_Matrix_Gray, bitmap2, xDis, yDis, x1, y1, x2, y2);
-			t_Matrix_Gray.Dispose();
+			T_Matrix_Gray gray = new T_Matrix_Gray(bitmap1);
+			T_Matrix_Gray result = T_CopyImage.CopyImage(gray, bitmap2, xDis, yDis, x1, y1, x2, y2);
+			gray.Dispose();
 			return result;
 		}
 
 		public static T_Matrix_Gray CopyImage(T_Matrix_Gray bitmap1, T_Matrix_Gray bitmap2, int xDis, int yDis, int x1, int y1, int x2, int y2)
 		{
-			T_Matrix_Gray t_Matrix_Gray = new T_Matrix_Gray(bitmap1);
-			T_CopyImage.CopyImageVoid(t_Matrix_Gray, bitmap2, xDis, yDis, x1, y1, x2, y2);
-			return t_Matrix_Gray;
+			T_Matrix_Gray result = new T_Matrix_Gray(bitmap1);
+			T_CopyImage.CopyImageVoid(result, bitmap2, xDis, yDis, x1, y1, x2, y2);
+			return result;
 		}
 
 		/// <summary>
@@ -38,14 +38,14 @@ namespace ImageLib.Classes.Editor
 		/// <param name="bitmap2">sourse</param>
 		public unsafe static void CopyImageVoid(T_Matrix_Gray bitmap1, T_Matrix_Gray bitmap2, int xDis, int yDis, int x1, int y1, int x2, int y2)
 		{
-			int num = x2 - x1 + 1;
-			int num2 = y2 - y1 + 1;
+			int copyWidth = x2 - x1 + 1;
+			int copyHeight = y2 - y1 + 1;
 			int width = bitmap1.Width;
 			int width2 = bitmap2.Width;
 			int i;
-			byte* ptr = bitmap2.Adr;
-			byte* ptr2 = bitmap1.Adr;
-			byte* ptr3 = ptr;
+			byte* src = bitmap2.Adr;
+			byte* adr = bitmap1.Adr;
+			byte* srcPtr = src;
 			if (xDis < 0 || xDis >= width || yDis < 0 || yDis >= bitmap1.Height)
 			{
 				return;
@@ -54,20 +54,20 @@ namespace ImageLib.Classes.Editor
 			{
 				return;
 			}
-			if (xDis + num > width || yDis + num2 > bitmap1.Height)
+			if (xDis + copyWidth > width || yDis + copyHeight > bitmap1.Height)
 			{
 				return;
 			}
-			byte* ptr4 = ptr2;
+			byte* dstPtr = adr;
 			for (i = y1; i <= y2; i++)
 			{
-				ptr3 = ptr + (i * width2 + x1);
-				ptr4 = ptr2 + ((yDis + i - y1) * width + xDis);
+				srcPtr = src + (i * width2 + x1);
+				dstPtr = adr + ((yDis + i - y1) * width + xDis);
 				for (int j = x1; j <= x2; j++)
 				{
-					*ptr4 = *ptr3;
-					ptr4++;
-					ptr3++;
+					*dstPtr = *srcPtr;
+					dstPtr++;
+					srcPtr++;
 				}
 			}
 		}
@@ -81,20 +81,20 @@ namespace ImageLib.Classes.Editor
 
 		public static T_Matrix_Binary CopyImage(T_Matrix_Binary bitmap1, T_Matrix_Binary bitmap2, int xDis, int yDis, int x1, int y1, int x2, int y2)
 		{
-			T_Matrix_Binary t_Matrix_Binary = new T_Matrix_Binary(bitmap1);
-			T_CopyImage.CopyImageVoid(t_Matrix_Binary, bitmap2, xDis, yDis, x1, y1, x2, y2);
-			return t_Matrix_Binary;
+			T_Matrix_Binary result = new T_Matrix_Binary(bitmap1);
+			T_CopyImage.CopyImageVoid(result, bitmap2, xDis, yDis, x1, y1, x2, y2);
+			return result;
 		}
 
 		public unsafe static void CopyImageVoid(T_Matrix_Binary bitmap1, T_Matrix_Binary bitmap2, int xDis, int yDis, int x1, int y1, int x2, int y2)
 		{
-			int num = x2 - x1 + 1;
-			int num2 = y2 - y1 + 1;
+			int copyWidth = x2 - x1 + 1;
+			int copyHeight = y2 - y1 + 1;
 			int width = bitmap1.Width;
 			int width2 = bitmap2.Width;
 			int i;
-			byte* ptr = bitmap2.Adr;
-			byte* ptr2 = ptr;
+			byte* src = bitmap2.Adr;
+			byte* srcPtr = src;
 			if (xDis < 0 || xDis >= width || yDis < 0 || yDis >= bitmap1.Height)
 			{
 				return;
@@ -103,21 +103,21 @@ namespace ImageLib.Classes.Editor
 			{
 				return;
 			}
-			if (xDis + num > width || yDis + num2 > bitmap1.Height)
+			if (xDis + copyWidth > width || yDis + copyHeight > bitmap1.Height)
 			{
 				return;
 			}
 			byte* adr = bitmap1.Adr;
-			byte* ptr3 = adr;
+			byte* dstPtr = adr;
 			for (i = y1; i <= y2; i++)
 			{
-				ptr2 = ptr + (i * width2 + x1);
-				ptr3 = adr + ((yDis + i - y1) * width + xDis);
+				srcPtr = src + (i * width2 + x1);
+				dstPtr = adr + ((yDis + i - y1) * width + xDis);
 				for (int j = x1; j <= x2; j++)
 				{
-					*ptr3 = *ptr2;
-					ptr3 += 1 / sizeof(byte);
-					ptr2 += 1 / sizeof(byte);
+					*dstPtr = *srcPtr;
+					dstPtr += 1 / sizeof(byte);
+					srcPtr += 1 / sizeof(byte);
 				}
 			}
 		}
@@ -129,9 +129,9 @@ namespace ImageLib.Classes.Editor
 
 		public static T_Matrix_RGB CopyImage(T_Matrix_RGB bitmap1, T_Matrix_RGB bitmap2, int xDis, int yDis, int x1, int y1, int x2, int y2)
 		{
-			T_Matrix_RGB t_Matrix_RGB = new T_Matrix_RGB(bitmap1);
-			T_CopyImage.CopyImageVoid(t_Matrix_RGB, bitmap2, xDis, yDis, x1, y1, x2, y2);
-			return t_Matrix_RGB;
+			T_Matrix_RGB result = new T_Matrix_RGB(bitmap1);
+			T_CopyImage.CopyImageVoid(result, bitmap2, xDis, yDis, x1, y1, x2, y2);
+			return result;
 		}
 
 		public static void CopyImageVoid(T_Matrix_RGB bitmap1, T_Matrix_RGB bitmap2, int xDis, int yDis)
@@ -146,13 +146,13 @@ namespace ImageLib.Classes.Editor
 		/// <param name="bitmap2">sourse</param>
 		public unsafe static void CopyImageVoid(T_Matrix_RGB bitmap1, T_Matrix_RGB bitmap2, int xDis, int yDis, int x1, int y1, int x2, int y2)
 		{
-			int num = x2 - x1 + 1;
-			int num2 = y2 - y1 + 1;
+			int copyWidth = x2 - x1 + 1;
+			int copyHeight = y2 - y1 + 1;
 			int width = bitmap1.Width;
 			int width2 = bitmap2.Width;
 			int i;
-			byte* ptr = bitmap2.Adr;
-			byte* ptr2 = ptr;
+			byte* src = bitmap2.Adr;
+			byte* srcPtr = src;
 			if (xDis < 0 || xDis >= width || yDis < 0 || yDis >= bitmap1.Height)
 			{
 				return;
@@ -161,24 +161,24 @@ namespace ImageLib.Classes.Editor
 			{
 				return;
 			}
-			if (xDis + num > width || yDis + num2 > bitmap1.Height)
+			if (xDis + copyWidth > width || yDis + copyHeight > bitmap1.Height)
 			{
 				return;
 			}
 			byte* adr = bitmap1.Adr;
-			byte* ptr3 = adr;
+			byte* dstPtr = adr;
 			for (i = y1; i <= y2; i++)
 			{
-				ptr2 = ptr + (i * width2 + x1) * 4;
-				ptr3 = adr + ((yDis + i - y1) * width + xDis) * 4;
+				srcPtr = src + (i * width2 + x1) * 4;
+				dstPtr = adr + ((yDis + i - y1) * width + xDis) * 4;
 				for (int j = x1; j <= x2; j++)
 				{
-					*ptr3 = *ptr2;
-					ptr3[1] = ptr2[1];
-					ptr3[2] = ptr2[2];
-					ptr3[3] = ptr2[3];
-					ptr3 += 4;
-					ptr2 += 4;
+					*dstPtr = *srcPtr;
+					dstPtr[1] = srcPtr[1];
+					dstPtr[2] = srcPtr[2];
+					dstPtr[3] = srcPtr[3];
+					dstPtr += 4;
+					srcPtr += 4;
 				}
 			}
 		}
@@ -190,9 +190,9 @@ namespace ImageLib.Classes.Editor
 
 		public static T_Matrix_RGB CopyImage(T_Matrix_RGB bitmap1, T_Matrix_Binary bit, int xDis, int yDis, int x1, int y1, int x2, int y2, Color color)
 		{
-			T_Matrix_RGB t_Matrix_RGB = new T_Matrix_RGB(bitmap1);
-			T_CopyImage.CopyImageVoid(t_Matrix_RGB, bit, xDis, yDis, x1, y1, x2, y2, color);
-			return t_Matrix_RGB;
+			T_Matrix_RGB result = new T_Matrix_RGB(bitmap1);
+			T_CopyImage.CopyImageVoid(result, bit, xDis, yDis, x1, y1, x2, y2, color);
+			return result;
 		}
 
 		public static void CopyImageVoid(T_Matrix_RGB bitmap1, T_Matrix_Binary bit, int xDis, int yDis, Color color)
@@ -205,13 +205,13 @@ namespace ImageLib.Classes.Editor
 			byte r = color.R;
 			byte g = color.G;
 			byte b = color.B;
-			int num = x2 - x1 + 1;
-			int num2 = y2 - y1 + 1;
+			int copyWidth = x2 - x1 + 1;
+			int copyHeight = y2 - y1 + 1;
 			int width = bitmap1.Width;
 			int width2 = bit.Width;
 			int i;
-			byte* ptr = bit.Adr;
-			byte* ptr2 = ptr;
+			byte* src = bit.Adr;
+			byte* srcPtr = src;
 			if (xDis < 0 || xDis >= width || yDis < 0 || yDis >= bitmap1.Height)
 			{
 				return;
@@ -220,27 +220,27 @@ namespace ImageLib.Classes.Editor
 			{
 				return;
 			}
-			if (xDis + num > width || yDis + num2 > bitmap1.Height)
+			if (xDis + copyWidth > width || yDis + copyHeight > bitmap1.Height)
 			{
 				return;
 			}
 			byte* adr = bitmap1.Adr;
-			byte* ptr3 = adr;
+			byte* dstPtr = adr;
 			for (i = y1; i <= y2; i++)
 			{
-				ptr2 = ptr + (i * width2 + x1);
-				ptr3 = adr + ((yDis + i - y1) * width + xDis) * 4;
+				srcPtr = src + (i * width2 + x1);
+				dstPtr = adr + ((yDis + i - y1) * width + xDis) * 4;
 				for (int j = x1; j <= x2; j++)
 				{
-					if (*ptr2 > 0)
+					if (*srcPtr > 0)
 					{
-						*ptr3 = b;
-						ptr3[1] = g;
-						ptr3[2] = r;
-						ptr3[3] = 100;
+						*dstPtr = b;
+						dstPtr[1] = g;
+						dstPtr[2] = r;
+						dstPtr[3] = 100;
 					}
-					ptr3 += 4;
-					ptr2++;
+					dstPtr += 4;
+					srcPtr++;
 				}
 			}
 		}
@@ -252,64 +252,62 @@ namespace ImageLib.Classes.Editor
 			int height = bitmap1.Height;
 			int height2 = bitmap2.Height;
 			int i;
-			byte* ptr = bitmap1.Adr;
-			byte* ptr2 = bitmap2.Adr;
-			byte* ptr3 = ptr;
-			byte* ptr4 = ptr2;
-			int num = width + width2;
-			int num2 = height + height2;
+			byte* adr1 = bitmap1.Adr;
+			byte* adr2 = bitmap2.Adr;
+			int newWidth = width + width2;
+			int newHeight = height + height2;
 			if (Left > width)
 			{
-				num += Left - width;
+				newWidth += Left - width;
 			}
 			if (Top > height)
 			{
-				num2 += Top - height;
+				newHeight += Top - height;
 			}
 			if (Left < width)
 			{
-				num -= width - Left;
+				newWidth -= width - Left;
 			}
 			if (Top < height)
 			{
-				num2 -= height - Top;
+				newHeight -= height - Top;
 			}
-			if (num < width)
+			if (newWidth < width)
 			{
-				num = width;
+				newWidth = width;
 			}
-			if (num2 < height)
+			if (newHeight < height)
 			{
-				num2 = height;
+				newHeight = height;
 			}
 			byte r = TransparencyColor.R;
-			T_Matrix_Gray t_Matrix_Gray = new T_Matrix_Gray(num, num2, (byte)(((int)BackColor.R + (int)BackColor.G + (int)BackColor.B) / 3));
-			byte* adr = t_Matrix_Gray.Adr;
-			byte* ptr5 = adr;
+			T_Matrix_Gray result = new T_Matrix_Gray(newWidth, newHeight, (byte)((BackColor.R + BackColor.G + BackColor.B) / 3));
+			byte* adr = result.Adr;
+			byte* res = adr;
 			for (i = 0; i < height; i++)
 			{
-				ptr5 = adr + i * num;
+				res = adr + i * newWidth;
 				for (int j = 0; j < width; j++)
 				{
-					*ptr5 = *ptr3;
-					ptr5++;
-					ptr3++;
+					*res = *adr1;
+					res++;
+					adr1++;
 				}
 			}
 			for (i = 0; i < height2; i++)
 			{
-				ptr5 = adr + ((Top + i) * num + Left);
+				res = adr + ((Top + i) * newWidth + Left);
 				for (int j = 0; j < width2; j++)
 				{
-					if (*ptr4 != r || !EnableTransprency)
+					if (*adr2 != r || !EnableTransprency)
 					{
-						*ptr5 = *ptr4;
+						*res = *adr2;
 					}
-					ptr5++;
-					ptr4++;
+					res++;
+					adr2++;
 				}
 			}
-			return t_Matrix_Gray;
+			return result;
 		}
 
 		public unsafe static T_Matrix_Binary CopyAndFixImage(T_Matrix_Binary bitmap1, T_Matrix_Binary bitmap2, int Left, int Top, Color TransparencyColor, bool EnableTransprency)
@@ -319,64 +317,62 @@ namespace ImageLib.Classes.Editor
 			int height = bitmap1.Height;
 			int height2 = bitmap2.Height;
 			int i;
-			byte* ptr = bitmap1.Adr;
-			byte* ptr2 = bitmap2.Adr;
-			byte* ptr3 = ptr;
-			byte* ptr4 = ptr2;
-			int num = width + width2;
-			int num2 = height + height2;
+			byte* adr1 = bitmap1.Adr;
+			byte* adr2 = bitmap2.Adr;
+			int newWidth = width + width2;
+			int newHeight = height + height2;
 			if (Left > width)
 			{
-				num += Left - width;
+				newWidth += Left - width;
 			}
 			if (Top > height)
 			{
-				num2 += Top - height;
+				newHeight += Top - height;
 			}
 			if (Left < width)
 			{
-				num -= width - Left;
+				newWidth -= width - Left;
 			}
 			if (Top < height)
 			{
-				num2 -= height - Top;
+				newHeight -= height - Top;
 			}
-			if (num < width)
+			if (newWidth < width)
 			{
-				num = width;
+				newWidth = width;
 			}
-			if (num2 < height)
+			if (newHeight < height)
 			{
-				num2 = height;
+				newHeight = height;
 			}
 			byte r = TransparencyColor.R;
-			T_Matrix_Binary t_Matrix_Binary = new T_Matrix_Binary(num, num2);
-			byte* adr = t_Matrix_Binary.Adr;
-			byte* ptr5 = adr;
+			T_Matrix_Binary result = new T_Matrix_Binary(newWidth, newHeight);
+			byte* adr = result.Adr;
+			byte* res = adr;
 			for (i = 0; i < height; i++)
 			{
-				ptr5 = adr + i * num;
+				res = adr + i * newWidth;
 				for (int j = 0; j < width; j++)
 				{
-					*ptr5 = *ptr3;
-					ptr5++;
-					ptr3++;
+					*res = *adr1;
+					res++;
+					adr1++;
 				}
 			}
 			for (i = 0; i < height2; i++)
 			{
-				ptr5 = adr + ((Top + i) * num + Left);
+				res = adr + ((Top + i) * newWidth + Left);
 				for (int j = 0; j < width2; j++)
 				{
-					if (*ptr4 != r || !EnableTransprency)
+					if (*adr2 != r || !EnableTransprency)
 					{
-						*ptr5 = *ptr4;
+						*res = *adr2;
 					}
-					ptr5++;
-					ptr4++;
+					res++;
+					adr2++;
 				}
 			}
-			return t_Matrix_Binary;
+			return result;
 		}
 
 		public unsafe static T_Matrix_RGB CopyAndFixImage(T_Matrix_RGB bitmap1, T_Matrix_RGB bitmap2, int Left, int Top, Color BackColor, Color TransparencyColor, bool EnableTransprency)
@@ -386,56 +382,54 @@ namespace ImageLib.Classes.Editor
 			int height = bitmap1.Height;
 			int height2 = bitmap2.Height;
 			int i;
-			byte* ptr = bitmap1.Adr;
-			byte* ptr2 = bitmap2.Adr;
-			byte* ptr3 = ptr;
-			byte* ptr4 = ptr2;
-			int num = width;
-			if (num < width2 + Left)
+			byte* adr1 = bitmap1.Adr;
+			byte* adr2 = bitmap2.Adr;
+			int newWidth = width;
+			if (newWidth < width2 + Left)
 			{
-				num = width2 + Left;
+				newWidth = width2 + Left;
 			}
-			int num2 = height;
-			if (num2 < height2 + Top)
+			int newHeight = height;
+			if (newHeight < height2 + Top)
 			{
-				num2 = height2 + Top;
+				newHeight = height2 + Top;
 			}
 			byte r = TransparencyColor.R;
 			byte b = TransparencyColor.B;
 			byte g = TransparencyColor.G;
-			T_Matrix_RGB t_Matrix_RGB = new T_Matrix_RGB(num, num2, BackColor);
-			byte* adr = t_Matrix_RGB.Adr;
-			byte* ptr5 = adr;
+			T_Matrix_RGB result = new T_Matrix_RGB(newWidth, newHeight, BackColor);
+			byte* adr = result.Adr;
+			byte* res = adr;
 			for (i = 0; i < height; i++)
 			{
-				ptr5 = adr + i * num * 4;
+				res = adr + i * newWidth * 4;
 				for (int j = 0; j < width; j++)
 				{
-					*ptr5 = *ptr3;
-					ptr5[1] = ptr3[1];
-					ptr5[2] = ptr3[2];
-					ptr5[3] = ptr3[3];
-					ptr5 += 4;
-					ptr3 += 4;
+					*res = *adr1;
+					res[1] = adr1[1];
+					res[2] = adr1[2];
+					res[3] = adr1[3];
+					res += 4;
+					adr1 += 4;
 				}
 			}
 			for (i = 0; i < height2; i++)
 			{
-				ptr5 = adr + ((Top + i) * num + Left) * 4;
+				res = adr + ((Top + i) * newWidth + Left) * 4;
 				for (int j = 0; j < width2; j++)
 				{
-					if (!(*ptr4 == b && ptr4[1] == g && ptr4[2] == r) || !EnableTransprency)
+					if (!(*adr2 == b && adr2[1] == g && adr2[2] == r) || !EnableTransprency)
 					{
-						*ptr5 = *ptr4;
-						ptr5[1] = ptr4[1];
-						ptr5[2] = ptr4[2];
-						ptr5[3] = ptr4[3];
+						*res = *adr2;
+						res[1] = adr2[1];
+						res[2] = adr2[2];
+						res[3] = adr2[3];
 					}
-					ptr5 += 4;
-					ptr4 += 4;
+					res += 4;
+					adr2 += 4;
 				}
 			}
-			return t_Matrix_RGB;
+			return result;
 		}
 	}
 }
