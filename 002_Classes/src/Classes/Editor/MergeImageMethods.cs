@@ -15,7 +15,7 @@ namespace ImageLib.Classes.Editor
         private unsafe byte* ptr2 = null;
         private T_Matrix_Gray matrix1;
         private T_Matrix_Gray matrix2;
-        private float[] arr3;
+        private float[] columnDiff;
         private float[] arr4;
         public unsafe MergeImageMethods(T_Matrix_Gray bit1, T_Matrix_Gray bit2, int Check_x)
         {
@@ -44,7 +44,7 @@ namespace ImageLib.Classes.Editor
 
         /// <summary>
         /// The column of the X overlapping columns (the last X of the left image over the first X of the right one)
-        /// where the two images differ least (arr3: mean difference of each column).
+        /// where the two images differ least (columnDiff: mean difference of each column).
         /// </summary>
         public unsafe int Calcute(EnumMergeImageType type)
         {
@@ -60,31 +60,31 @@ namespace ImageLib.Classes.Editor
                 wr = w1;
             }
             int h = System.Math.Min(h1, h2);
-            arr3 = new float[X];
+            columnDiff = new float[X];
             for (int j = 0; j < X; j++)
             {
                 ptr1 = left + wl - X + j;
                 ptr2 = right + j;
                 for (int y = 0; y < h; y++)
                 {
-                    arr3[j] += System.Math.Abs(*ptr1 - *ptr2);
+                    columnDiff[j] += System.Math.Abs(*ptr1 - *ptr2);
                     ptr1 += wl;
                     ptr2 += wr;
                 }
-                arr3[j] /= h;
+                columnDiff[j] /= h;
             }
-            return MinArr(arr3);
+            return MinArr(columnDiff);
         }
 
         private int MinArr(float[] arr)
         {
-            float a = (float)255;
+            float min = 255;
             int returnvalue = 0;
             for (int i = 0; i <= arr.GetUpperBound(0); i++)
             {
-                if (a > arr[i])
+                if (min > arr[i])
                 {
-                    a = arr[i];
+                    min = arr[i];
                     returnvalue = i;
                 }
             }
