@@ -27,12 +27,10 @@ namespace ImageLib.Classes.Special_Project.IrisDetection
         public static unsafe T_Matrix_Gray Normalize(T_Matrix_Gray gray,int cx,int cy,int r1, int r2)
         {
             byte* Source = gray.Adr;
-            byte* S = Source;
             double[] sin = SinTable(360);
             double[] cos = CosTable(360);
             T_Matrix_Gray res = new T_Matrix_Gray(360, r2 - r1 + 1);
             byte* Result = res.Adr;
-            byte* R = Result;
             int X = 0, Y = 0;
             int ws = gray.Width;
 
@@ -45,8 +43,8 @@ namespace ImageLib.Classes.Special_Project.IrisDetection
                     Y = (int)Math.Round(sin[teta] * r) + cy;
                     X = (int)Math.Round(cos[teta] * r) + cx;
                     if (X >= 0 && X < ws && Y >= 0 && Y < hs)
-                        *R = *(S + Y * ws + X);
-                    R++;
+                        *Result = *(Source + Y * ws + X);
+                    Result++;
                 }
             }
             return res;
