@@ -174,7 +174,7 @@ namespace CompLibViewer
             for (int i = 0; i < Lines.Count; i++)
             {
                 if (Lines[i].IsPointTopofLine(new Point(x, y)) && Lines[i].key != Border.BorederKey &&
-                    Lines[i].key != "spliter"&& Lines[i].key != "scalebar")
+                    Lines[i].key != Splitter.SpliterKey&& Lines[i].key != Scalebar.ScalebarKey)
                 {
                     if (border != null && line_lib_index_selected == i)
                     {
@@ -463,7 +463,7 @@ namespace CompLibViewer
                 string r = "LinesLibarary:\r\n";
                 for (int i = 0; i < Lines.Count;i++ )
                 {
-                    if (Lines[i].key != "scalebar" && Lines[i].key != "spliter" && Lines[i].key != "border_lines")
+                    if (Lines[i].key != Scalebar.ScalebarKey && Lines[i].key != Splitter.SpliterKey && Lines[i].key != Border.BorederKey)
                     {
                         r += "LineLib:\r\n" + Lines[i].SaveToString();
                     }
@@ -491,7 +491,7 @@ namespace CompLibViewer
                 int count = 0;
                 while (Lines.Count > 0 && count < Lines.Count)
                 {
-                    if (Lines[count].key != "scalebar" && Lines[count].key != "spliter" && Lines[count].key != "border_lines")
+                    if (Lines[count].key != Scalebar.ScalebarKey && Lines[count].key != Splitter.SpliterKey && Lines[count].key != Border.BorederKey)
                     {
                         Lines.RemoveAt(count);
                     }
