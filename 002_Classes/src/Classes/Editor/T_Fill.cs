@@ -11,7 +11,7 @@ namespace ImageLib.Classes.Editor
         private int H;
         private unsafe byte* start;
         private int Lenght;
-        private byte flag;
+        private byte objectValue;
         private Stack<Point> m_stack;
 
         public unsafe T_Fill()
@@ -19,7 +19,7 @@ namespace ImageLib.Classes.Editor
             m_stack = new Stack<Point>();
             start = null;
             Lenght = 0;
-            flag = 0;
+            objectValue = 0;
         }
         ~T_Fill()
         {
@@ -66,8 +66,8 @@ namespace ImageLib.Classes.Editor
             Point p;
             int o = 0;
             byte* objectmatrix = matrix.Adr;
-            flag = start[obj.StartPoint];
-            start[obj.StartPoint] = (byte)(flag ^ 127);
+            objectValue = start[obj.StartPoint];
+            start[obj.StartPoint] = (byte)(objectValue ^ 127);
 
             while (m_stack.Count > 0)
             {
@@ -114,8 +114,8 @@ namespace ImageLib.Classes.Editor
             Point p;
             int o = 0;
             byte* objectmatrix = matrix.Adr;
-            flag = start[obj.StartPoint];
-            start[obj.StartPoint] = (byte)(flag ^ 127);
+            objectValue = start[obj.StartPoint];
+            start[obj.StartPoint] = (byte)(objectValue ^ 127);
             while (m_stack.Count > 0)
             {
                 p = (Point)m_stack.Pop();
@@ -171,8 +171,8 @@ namespace ImageLib.Classes.Editor
 
             int x = 0;
             int y = 0;
-            flag = start[obj.StartPoint];
-            start[obj.StartPoint] = (byte)(flag ^ 127);
+            objectValue = start[obj.StartPoint];
+            start[obj.StartPoint] = (byte)(objectValue ^ 127);
             while (m_stack.Count > 0)
             {
                 p = (Point)m_stack.Pop();
@@ -210,9 +210,9 @@ namespace ImageLib.Classes.Editor
             {
                 byte* adr = start + pos;
 
-                if (*adr == flag)
+                if (*adr == objectValue)
                 {
-                    *adr = (byte)(flag ^ 127);
+                    *adr = (byte)(objectValue ^ 127);
                     m_stack.Push(new Point(x, y));
                 }
             }
